@@ -164,7 +164,7 @@ public class BattleReportCanvas : MonoBehaviour
 			if (reward != null)
 			{
 				// Weapon
-				if (reward.m_StructureUnlock != default(EngineeringBayCanvas.StructureEnum))
+				if (reward.m_StructureUnlock != StructureType.Unknown)
 				{
 					if( data.StructureSetUnlocked( reward.m_StructureUnlock ) )
 					{
@@ -201,7 +201,7 @@ public class BattleReportCanvas : MonoBehaviour
 				}
 
 				// Station ability!
-				if (reward.m_StationAbilityUnlock != default(StationScript.StationAbilityMode))
+				if (reward.m_StationAbilityUnlock != StationAbilityType.Unknown)
 				{
 					if( data.StationAbilitySetUnlocked( reward.m_StationAbilityUnlock ) )
 					{

@@ -91,7 +91,7 @@ public static class CameraMoveData
 		int campaign = instData.SelectedCampaignGet();
 		int level = instData.SelectedLevelGet();
 
-		if(instData.SelectedGameModeGet()==PersistentData.eGameMode.K_Campaign)
+		if(instData.SelectedGameModeGet()==GameMode.Campaign)
 		{
 			for(int i=0; i<m_CampaignCameraMoves.Length;++i)
 			{

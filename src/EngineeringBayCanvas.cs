@@ -375,7 +375,7 @@ public class EngineeringBayCanvas : MonoBehaviour
             if ( m_WeaponButtons[i] != null )
             {
                 structure = GetStructureTypeFromButtonIndex(i);
-                m_WeaponButtons[i].GetComponentInChildren<Text>().text = TextDataManager.GetStructureNameText(structure);
+                m_WeaponButtons[i].GetComponentInChildren<Text>().text = structure != StructureType.Unknown ? TextDataManager.GetStructureNameText(structure) : TextDataManager.GetStationAbilityNameText(GetStationAbilityTypeFromButtonIndex(i));
                 m_WeaponButtons[i].GetComponentInChildren<Text>().fontSize = 16;
                 RectTransform rt = m_WeaponButtons[i].GetComponent<RectTransform>();
                 rt.sizeDelta = new Vector2(rt.sizeDelta.x, 22);

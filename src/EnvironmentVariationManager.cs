@@ -55,7 +55,7 @@ public class EnvironmentVariationManager : MonoBehaviour {
 	{
 		var variationIndex = 0;
 		LevelDefinition def = LevelDefinitionManager.GetCurrentLevelDefinition();
-		if (def.m_GameMode == LevelDefinition.GameMode.SinglePlayer)
+		if (def.m_GameMode != GameMode.Online)
 		{
 			// Ensure we always get same variation for challenge/campaign
 			UnityEngine.Random.State RandomState = UnityEngine.Random.state;

@@ -285,7 +285,7 @@ public class GameUIManager : MonoBehaviour
         // Campaign 1 keeps the power split buttons hidden up to level 2 and the boost buttons
         // hidden up to level 5. RevealAndFlashPowerControlButtons can bring the power buttons back
         // later.
-        if (persistentData.SelectedGameModeGet() == BattleHunter.GameMode.Campaign && persistentData.SelectedCampaignGet() == 1)
+        if (persistentData.SelectedGameModeGet() == GameMode.Campaign && persistentData.SelectedCampaignGet() == 1)
         {
             if (persistentData.SelectedLevelGet() <= 2)
             {
@@ -319,7 +319,7 @@ public class GameUIManager : MonoBehaviour
 			OptionsButtonClicked();
 
 		// Game speed can change only during normal play with no dialog open.
-		if( LevelManager.GetLevelState() == LevelManager.LevelState.Normal &&
+		if( LevelManager.GetLevelState() == LevelManager.LevelState.InProgress &&
 			!DialogManager.IsDialogInProgress() &&
 			InputManager.GetGameSpeedPressed() )
 			TimeButtonClicked();
@@ -389,7 +389,7 @@ public class GameUIManager : MonoBehaviour
 
         // reset level if not normal and screen was clicked
         if ( InputManager.GetPrimaryPointerPressed() && 
-            LevelManager.GetLevelState() != LevelManager.LevelState.Normal )
+            LevelManager.GetLevelState() != LevelManager.LevelState.InProgress )
 			LevelManager.SwitchToFrontend();
 
 		// wave UI anim
@@ -1491,7 +1491,7 @@ public class GameUIManager : MonoBehaviour
 				obj = Instantiate( m_GUI.m_UIBarTimerPrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
 			else if( barType == UIBar.Type.Resource )
 				obj = Instantiate( m_GUI.m_UIBarResourcePrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
-			else if( barType == UIBar.Type.Default )
+			else if( barType == UIBar.Type.Normal )
 				obj = Instantiate( m_GUI.m_UIBarPrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
 			else
 				Debug.LogError( "Unhandled UIBar type: " + barType );

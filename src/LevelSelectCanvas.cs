@@ -439,7 +439,7 @@ public class LevelSelectCanvas : MonoBehaviour
 			Debug.Log("Adding Ad Reward");
 			// Saved right away, so the granted bucks persist even if the app closes before another
 			// save.
-			PersistentDataManager.GetData().SpaceBucksAdd(GlobalDefines.REWARD_AD_BUCKS_30);
+			PersistentDataManager.GetData().SpaceBucksAdd(GlobalDefines.ADS_WATCH_BUCKS_REWARD);
 			PersistentDataManager.Save();
 			NavigationCanvas.Refresh();
 		}
@@ -452,7 +452,7 @@ public class LevelSelectCanvas : MonoBehaviour
 
 		if (m_WatchRewardAdButtonText)
 		{
-			m_WatchRewardAdButtonText.text = MultiLanguageManager.GetString("Title_Earn") + " <color=#B9FB3CFF>" + GlobalDefines.REWARD_AD_BUCKS_30 + "</color> " + MultiLanguageManager.GetString("Title_Bucks");
+			m_WatchRewardAdButtonText.text = MultiLanguageManager.GetString("Title_Earn") + " <color=#B9FB3CFF>" + GlobalDefines.ADS_WATCH_BUCKS_REWARD + "</color> " + MultiLanguageManager.GetString("Title_Bucks");
 		}
 
 		int levelNumber = data.SelectedLevelGet();
@@ -777,7 +777,7 @@ public class LevelSelectCanvas : MonoBehaviour
 		if (reward != null)
 		{
 			// structure
-			if (reward.m_StructureUnlock != StructureType.Undefined)
+			if (reward.m_StructureUnlock != StructureType.Unknown)
 			{
 				if (!data.StructureIsUnlocked(reward.m_StructureUnlock))
 				{
@@ -786,7 +786,7 @@ public class LevelSelectCanvas : MonoBehaviour
 				}
 			}
 			// station ability
-			else if (reward.m_StationAbilityUnlock != StationAbilityType.Undefined)
+			else if (reward.m_StationAbilityUnlock != StationAbilityType.Unknown)
 			{
 				if (!data.StationAbilityIsUnlocked(reward.m_StationAbilityUnlock))
 				{

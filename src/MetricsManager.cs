@@ -242,7 +242,7 @@ public static class MetricsManager
 	public static void				WeaponPurchaseEvent(StructureType struc, StationAbilityType ability)
 	{
 		string						weaponName;
-		if (struc != StructureType.None)
+		if (struc != StructureType.Unknown)
 		{
 			weaponName = struc.ToString();
 		}

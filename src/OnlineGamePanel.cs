@@ -78,6 +78,7 @@ public class OnlineGamePanel : MonoBehaviour {
             PersistentDataManager.Save();
 
             // Go to level.
+            LevelDefinitionManager.SetLevel("Online1");
             FrontendManager.SwitchToLevel("Online1", true);
         }
     }

@@ -48,7 +48,7 @@ public class StructureSpaceStationController : StructureController
 			uibar.SetNormalBarScale(uiBarSizeModifier);
 		}
 		base.Start();
-		base.SetState(StructureController.StructureState.Normal);
+		base.SetState(StructureState.Normal);
 		// Sets the baseline for the under-attack check in Update.
 		this.m_LastHealth = this.m_Health.GetCurrentHealth();
 	}
@@ -89,9 +89,9 @@ public class StructureSpaceStationController : StructureController
 		}
 	}
 
-	public override StructureController.StructureType GetStructureType()
+	public override StructureType GetStructureType()
 	{
-		return StructureController.StructureType.SpaceStation;
+		return StructureType.SpaceStation;
 	}
 
 	public override void Kill()

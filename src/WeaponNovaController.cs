@@ -65,7 +65,7 @@ public class WeaponNovaController : MonoBehaviour
 			});
 			// The rate is 10 per second plus 10 times the upgrade effect. An effect of 0.5 gives
 			// 15 per second, so 60 over 4 s to a target that stays in range.
-			Utils.ApplyDamageToTargetsInArea(base.transform.position, num, lifeTime * (10f + 10f * PersistentDataManager.GetData().PersistentUpgradeGetEffect(36)), layerMask, false);
+			Utils.ApplyDamageToTargetsInArea(base.transform.position, num, lifeTime * (10f + 10f * PersistentDataManager.GetData().PersistentUpgradeGetEffect((int)PersistentUpgradeType.Nova_Damage)), layerMask, false);
 		}
 	}
 

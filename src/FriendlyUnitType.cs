@@ -1,0 +1,7 @@
+/// <summary>
+/// The units that friendly structures build.
+/// </summary>
+public enum FriendlyUnitType
+{
+	Fighter,
+}

@@ -1,0 +1,42 @@
+// Stand-in for UnityEngine.RectOffset: padding on the four sides of a rect.
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>Left, right, top and bottom offsets (layout padding).</summary>
+	[Serializable]
+	public class RectOffset
+	{
+		public int left;
+		public int right;
+		public int top;
+		public int bottom;
+
+		public RectOffset()
+		{
+		}
+
+		public RectOffset(int left, int right, int top, int bottom)
+		{
+			this.left = left;
+			this.right = right;
+			this.top = top;
+			this.bottom = bottom;
+		}
+
+		public int horizontal
+		{
+			get { return left + right; }
+		}
+
+		public int vertical
+		{
+			get { return top + bottom; }
+		}
+
+		public override string ToString()
+		{
+			return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";
+		}
+	}
+}

@@ -1,0 +1,210 @@
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP GET/POST through System.Net.Http.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	/// <summary>Form fields for a POST (sent URL-encoded).</summary>
+	public class WWWForm
+	{
+		StringBuilder m_Body = new StringBuilder();
+
+		public void AddField(string fieldName, string value)
+		{
+			if (m_Body.Length > 0)
+			{
+				m_Body.Append('&');
+			}
+			m_Body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
+		}
+
+		public void AddField(string fieldName, int i)
+		{
+			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		public byte[] data
+		{
+			get { return Encoding.UTF8.GetBytes(m_Body.ToString()); }
+		}
+
+		public Dictionary<string, string> headers
+		{
+			get
+			{
+				Dictionary<string, string> h = new Dictionary<string, string>();
+				h["Content-Type"] = "application/x-www-form-urlencoded";
+				return h;
+			}
+		}
+	}
+
+	/// <summary>
+	/// An HTTP request made on construction (GET, or POST when there is data); it completes before the
+	/// constructor returns, so frames and tests see its answer at once. Yield it in a coroutine as in Unity. error is null on success, "code reason" on an HTTP error, or the failure text.
+	/// </summary>
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient s_Client = new HttpClient() { Timeout = TimeSpan.FromSeconds(30) };
+
+		readonly string m_Url;
+		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
+		volatile bool m_Done = false;
+		string m_Error;
+		byte[] m_Bytes = new byte[0];
+		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
+
+		public WWW(string url) : this(url, (byte[])null, null)
+		{
+		}
+
+		public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
+		{
+		}
+
+		public WWW(string url, byte[] postData) : this(url, postData, null)
+		{
+		}
+
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			m_Url = url;
+			Task.Run(() => Run(postData, headers)).Wait();
+		}
+
+		////
+		//// Results
+		////
+
+		public string url
+		{
+			get { return m_Url; }
+		}
+
+		public bool isDone
+		{
+			get { return m_Done; }
+		}
+
+		public float progress
+		{
+			get { return m_Done ? 1f : 0f; }
+		}
+
+		public string error
+		{
+			get { return m_Done ? m_Error : null; }
+		}
+
+		public byte[] bytes
+		{
+			get { return m_Done ? m_Bytes : new byte[0]; }
+		}
+
+		public string text
+		{
+			get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; }
+		}
+
+		public Dictionary<string, string> responseHeaders
+		{
+			get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); }
+		}
+
+		public override bool keepWaiting
+		{
+			get { return !m_Done; }
+		}
+
+		public void Dispose()
+		{
+			if (!m_Done)
+			{
+				m_Cancel.Cancel();
+			}
+		}
+
+		public static string EscapeURL(string s)
+		{
+			return Uri.EscapeDataString(s ?? "");
+		}
+
+		public static string UnEscapeURL(string s)
+		{
+			return Uri.UnescapeDataString(s ?? "");
+		}
+
+		////
+		//// Request
+		////
+
+		async Task Run(byte[] postData, Dictionary<string, string> headers)
+		{
+			try
+			{
+				HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, m_Url);
+				string contentType = "application/x-www-form-urlencoded";
+				if (headers != null)
+				{
+					foreach (KeyValuePair<string, string> h in headers)
+					{
+						if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+						{
+							contentType = h.Value;
+						}
+						else
+						{
+							req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+						}
+					}
+				}
+				if (postData != null)
+				{
+					req.Content = new ByteArrayContent(postData);
+					req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+				}
+				using (HttpResponseMessage resp = await s_Client.SendAsync(req, m_Cancel.Token))
+				{
+					m_Bytes = await resp.Content.ReadAsByteArrayAsync();
+					Dictionary<string, string> rh = new Dictionary<string, string>();
+					rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
+					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers)
+					{
+						rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+					}
+					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers)
+					{
+						rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+					}
+					m_ResponseHeaders = rh;
+					if (!resp.IsSuccessStatusCode)
+					{
+						m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
+					}
+				}
+			}
+			catch (OperationCanceledException)
+			{
+				m_Error = m_Cancel.IsCancellationRequested ? "Request aborted" : "Request timeout";
+			}
+			catch (Exception e)
+			{
+				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+				if (string.IsNullOrEmpty(m_Error))
+				{
+					m_Error = "Cannot connect to destination host";
+				}
+			}
+			finally
+			{
+				m_Done = true;
+			}
+		}
+	}
+}
