@@ -99,8 +99,11 @@ public static class Commands
 
 		// A control wired to this call that the player can't press stops the click.
 		bool wired = false, pressable = false;
-		foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
+		foreach (GameObject go in EngineHost.SceneObjects())
 		{
+			Button b = go.GetComponent<Button>();
+			if (b == null)
+				continue;
 			for (int i = 0; i < b.onClick.GetPersistentEventCount(); ++i)
 			{
 				if (b.onClick.GetPersistentTarget(i) == instance && b.onClick.GetPersistentMethodName(i) == methodName)

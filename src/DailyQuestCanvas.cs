@@ -63,15 +63,16 @@ public class DailyQuestCanvas : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Issues the quests due since the last check and refreshes the screen and navigation bar.
+	/// Issues the quests due since the last check; when any were issued, saves and refreshes the
+	/// screen and navigation bar.
 	/// </summary>
 	public static void CheckForNewQuests()
 	{
 		if (DailyQuestManager.CheckForNewQuests())
 		{
 			PersistentDataManager.Save();
+			Refresh();
 		}
-		Refresh();
 	}
 
 	/// <summary>
