@@ -663,7 +663,18 @@ public static class LevelPrefabs
 			return new Rect(-Screen.width / 2f, -Screen.height / 2f, Screen.width, Screen.height);
 		}
 		RectTransform rect = parent.GetComponent<RectTransform>();
-		return (rect != null) ? rect.rect : new Rect(0f, 0f, 0f, 0f);
+		if (rect == null)
+		{
+			return new Rect(0f, 0f, 0f, 0f);
+		}
+		Vector2 size = rect.sizeDelta;
+		if (rect.anchorMin != rect.anchorMax)
+		{
+			// Stretched: its own size comes from its parent's.
+			Rect outer = ParentRect(parent);
+			size += new Vector2(outer.width * (rect.anchorMax.x - rect.anchorMin.x), outer.height * (rect.anchorMax.y - rect.anchorMin.y));
+		}
+		return new Rect(-rect.pivot.x * size.x, -rect.pivot.y * size.y, size.x, size.y);
 	}
 
 	/// <summary>

@@ -11,14 +11,19 @@ public class CrystalStore : MonoBehaviour
 	public float m_Crystal;
 	/// <summary>
 	/// True: the size is the object's scale (placed asteroids). False: the size given to
-	/// SetAsteroidSize (random ones).
+	/// SetAsteroidSize (random ones). Setting it counts the crystal anew for that size.
 	/// </summary>
-	public bool m_SetCrystalToObjectSize = true;
+	public bool m_SetCrystalToObjectSize
+	{
+		get { return m_bSetCrystalToObjectSize; }
+		set { m_bSetCrystalToObjectSize = value; UpdateCrystal(); }
+	}
+
+	[SerializeField] protected bool m_bSetCrystalToObjectSize = true;
 
 	protected float m_AsteroidSize = 1f;
 	protected float m_CrystalCoef = 1f;
 	protected float m_CrystalStart;
-	protected bool m_bMiningStarted;
 	protected bool m_bEmpty;
 
 	////
@@ -27,15 +32,6 @@ public class CrystalStore : MonoBehaviour
 	void Awake()
 	{
 		UpdateCrystal();
-	}
-
-	void Start()
-	{
-		// Placed asteroids get their scale after they wake.
-		if (!m_bMiningStarted)
-		{
-			UpdateCrystal();
-		}
 	}
 
 	////
@@ -59,7 +55,7 @@ public class CrystalStore : MonoBehaviour
 
 	public float GetAsteroidSize()
 	{
-		return m_SetCrystalToObjectSize ? transform.localScale.x : m_AsteroidSize;
+		return m_bSetCrystalToObjectSize ? transform.localScale.x : m_AsteroidSize;
 	}
 
 	public float GetCrystalCoef()
@@ -82,7 +78,6 @@ public class CrystalStore : MonoBehaviour
 		{
 			return 0f;
 		}
-		m_bMiningStarted = true;
 		float taken = Mathf.Min(amount, m_Crystal);
 		m_Crystal -= taken;
 		if (m_Crystal <= 0f)
