@@ -27,7 +27,7 @@ public static class Commands
 				case "set": ok = Set(words); break;
 				case "trigger": ok = Trigger(words); break;
 				case "pointer": ok = Pointer(words); break;
-				case "key": ok = words.Length == 2; if (ok) EngineHost.PressButton(words[1]); break;
+				case "key": ok = words.Length >= 2; if (ok) EngineHost.PressButton(string.Join(" ", words, 1, words.Length - 1)); break;
 				case "wait": ok = words.Length == 2; if (ok) EngineHost.Run(ParseFloat(words[1])); break;
 				case "screen": Console.Write(Screen()); ok = true; break;
 				default: Console.WriteLine("Unknown command: " + line); break;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,9 @@ public static class Play
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + GameServerStandIn.Start(0));
 			s_Registered = true;
 		}
+		// A new start of the program: no level chosen yet, the quests read from the new save.
+		typeof(LevelDefinitionManager).GetField("m_CurrentLevel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		DailyQuestManager.ReInit();
 		EngineHost.LoadScene(scene);
 		EngineHost.Frame();
 	}

@@ -50,8 +50,9 @@ public class QuestTests
 		slot.m_Type = DailyQuestType.EMPStunEnemies;
 		slot.m_Progress = GlobalDefines.DAILY_QUEST_TARGET[(int)DailyQuestType.EMPStunEnemies] - 1;
 		DailyQuestManager.NotifyEnemyEMPStunned();
-		DailyQuestManager.NotifyEnemyEMPStunned();
-		Play.Do("click NavigationCanvas.ClickedLevelSelectBtn");
+		// Back from the level: the frontend loads again and level select opens.
+		Reload();
+		Play.Do("click MainMenuCanvas.ClickedCampaignBtn");
 		EngineHost.Run(1f);
 
 		Assert.Contains("QuestSlot1/CollectButton: button", Commands.Screen());
@@ -84,6 +85,21 @@ public class QuestTests
 		Assert.Equal(bucks + 10, data.SpaceBucksGet());
 		Assert.True(TimedRewardManager.IsRewardActive());
 		Assert.True(TimedRewardManager.GetHoursRemaining() > 11.9f);
+	}
+
+	[Fact]
+	public void DroneRunsHalfADayToADayAndAFifthAndItsRewardsFollowTheirWeights()
+	{
+		Play.Start();
+		int[] drawn = new int[GlobalDefines.TIMED_REWARD_WEIGHT.Length];
+		for (int i = 0; i < 400; ++i)
+		{
+			TimedRewardManager.ActivateScoutingDroneReward();
+			drawn[(int)TimedRewardManager.GetTimedRewardType()]++;
+			Assert.InRange(TimedRewardManager.GetHoursRemaining(), 11.9f, 28.8f);
+		}
+		Assert.DoesNotContain(0, drawn);
+		Assert.True(drawn[(int)TimedRewardType.Gems1] > drawn[(int)TimedRewardType.Gems20]);
 	}
 
 	/// <summary>A won level 1 waits for its battle report; the report's back button is pressed once it shows.</summary>
