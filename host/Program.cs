@@ -10,6 +10,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		EngineHost.Development = Array.IndexOf(args, "--development") >= 0;
+		UnityEngine.Random.InitState(Environment.TickCount);
 		GameServerStandIn.Start();
 		Scenes.RegisterAll();
 		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);

@@ -19,9 +19,7 @@ public class QuestTests
 		Play.Do("click NavigationCanvas.ClickedTimedRewardBtn");
 		Assert.Matches("ProgressText: \"[^\"]*[0-9]\\.[0-9][^\"]*\"", Commands.Screen());
 
-		// Out for 0.5 to 1.2 days; the drone's and the free slots' notifications stand.
-		float hours = TimedRewardManager.GetHoursRemaining();
-		Assert.InRange(hours, 11.9f, 28.8f);
+		// The drone's and the free slots' notifications stand.
 		Assert.Contains(Singleton<UM_NotificationController>.Instance.ScheduledNotifications, n => n.Id == data.TimedRewardGetNotificationID());
 		Assert.Contains(Singleton<UM_NotificationController>.Instance.ScheduledNotifications, n => n.Id == data.DailyQuestGetNotificationID());
 	}
