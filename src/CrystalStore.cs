@@ -23,7 +23,6 @@ public class CrystalStore : MonoBehaviour
 
 	protected float m_AsteroidSize = 1f;
 	protected float m_CrystalCoef = 1f;
-	protected float m_CrystalStart;
 	protected bool m_bEmpty;
 
 	////
@@ -56,11 +55,6 @@ public class CrystalStore : MonoBehaviour
 	public float GetAsteroidSize()
 	{
 		return m_bSetCrystalToObjectSize ? transform.localScale.x : m_AsteroidSize;
-	}
-
-	public float GetCrystalCoef()
-	{
-		return (m_CrystalStart > 0f) ? m_Crystal / m_CrystalStart : 0f;
 	}
 
 	public bool IsEmpty()
@@ -98,6 +92,5 @@ public class CrystalStore : MonoBehaviour
 	{
 		float size = GetAsteroidSize();
 		m_Crystal = size * size * size * GlobalDefines.CMP_CRYSTAL_STORE_SCALE_MULTI * m_CrystalCoef;
-		m_CrystalStart = m_Crystal;
 	}
 }

@@ -81,11 +81,6 @@ public class EnemyController : ObjectController
 	////
 	//// External functions
 	////
-	public EnemyType GetEnemyType()
-	{
-		return m_EnemyType;
-	}
-
 	/// <summary>
 	/// Extra health multiplier (endless waves); set before Start.
 	/// </summary>

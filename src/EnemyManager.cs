@@ -160,25 +160,6 @@ public class EnemyManager : MonoBehaviour
 		return m_Instance.m_CampaignWaves.Length;
 	}
 
-	public static int GetNumEnemiesAlive()
-	{
-		int num = 0;
-		if (m_Instance != null)
-		{
-			foreach (List<GameObject> wave in m_Instance.m_Waves)
-			{
-				foreach (GameObject enemy in wave)
-				{
-					if (IsEnemyAlive(enemy))
-					{
-						num++;
-					}
-				}
-			}
-		}
-		return num;
-	}
-
 	////
 	//// Helper functions
 	////

@@ -6,15 +6,11 @@ using UnityEngine;
 /// </summary>
 public class FlareFX : MonoBehaviour
 {
-	protected Color m_Color = Color.white;
-	protected float m_Size = 1f;
-
 	////
 	//// External functions
 	////
 	public void SetColor(Color color)
 	{
-		m_Color = color;
 		Renderer rend = GetComponentInChildren<Renderer>();
 		if (rend)
 		{
@@ -22,19 +18,8 @@ public class FlareFX : MonoBehaviour
 		}
 	}
 
-	public Color GetColor()
-	{
-		return m_Color;
-	}
-
 	public void SetSize(float size)
 	{
-		m_Size = size;
 		transform.localScale = new Vector3(size, size, size);
-	}
-
-	public float GetSize()
-	{
-		return m_Size;
 	}
 }

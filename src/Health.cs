@@ -142,11 +142,6 @@ public class Health : MonoBehaviour
 		return (m_HealthMax > 0f) ? m_Health / m_HealthMax : 0f;
 	}
 
-	public bool IsDead()
-	{
-		return m_bDead;
-	}
-
 	/// <summary>
 	/// No damage is taken for the given number of seconds (the station's gem shield).
 	/// </summary>

@@ -18,7 +18,6 @@ public class ObjectController : MonoBehaviour
 	/// </summary>
 	public GameObject m_SelectionObject;
 
-	protected bool m_bSelected;
 	protected bool m_bKilled;
 	protected float m_EMPTimer;
 	protected GameObject m_EMPStunFX;
@@ -64,16 +63,10 @@ public class ObjectController : MonoBehaviour
 	////
 	public virtual void UserSelect(bool bSelected)
 	{
-		m_bSelected = bSelected;
 		if (m_SelectionObject)
 		{
 			m_SelectionObject.SetActive(bSelected);
 		}
-	}
-
-	public bool IsSelected()
-	{
-		return m_bSelected;
 	}
 
 	/// <summary>

@@ -68,11 +68,6 @@ public class PlayerManager : MonoBehaviour
 		}
 	}
 
-	public static bool HasEnoughCrystal(float amount)
-	{
-		return GetCrystal() >= amount;
-	}
-
 	/// <summary>
 	/// Takes the amount only if there is enough of it; false leaves the crystal unchanged.
 	/// </summary>

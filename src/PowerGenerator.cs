@@ -58,16 +58,6 @@ public class PowerGenerator : MonoBehaviour
 		m_Power = Mathf.Max(GetPower() - power, 0f);
 	}
 
-	public void AddPower(float power)
-	{
-		m_Power = Mathf.Min(GetPower() + power, m_PowerMax);
-	}
-
-	public float GetPowerCoef()
-	{
-		return (m_PowerMax > 0f) ? GetPower() / m_PowerMax : 0f;
-	}
-
 	public float GetPowerGenSpeed()
 	{
 		return m_PowerGenSpeed;

@@ -63,11 +63,6 @@ public class PowerNode : MonoBehaviour
 		return Mathf.Max(m_MaxLinks - m_Links.Count, 0);
 	}
 
-	public int GetNumLinks()
-	{
-		return m_MaxLinks - GetNumSpareLinks();
-	}
-
 	public bool IsLinked(StructureController structure)
 	{
 		return m_Links.Contains(structure);

@@ -39,11 +39,6 @@ public class Refinery : MonoBehaviour
 		return m_MaxCarriers;
 	}
 
-	public int GetNumCarriersOut()
-	{
-		return m_CarriersOut;
-	}
-
 	public bool HasFreeCarrier()
 	{
 		return m_CarriersOut < m_MaxCarriers && (m_Structure == null || m_Structure.IsOperational());

@@ -45,12 +45,6 @@ public class Targeting : MonoBehaviour
 		m_Range = range;
 	}
 
-	public void SetTargetLayers(string[] layers)
-	{
-		m_TargetLayers = layers;
-		m_LayerMask = -1;
-	}
-
 	/// <summary>
 	/// True for an active object that is not dying, not a structure still being placed, and in
 	/// range.

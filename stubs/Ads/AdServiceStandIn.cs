@@ -8,18 +8,6 @@ using UnityEngine;
 /// </summary>
 public static class AdServiceStandIn
 {
-	private static int		m_NumShown = 0;
-
-
-	/// <summary>
-	/// How many ads were shown (for tests).
-	/// </summary>
-	public static int		NumShown
-	{
-		get { return (m_NumShown); }
-	}
-
-
 	public static bool		IsReady(bool bRewarded)
 	{
 		return (true);
@@ -31,7 +19,6 @@ public static class AdServiceStandIn
 	/// </summary>
 	public static void		Show(bool bRewarded, Action<bool> onFinished)
 	{
-		m_NumShown++;
 		Debug.Log("Ad stand-in: " + (bRewarded ? "rewarded" : "interstitial") + " ad watched");
 		if (onFinished != null)
 		{

@@ -20,18 +20,8 @@ public static class GameServerStandIn
 
 	private static HttpListener			m_Listener = null;
 	private static Thread				m_Thread = null;
-	private static int					m_Port = 0;
 	private static List<string>			m_DeviceTokens = new List<string>();
 	private static object				m_Lock = new object();
-
-
-	/// <summary>
-	/// The port it listens on (0 when stopped).
-	/// </summary>
-	public static int					Port
-	{
-		get { return (m_Port); }
-	}
 
 
 	/// <summary>
@@ -77,7 +67,6 @@ public static class GameServerStandIn
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 		m_Listener = listener;
-		m_Port = port;
 		m_Thread = new Thread(() => Serve(listener));
 		m_Thread.IsBackground = true;
 		m_Thread.Start();
@@ -97,7 +86,6 @@ public static class GameServerStandIn
 			m_Thread.Join(1000);
 			m_Thread = null;
 		}
-		m_Port = 0;
 	}
 
 

@@ -11,9 +11,7 @@ using UnityEngine;
 public enum UM_ConnectionState
 {
 	UNDEFINED,
-	CONNECTING,
-	CONNECTED,
-	DISCONNECTED
+	CONNECTED
 }
 
 
@@ -22,7 +20,6 @@ public enum UM_ConnectionState
 /// </summary>
 public class UM_PlayerTemplate
 {
-	public string		PlayerId;
 	public string		Name;
 }
 
@@ -67,16 +64,8 @@ public class UM_GameServiceManager
 		}
 		m_Player = new UM_PlayerTemplate();
 		m_Player.Name = name;
-		m_Player.PlayerId = "local:" + name;
 		m_State = UM_ConnectionState.CONNECTED;
 		Debug.Log("Game services stand-in: signed in as " + name);
-	}
-
-
-	public void			Disconnect()
-	{
-		m_Player = null;
-		m_State = UM_ConnectionState.DISCONNECTED;
 	}
 
 

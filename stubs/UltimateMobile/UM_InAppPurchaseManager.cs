@@ -94,7 +94,6 @@ public class UM_InAppPurchaseManager
 		Debug.Log("Billing stand-in: connected, " + m_Products.Count + " products");
 		UM_BillingConnectionResult result = new UM_BillingConnectionResult();
 		result.isSuccess = true;
-		result.message = "Connected";
 		if (OnServiceConnected != null)
 		{
 			OnServiceConnected(result);

@@ -21,8 +21,6 @@ public class UM_PushRegistrationResult
 public class UM_LocalNotificationTemplate
 {
 	public int			Id;
-	public string		Title;
-	public string		Message;
 	public DateTime		FireDate;
 }
 
@@ -51,8 +49,6 @@ public class UM_NotificationController
 	{
 		UM_LocalNotificationTemplate notification = new UM_LocalNotificationTemplate();
 		notification.Id = m_NextId++;
-		notification.Title = title;
-		notification.Message = message;
 		notification.FireDate = DateTime.Now.AddSeconds(seconds);
 		m_Scheduled.Add(notification);
 		Debug.Log("Notification stand-in: #" + notification.Id + " \"" + title + "\" in " + seconds + "s");

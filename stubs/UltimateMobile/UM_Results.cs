@@ -16,7 +16,6 @@ public class UM_BaseResult
 public class UM_BillingConnectionResult
 {
 	public bool			isSuccess;
-	public string		message;
 }
 
 

@@ -9,49 +9,34 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Loop = 2
 	}
 
-	/// <summary>An animation clip: a name, a length in seconds and a wrap mode.</summary>
+	/// <summary>An animation clip: a name and a length in seconds.</summary>
 	public class AnimationClip : Object
 	{
 		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 60f;
-		public WrapMode wrapMode { get; set; } = WrapMode.Default;
-		public bool legacy { get; set; } = true;
 	}
 
 	/// <summary>The playback state of one clip in an Animation: its time runs with game time while enabled.</summary>
 	public class AnimationState : TrackedReference
 	{
-		private Animation m_Owner;
 		private AnimationClip m_Clip;
-		private string m_Name;
 		private float m_Time = 0f;
 		private float m_Stamp = 0f;
 		private bool m_Enabled = false;
 
-		internal AnimationState(Animation owner, AnimationClip clip, string name)
+		internal AnimationState(AnimationClip clip)
 		{
-			m_Owner = owner;
 			m_Clip = clip;
-			m_Name = name;
-			wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode;
 		}
 
-		public AnimationClip clip { get { return m_Clip; } }
-		public string name { get { return m_Name; } set { m_Name = value; } }
 		public float length { get { return m_Clip.length; } }
-		public float speed { get; set; } = 1f;
-		public float weight { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
+		public float speed { get; } = 1f;
+		public WrapMode wrapMode { get; }
 
 		public bool enabled
 		{
@@ -82,7 +67,6 @@ namespace UnityEngine
 			get
 			{
 				if (!m_Enabled) return false;
-				if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever) return true;
 				return time < length;
 			}
 		}
@@ -91,7 +75,6 @@ namespace UnityEngine
 	/// <summary>Unity's base of AnimationState.</summary>
 	public class TrackedReference
 	{
-		public static implicit operator bool(TrackedReference exists) { return exists != null; }
 	}
 
 	/// <summary>The legacy animation component: clips by name, each with its AnimationState.</summary>
@@ -101,25 +84,8 @@ namespace UnityEngine
 		private List<string> m_ClipNames = new List<string>();
 		private AnimationClip m_Clip;
 		private Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-		private int m_SampleCount = 0;
 
 		public bool playAutomatically { get; set; } = true;
-		public WrapMode wrapMode { get; set; } = WrapMode.Default;
-		public bool animatePhysics { get; set; }
-
-		/// <summary>The default clip, which Play() plays.</summary>
-		public AnimationClip clip
-		{
-			get { return m_Clip; }
-			set
-			{
-				m_Clip = value;
-				if (value != null && GetClip(value.name) == null) AddClip(value, value.name);
-			}
-		}
-
-		/// <summary>How many times Sample has run.</summary>
-		public int sampleCount { get { return m_SampleCount; } }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -136,20 +102,6 @@ namespace UnityEngine
 			}
 			if (m_Clip == null) m_Clip = clip;
 		}
-		public void RemoveClip(string clipName)
-		{
-			int index = m_ClipNames.IndexOf(clipName);
-			if (index < 0) return;
-			m_Clips.RemoveAt(index);
-			m_ClipNames.RemoveAt(index);
-			m_States.Remove(clipName);
-		}
-		public int GetClipCount() { return m_Clips.Count; }
-		public AnimationClip GetClip(string name)
-		{
-			int index = m_ClipNames.IndexOf(name);
-			return index >= 0 ? m_Clips[index] : null;
-		}
 
 		/// <summary>The state of the clip of that name, or null.</summary>
 		public AnimationState this[string name]
@@ -161,7 +113,7 @@ namespace UnityEngine
 				AnimationState state;
 				if (!m_States.TryGetValue(name, out state))
 				{
-					state = new AnimationState(this, m_Clips[index], name);
+					state = new AnimationState(m_Clips[index]);
 					m_States[name] = state;
 				}
 				return state;
@@ -176,22 +128,6 @@ namespace UnityEngine
 		}
 
 		//////////////////////////////////////////////////////////////////////////
-		public bool isPlaying
-		{
-			get
-			{
-				for (int i = 0; i < m_ClipNames.Count; i++)
-				{
-					if (this[m_ClipNames[i]].playing) return true;
-				}
-				return false;
-			}
-		}
-		public bool IsPlaying(string name)
-		{
-			AnimationState state = this[name];
-			return state != null && state.playing;
-		}
 
 		/// <summary>Plays the default clip from its start (false when there is none).</summary>
 		public bool Play()
@@ -214,96 +150,15 @@ namespace UnityEngine
 			target.enabled = true;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public void Stop()
-		{
-			for (int i = 0; i < m_ClipNames.Count; i++) Stop(m_ClipNames[i]);
-		}
-		public void Stop(string name)
-		{
-			AnimationState state = this[name];
-			if (state == null) return;
-			state.enabled = false;
-			state.time = 0f;
-		}
-		public void Rewind()
-		{
-			for (int i = 0; i < m_ClipNames.Count; i++) this[m_ClipNames[i]].time = 0f;
-		}
-		public void Rewind(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null) state.time = 0f;
-		}
 
 		/// <summary>Applies the states at their current times (nothing to move here).</summary>
-		public void Sample() { m_SampleCount++; }
+		public void Sample() { }
 	}
 
 	//////////////////////////////////////////////////////////////////////////
-	/// <summary>The Mecanim animator: keeps the last state played and the parameters set.</summary>
+	/// <summary>The Mecanim animator: nothing reads its state back, so Play only takes the call.</summary>
 	public class Animator : Behaviour
 	{
-		private string m_CurrentState = "";
-		private int m_CurrentStateHash = 0;
-		private float m_StateTime = 0f;
-		private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		private Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-		private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-		private HashSet<string> m_Triggers = new HashSet<string>();
-
-		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
-
-		/// <summary>The name of the state last played ("" before any).</summary>
-		public string currentStateName { get { return m_CurrentState; } }
-		/// <summary>The hash of the state last played (Animator.StringToHash of its name).</summary>
-		public int currentStateHash { get { return m_CurrentStateHash; } }
-		/// <summary>The normalized time the last Play started the state at.</summary>
-		public float currentStateStartTime { get { return m_StateTime; } }
-
-		public static int StringToHash(string name) { return Shader.PropertyToID("anim:" + name); }
-
-		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
-			m_CurrentState = stateName;
-			m_CurrentStateHash = StringToHash(stateName);
-			m_StateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-		}
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
-		{
-			m_CurrentState = "";
-			m_CurrentStateHash = stateNameHash;
-			m_StateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-		}
-		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-
-		public void SetTrigger(string name) { m_Triggers.Add(name); }
-		public void ResetTrigger(string name) { m_Triggers.Remove(name); }
-		/// <summary>Whether the trigger is set and not yet reset.</summary>
-		public bool IsTriggerSet(string name) { return m_Triggers.Contains(name); }
-
-		public void SetBool(string name, bool value) { m_Bools[name] = value; }
-		public bool GetBool(string name)
-		{
-			bool b;
-			return m_Bools.TryGetValue(name, out b) && b;
-		}
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public float GetFloat(string name)
-		{
-			float f;
-			return m_Floats.TryGetValue(name, out f) ? f : 0f;
-		}
-		public void SetInteger(string name, int value) { m_Ints[name] = value; }
-		public int GetInteger(string name)
-		{
-			int i;
-			return m_Ints.TryGetValue(name, out i) ? i : 0;
-		}
+		public void Play(string stateName) { }
 	}
 }

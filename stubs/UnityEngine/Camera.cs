@@ -4,16 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>What a camera clears its view to.</summary>
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	/// <summary>
 	/// A camera: real projective maths from its transform (it looks along its forward, +z unrotated),
 	/// so screen, viewport and world points convert both ways. Nothing is drawn.
@@ -21,17 +11,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		private float m_FieldOfView = 60f;
-		private bool m_Orthographic = false;
-		private float m_OrthographicSize = 5f;
 		private float m_NearClipPlane = 0.3f;
 		private float m_FarClipPlane = 1000f;
 		private float m_Depth = 0f;
-		private int m_CullingMask = -1;
-		private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 		private RenderTexture m_TargetTexture;
-		private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-		private Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		private float m_Aspect = -1f;
 
 		//////////////////////////////////////////////////////////////////////////
 		/// <summary>The first enabled camera tagged "MainCamera" on an active object, else the first enabled camera, else null.</summary>
@@ -62,21 +45,13 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
-		public static Camera current { get { return main; } }
 
 		//////////////////////////////////////////////////////////////////////////
 		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
 		public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
 		public float depth { get { return m_Depth; } set { m_Depth = value; } }
-		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
-		public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
-		public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
 
 		/// <summary>The pixel rectangle the camera renders into (of its target texture, else of the screen).</summary>
 		public Rect pixelRect
@@ -85,34 +60,23 @@ namespace UnityEngine
 			{
 				float w = m_TargetTexture != null ? m_TargetTexture.width : Screen.width;
 				float h = m_TargetTexture != null ? m_TargetTexture.height : Screen.height;
-				return new Rect(m_Rect.x * w, m_Rect.y * h, m_Rect.width * w, m_Rect.height * h);
-			}
-			set
-			{
-				float w = m_TargetTexture != null ? m_TargetTexture.width : Screen.width;
-				float h = m_TargetTexture != null ? m_TargetTexture.height : Screen.height;
-				m_Rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
+				return new Rect(0f, 0f, w, h);
 			}
 		}
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect
 		{
 			get
 			{
-				if (m_Aspect > 0f) return m_Aspect;
 				Rect r = pixelRect;
 				return r.height > 0f ? r.width / r.height : 1f;
 			}
-			set { m_Aspect = value; }
 		}
-		public void ResetAspect() { m_Aspect = -1f; }
 
 		//////////////////////////////////////////////////////////////////////////
-		/// <summary>Half the view's height and width at distance 1 (perspective) or in world units (orthographic).</summary>
+		/// <summary>Half the view's height and width at distance 1.</summary>
 		private void HalfExtents(out float halfW, out float halfH)
 		{
-			halfH = m_Orthographic ? m_OrthographicSize : (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+			halfH = (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
 			halfW = halfH * aspect;
 		}
 
@@ -122,7 +86,6 @@ namespace UnityEngine
 			float halfW, halfH;
 			HalfExtents(out halfW, out halfH);
 			float nx = v.x * 2f - 1f, ny = v.y * 2f - 1f;
-			if (m_Orthographic) return new Vector3(nx * halfW, ny * halfH, v.z);
 			return new Vector3(nx * halfW * v.z, ny * halfH * v.z, v.z);
 		}
 
@@ -131,19 +94,10 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			float halfW, halfH;
 			HalfExtents(out halfW, out halfH);
-			float nx, ny;
-			if (m_Orthographic)
-			{
-				nx = local.x / halfW;
-				ny = local.y / halfH;
-			}
-			else
-			{
-				float z = local.z;
-				if (Math.Abs(z) < 1E-7f) z = z < 0f ? -1E-7f : 1E-7f;
-				nx = local.x / (z * halfW);
-				ny = local.y / (z * halfH);
-			}
+			float z = local.z;
+			if (Math.Abs(z) < 1E-7f) z = z < 0f ? -1E-7f : 1E-7f;
+			float nx = local.x / (z * halfW);
+			float ny = local.y / (z * halfH);
 			return new Vector3((nx + 1f) * 0.5f, (ny + 1f) * 0.5f, local.z);
 		}
 
@@ -155,11 +109,6 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			return ViewportToScreenPoint(WorldToViewportPoint(position));
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 position)
@@ -186,7 +135,5 @@ namespace UnityEngine
 		{
 			return ViewportPointToRay(ScreenToViewportPoint(position));
 		}
-
-		public void Render() { }
 	}
 }

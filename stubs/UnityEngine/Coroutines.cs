@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal string m_MethodName;
 		internal bool m_Done = false;
 		internal object m_Current;
 		internal int m_YieldFrame;
@@ -41,11 +40,6 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Waits until the next FixedUpdate (the next frame here).</summary>
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	/// <summary>A yield value that waits while keepWaiting is true.</summary>
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -63,54 +57,6 @@ namespace UnityEngine
 
 		public void Reset()
 		{
-		}
-	}
-
-	/// <summary>Waits that many unscaled seconds.</summary>
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		double m_Until;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			m_Until = Time.s_RealTime + time;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return Time.s_RealTime < m_Until; }
-		}
-	}
-
-	/// <summary>Waits until the predicate is true.</summary>
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return !m_Predicate(); }
-		}
-	}
-
-	/// <summary>Waits while the predicate is true.</summary>
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return m_Predicate(); }
 		}
 	}
 
@@ -132,21 +78,10 @@ namespace UnityEngine
 			get { return m_Progress; }
 		}
 
-		public bool allowSceneActivation { get; set; } = true;
-
-		public int priority { get; set; }
-
-		/// <summary>Called when the operation finishes.</summary>
-		public event Action<AsyncOperation> completed;
-
 		internal void Finish()
 		{
 			m_IsDone = true;
 			m_Progress = 1f;
-			if (completed != null)
-			{
-				completed(this);
-			}
 		}
 	}
 }

@@ -35,44 +35,14 @@ namespace UnityEngine
 			Write("", Text(message));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Write("", Text(message));
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write("", string.Format(format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("Warning: ", Text(message));
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			Write("Warning: ", Text(message));
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			Write("Warning: ", string.Format(format, args));
-		}
-
 		public static void LogError(object message)
 		{
 			Write("Error: ", Text(message));
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			Write("Error: ", Text(message));
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			Write("Error: ", string.Format(format, args));
 		}
 
 		/// <summary>One line: the exception's type, message and the top of its stack.</summary>
@@ -94,50 +64,6 @@ namespace UnityEngine
 		public static void LogException(Exception exception, Object context)
 		{
 			LogException(exception);
-		}
-
-		////
-		//// Assert
-		////
-
-		public static void Assert(bool condition)
-		{
-			if (!condition)
-			{
-				Write("Error: ", "Assertion failed");
-			}
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition)
-			{
-				Write("Error: ", "Assertion failed: " + Text(message));
-			}
-		}
-
-		////
-		//// Drawing (nothing is drawn)
-		////
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f)
-		{
-		}
-
-		public static void Break()
-		{
 		}
 	}
 }

@@ -95,18 +95,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Makes Resources.Load(path) return this asset (a prefab, material ...) instead of a blank placeholder.</summary>
-		public static void SetResource(string path, Object asset)
-		{
-			Resources.s_Registered[path] = asset;
-		}
-
-		/// <summary>True when the object is held outside the scene (prefab).</summary>
-		public static bool IsPrefab(GameObject go)
-		{
-			return go != null && go.m_IsPrefab;
-		}
-
 		/// <summary>Name of the scene loaded last.</summary>
 		public static string ActiveSceneName
 		{
@@ -216,12 +204,6 @@ namespace UnityEngine
 			return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>The player was paused or resumed (the app went to the background): OnApplicationPause(bool) to the scripts.</summary>
-		public static void ApplicationPause(bool paused)
-		{
-			Engine.Broadcast("OnApplicationPause", paused);
-		}
-
 		////
 		//// Input
 		////
@@ -238,16 +220,10 @@ namespace UnityEngine
 			Input.SetMouseButton(button, down);
 		}
 
-		/// <summary>Presses and releases a named input button; GetButtonDown/GetButtonUp are true during the next frame.</summary>
+		/// <summary>Presses and releases a named input button; GetButtonUp is true during the next frame.</summary>
 		public static void PressButton(string name)
 		{
 			Input.s_PendingButtons.Add(name);
-		}
-
-		/// <summary>Sets an input axis (Input.GetAxis), until set again.</summary>
-		public static void SetAxis(string name, float value)
-		{
-			Input.s_Axes[name] = value;
 		}
 
 		////

@@ -23,7 +23,6 @@ namespace UnityEngine
 			public MonoBehaviour m_Owner;
 			public string m_Method;
 			public double m_Time;
-			public float m_Repeat;
 			public bool m_Cancelled;
 		}
 
@@ -227,7 +226,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				StopCoroutines(mb, null, null);
+				StopCoroutines(mb, null);
 				if (mb.m_EnableCalled)
 				{
 					mb.m_EnableCalled = false;
@@ -266,8 +265,8 @@ namespace UnityEngine
 		//// Messages
 		////
 
-		/// <summary>The message method of that name and parameter count, any access level, declared anywhere below MonoBehaviour.</summary>
-		internal static MethodInfo FindMethod(Type type, string name, int paramCount)
+		/// <summary>The parameterless message method of that name, any access level, declared anywhere below MonoBehaviour.</summary>
+		internal static MethodInfo FindMethod(Type type, string name)
 		{
 			Dictionary<string, MethodInfo> methods;
 			if (!s_Methods.TryGetValue(type, out methods))
@@ -275,9 +274,8 @@ namespace UnityEngine
 				methods = new Dictionary<string, MethodInfo>();
 				s_Methods[type] = methods;
 			}
-			string key = name + "/" + paramCount;
 			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
+			if (methods.TryGetValue(name, out found))
 			{
 				return found;
 			}
@@ -285,7 +283,7 @@ namespace UnityEngine
 			{
 				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (mi.Name == name && mi.GetParameters().Length == paramCount && !mi.IsGenericMethodDefinition)
+					if (mi.Name == name && mi.GetParameters().Length == 0 && !mi.IsGenericMethodDefinition)
 					{
 						found = mi;
 						break;
@@ -296,22 +294,21 @@ namespace UnityEngine
 					break;
 				}
 			}
-			methods[key] = found;
+			methods[name] = found;
 			return found;
 		}
 
 		/// <summary>Calls a message method if the behaviour has it; an exception is logged and the loop goes on.</summary>
-		internal static object Call(MonoBehaviour mb, string name, params object[] args)
+		internal static object Call(MonoBehaviour mb, string name)
 		{
-			int count = args == null ? 0 : args.Length;
-			MethodInfo mi = FindMethod(mb.GetType(), name, count);
+			MethodInfo mi = FindMethod(mb.GetType(), name);
 			if (mi == null)
 			{
 				return null;
 			}
 			try
 			{
-				return mi.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, count == 0 ? null : args, null);
+				return mi.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 			catch (Exception e)
 			{
@@ -321,13 +318,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a message to every live behaviour on active scene objects.</summary>
-		internal static void Broadcast(string name, params object[] args)
+		internal static void Broadcast(string name)
 		{
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
 				if (!mb.m_Destroyed && mb.m_Awoken && mb.m_GameObject.activeInHierarchy)
 				{
-					Call(mb, name, args);
+					Call(mb, name);
 				}
 			}
 		}
@@ -357,7 +354,7 @@ namespace UnityEngine
 					IEnumerator routine = Call(mb, "Start") as IEnumerator;
 					if (routine != null && mb.m_GameObject.activeInHierarchy)
 					{
-						StartCoroutine(mb, routine, "Start");
+						StartCoroutine(mb, routine);
 					}
 				}
 			}
@@ -408,12 +405,11 @@ namespace UnityEngine
 		//// Coroutines
 		////
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine c = new Coroutine();
 			c.m_Owner = owner;
 			c.m_Routine = routine;
-			c.m_MethodName = methodName;
 			s_Coroutines.Add(c);
 			Step(c);
 			return c;
@@ -445,7 +441,7 @@ namespace UnityEngine
 			}
 			else if (y is IEnumerator && !(y is CustomYieldInstruction))
 			{
-				y = StartCoroutine(c.m_Owner, (IEnumerator)y, null);
+				y = StartCoroutine(c.m_Owner, (IEnumerator)y);
 			}
 			c.m_Current = y;
 		}
@@ -522,12 +518,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Stops the owner's coroutines (all, or those of one routine or method name).</summary>
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, string methodName)
+		/// <summary>Stops the owner's coroutines (all, or those of one routine).</summary>
+		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
 		{
 			foreach (Coroutine c in s_Coroutines)
 			{
-				if (ReferenceEquals(c.m_Owner, owner) && (routine == null || ReferenceEquals(c.m_Routine, routine)) && (methodName == null || c.m_MethodName == methodName))
+				if (ReferenceEquals(c.m_Owner, owner) && (routine == null || ReferenceEquals(c.m_Routine, routine)))
 				{
 					c.m_Done = true;
 				}
@@ -538,37 +534,13 @@ namespace UnityEngine
 		//// Invoke
 		////
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			InvokeEntry e = new InvokeEntry();
 			e.m_Owner = owner;
 			e.m_Method = method;
 			e.m_Time = Time.s_Time + Math.Max(0f, time);
-			e.m_Repeat = repeat;
 			s_Invokes.Add(e);
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			foreach (InvokeEntry e in s_Invokes)
-			{
-				if (ReferenceEquals(e.m_Owner, owner) && (method == null || e.m_Method == method))
-				{
-					e.m_Cancelled = true;
-				}
-			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			foreach (InvokeEntry e in s_Invokes)
-			{
-				if (!e.m_Cancelled && ReferenceEquals(e.m_Owner, owner) && (method == null || e.m_Method == method))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		static void RunInvokes()
@@ -588,21 +560,14 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				MethodInfo mi = FindMethod(e.m_Owner.GetType(), e.m_Method, 0);
+				MethodInfo mi = FindMethod(e.m_Owner.GetType(), e.m_Method);
 				if (mi == null)
 				{
 					Debug.LogError("Trying to Invoke method: " + e.m_Owner.GetType().Name + "." + e.m_Method + " couldn't be called.");
 					e.m_Cancelled = true;
 					continue;
 				}
-				if (e.m_Repeat > 0f)
-				{
-					e.m_Time += e.m_Repeat;
-				}
-				else
-				{
-					e.m_Cancelled = true;
-				}
+				e.m_Cancelled = true;
 				Call(e.m_Owner, e.m_Method);
 			}
 		}
@@ -660,7 +625,7 @@ namespace UnityEngine
 
 		static void DisableAndDestroyMessages(MonoBehaviour mb)
 		{
-			StopCoroutines(mb, null, null);
+			StopCoroutines(mb, null);
 			if (mb.m_EnableCalled)
 			{
 				mb.m_EnableCalled = false;
@@ -755,11 +720,6 @@ namespace UnityEngine
 			{
 				if (Time.frameCount <= op.m_RequestFrame)
 				{
-					continue;
-				}
-				if (!op.allowSceneActivation)
-				{
-					op.m_Progress = 0.9f;
 					continue;
 				}
 				s_AsyncLoads.Remove(op);

@@ -106,11 +106,6 @@ namespace UnityEngine
 			set { m_Layer = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_Tag == tag;
-		}
-
 		/// <summary>Activates or deactivates the object: Awake (first time), OnEnable or OnDisable down the hierarchy.</summary>
 		public void SetActive(bool value)
 		{
@@ -158,12 +153,9 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null)
 				{
-					if (t != null && GetComponent(t) == null)
-					{
-						AddComponent(t);
-					}
+					AddComponent(req.m_Type0);
 				}
 			}
 			Component comp = (Component)Activator.CreateInstance(componentType, true);
@@ -197,18 +189,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (c.GetType().Name == type && !c.m_Destroyed)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> result = new List<T>();
@@ -217,19 +197,6 @@ namespace UnityEngine
 				if (c is T && !c.m_Destroyed)
 				{
 					result.Add((T)(object)c);
-				}
-			}
-			return result.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> result = new List<Component>();
-			foreach (Component c in m_Components)
-			{
-				if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-				{
-					result.Add(c);
 				}
 			}
 			return result.ToArray();
@@ -269,13 +236,6 @@ namespace UnityEngine
 				result[i] = (T)(object)found[i];
 			}
 			return result;
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> found = new List<Component>();
-			CollectInChildren(type, includeInactive, found, false);
-			return found.ToArray();
 		}
 
 		bool CollectInChildren(Type type, bool includeInactive, List<Component> found, bool firstOnly)
@@ -319,19 +279,6 @@ namespace UnityEngine
 				}
 			}
 			return default(T);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> result = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (includeInactive || t.m_GameObject.activeInHierarchy)
-				{
-					result.AddRange(t.m_GameObject.GetComponents<T>());
-				}
-			}
-			return result.ToArray();
 		}
 
 		////
@@ -384,17 +331,6 @@ namespace UnityEngine
 				}
 			}
 			return result.ToArray();
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: the pointer, mouse buttons, named buttons and axes the host sets.
+// Stand-in for UnityEngine.Input: the pointer, mouse buttons and named buttons the host sets.
 using System;
 using System.Collections.Generic;
 
@@ -6,22 +6,14 @@ namespace UnityEngine
 {
 	public enum TouchPhase
 	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		Began = 0
 	}
 
 	/// <summary>One finger on the screen (the desktop player has none).</summary>
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get; }
+		public TouchPhase phase { get; }
 	}
 
 	/// <summary>
@@ -31,7 +23,6 @@ namespace UnityEngine
 	{
 		internal static Vector3 s_MousePosition = new Vector3(0f, 0f, 0f);
 		internal static HashSet<string> s_PendingButtons = new HashSet<string>();
-		internal static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
 		static HashSet<string> s_FrameButtons = new HashSet<string>();
 		static bool[] s_Mouse = new bool[3];
@@ -39,7 +30,6 @@ namespace UnityEngine
 		static bool[] s_PendingUp = new bool[3];
 		static bool[] s_Down = new bool[3];
 		static bool[] s_Up = new bool[3];
-		static Touch[] s_NoTouches = new Touch[0];
 
 		////
 		//// Pointer
@@ -48,11 +38,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition
 		{
 			get { return s_MousePosition; }
-		}
-
-		public static bool mousePresent
-		{
-			get { return true; }
 		}
 
 		public static bool GetMouseButton(int button)
@@ -74,40 +59,15 @@ namespace UnityEngine
 		//// Buttons and axes
 		////
 
-		public static bool GetButton(string buttonName)
-		{
-			return s_FrameButtons.Contains(buttonName);
-		}
-
-		public static bool GetButtonDown(string buttonName)
-		{
-			return s_FrameButtons.Contains(buttonName);
-		}
-
 		public static bool GetButtonUp(string buttonName)
 		{
 			return s_FrameButtons.Contains(buttonName);
 		}
 
+		/// <summary>No axis moves here (the host sets none).</summary>
 		public static float GetAxis(string axisName)
 		{
-			float v;
-			return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
-		}
-
-		public static float GetAxisRaw(string axisName)
-		{
-			return GetAxis(axisName);
-		}
-
-		public static bool anyKey
-		{
-			get { return s_FrameButtons.Count > 0 || s_Mouse[0] || s_Mouse[1] || s_Mouse[2]; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_FrameButtons.Count > 0 || s_Down[0] || s_Down[1] || s_Down[2]; }
+			return 0f;
 		}
 
 		////
@@ -118,18 +78,6 @@ namespace UnityEngine
 		{
 			get { return 0; }
 		}
-
-		public static Touch[] touches
-		{
-			get { return s_NoTouches; }
-		}
-
-		public static bool touchSupported
-		{
-			get { return false; }
-		}
-
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static Touch GetTouch(int index)
 		{
@@ -175,7 +123,6 @@ namespace UnityEngine
 			s_MousePosition = new Vector3(0f, 0f, 0f);
 			s_PendingButtons.Clear();
 			s_FrameButtons.Clear();
-			s_Axes.Clear();
 			for (int i = 0; i < 3; i++)
 			{
 				s_Mouse[i] = false;

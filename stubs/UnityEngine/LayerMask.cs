@@ -29,12 +29,6 @@ namespace UnityEngine
 
 		[SerializeField] int m_Mask;
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
 		public static implicit operator int(LayerMask mask)
 		{
 			return mask.m_Mask;
@@ -58,11 +52,6 @@ namespace UnityEngine
 				}
 			}
 			return -1;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < 32 && s_Names[layer] != null ? s_Names[layer] : "";
 		}
 
 		public static int GetMask(params string[] layerNames)

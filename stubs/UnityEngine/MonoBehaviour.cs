@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour: the game's scripts; coroutines and Invoke timers.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -27,34 +26,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			return Engine.StartCoroutine(this, routine, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo mi = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (mi == null && value == null)
-			{
-				mi = Engine.FindMethod(GetType(), methodName, 1);
-			}
-			if (mi == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
-			IEnumerator routine = mi.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null) as IEnumerator;
-			Coroutine c = StartCoroutine(routine);
-			if (c != null)
-			{
-				c.m_MethodName = methodName;
-			}
-			return c;
+			return Engine.StartCoroutine(this, routine);
 		}
 
 		public void StopCoroutine(Coroutine routine)
@@ -67,17 +39,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine)
 		{
-			Engine.StopCoroutines(this, routine, null);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			Engine.StopCoroutines(this, null, methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, null, null);
+			Engine.StopCoroutines(this, routine);
 		}
 
 		////
@@ -87,41 +49,7 @@ namespace UnityEngine
 		/// <summary>Calls the named method (private ones too) after time scaled seconds.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
-		////
-		//// Misc
-		////
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
+			Engine.AddInvoke(this, methodName, time);
 		}
 	}
 }

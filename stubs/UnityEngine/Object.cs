@@ -30,13 +30,6 @@ namespace UnityEngine
 			set { m_Name = value; }
 		}
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID()
-		{
-			return m_InstanceID;
-		}
-
 		public override string ToString()
 		{
 			return (m_Destroyed ? "null" : name) + " (" + GetType().FullName + ")";
@@ -101,21 +94,6 @@ namespace UnityEngine
 			return EngineClone.Instantiate(original, null, false, true, position, rotation);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return EngineClone.Instantiate(original, parent, true, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return EngineClone.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return EngineClone.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Instantiate((Object)original);
@@ -124,21 +102,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent, worldPositionStays);
 		}
 
 		/// <summary>Copy of a plain (non-GameObject) object, used by Instantiate for assets.</summary>
@@ -168,21 +131,6 @@ namespace UnityEngine
 				return;
 			}
 			Engine.QueueDestroy(obj, t);
-		}
-
-		/// <summary>Destroys the object now.</summary>
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj))
-			{
-				return;
-			}
-			Engine.DestroyNow(obj);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
 		}
 
 		/// <summary>Keeps the object's root across scene loads.</summary>
@@ -224,26 +172,5 @@ namespace UnityEngine
 			List<Object> found = Engine.FindObjects(typeof(T));
 			return found.Count > 0 ? (T)found[0] : null;
 		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			List<Object> found = Engine.FindObjects(type);
-			return found.Count > 0 ? found[0] : null;
-		}
-	}
-
-	/// <summary>Unity's hide flags (kept, not used).</summary>
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
 	}
 }

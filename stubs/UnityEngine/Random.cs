@@ -82,59 +82,5 @@ namespace UnityEngine
 			}
 			return (int)(min - (long)(Next() % (uint)((long)min - max)));
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					float x = Range(-1f, 1f);
-					float y = Range(-1f, 1f);
-					if (x * x + y * y <= 1f)
-					{
-						return new Vector2(x, y);
-					}
-				}
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					float x = Range(-1f, 1f);
-					float y = Range(-1f, 1f);
-					float z = Range(-1f, 1f);
-					if (x * x + y * y + z * z <= 1f)
-					{
-						return new Vector3(x, y, z);
-					}
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					float m = v.magnitude;
-					if (m > 0.0001f)
-					{
-						return v / m;
-					}
-				}
-			}
-		}
-
-		public static Quaternion rotation
-		{
-			get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
-		}
 	}
 }

@@ -33,16 +33,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 anchoredPosition3D
-		{
-			get { return new Vector3(m_AnchoredPosition.x, m_AnchoredPosition.y, m_LocalPosition.z); }
-			set
-			{
-				anchoredPosition = new Vector2(value.x, value.y);
-				m_LocalPosition = new Vector3(m_LocalPosition.x, m_LocalPosition.y, value.z);
-			}
-		}
-
 		public Vector2 sizeDelta
 		{
 			get { return m_SizeDelta; }
@@ -111,25 +101,6 @@ namespace UnityEngine
 				}
 				return new Rect(-m_Pivot.x * w, -m_Pivot.y * h, w, h);
 			}
-		}
-
-		/// <summary>The four corners of rect in world space (bottom-left, top-left, top-right, bottom-right).</summary>
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			Rect r = rect;
-			fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-			fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-			fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-			fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
-		}
-
-		public void GetLocalCorners(Vector3[] fourCornersArray)
-		{
-			Rect r = rect;
-			fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-			fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-			fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-			fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
 		}
 
 		////

@@ -4,9 +4,9 @@ using System;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Screen/UI conversions. Under a screen-space canvas a RectTransform's world position is its
+	/// Screen/UI conversions. Under a (screen-space) canvas a RectTransform's world position is its
 	/// screen position in pixels (the root canvas covers the screen), so the camera only matters for
-	/// world points and world-space canvases.
+	/// world points.
 	/// </summary>
 	public static class RectTransformUtility
 	{
@@ -30,20 +30,6 @@ namespace UnityEngine
 				return false;
 			}
 			Canvas.ForceUpdateCanvases();
-			if (IsWorldSpace(rect) && cam != null)
-			{
-				// a world-space rect: intersect the camera ray with the rect's plane
-				Ray ray = cam.ScreenPointToRay(screenPoint);
-				Plane plane = new Plane(rect.rotation * Vector3.back, rect.position);
-				float enter;
-				if (!plane.Raycast(ray, out enter))
-				{
-					return false;
-				}
-				Vector3 local = rect.InverseTransformPoint(ray.GetPoint(enter));
-				localPoint = new Vector2(local.x, local.y);
-				return true;
-			}
 			Vector3 pos = rect.position;
 			Vector3 scale = rect.lossyScale;
 			localPoint = new Vector2((screenPoint.x - pos.x) / NonZero(scale.x), (screenPoint.y - pos.y) / NonZero(scale.y));
@@ -59,17 +45,6 @@ namespace UnityEngine
 				return false;
 			}
 			return rect.rect.Contains(local);
-		}
-
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-		{
-			return RectangleContainsScreenPoint(rect, screenPoint, null);
-		}
-
-		static bool IsWorldSpace(RectTransform rect)
-		{
-			Canvas canvas = rect.GetComponentInParent<Canvas>();
-			return canvas != null && canvas.rootCanvas.renderMode == RenderMode.WorldSpace;
 		}
 
 		static float NonZero(float f)

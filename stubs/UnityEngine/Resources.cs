@@ -39,11 +39,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes
-		{
-			get { return m_Bytes; }
-		}
-
 		public override string ToString()
 		{
 			return text;
@@ -58,7 +53,6 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".txt", ".json", ".xml", ".csv", ".bytes", ".html", ".htm", ".yaml", ".fnt" };
 		static Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-		internal static Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
 
 		public static Object Load(string path)
 		{
@@ -76,18 +70,6 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			Object registered;
-			if (s_Registered.TryGetValue(path, out registered) && registered)
-			{
-				if (systemTypeInstance.IsInstanceOfType(registered))
-				{
-					return registered;
-				}
-				if (registered is GameObject && typeof(Component).IsAssignableFrom(systemTypeInstance))
-				{
-					return ((GameObject)registered).GetComponent(systemTypeInstance);
-				}
-			}
 			string key = systemTypeInstance.FullName + ":" + path;
 			Object cached;
 			if (s_Cache.TryGetValue(key, out cached) && cached)
@@ -100,15 +82,6 @@ namespace UnityEngine
 				s_Cache[key] = result;
 			}
 			return result;
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return new T[0];
-		}
-
-		public static void UnloadUnusedAssets()
-		{
 		}
 
 		internal static void ClearCache()

@@ -13,7 +13,6 @@ namespace UnityEngine
 		private float m_Mass = 1f;
 		private float m_Drag = 0f;
 		private float m_AngularDrag = 0.05f;
-		private bool m_IsKinematic = false;
 		private bool m_UseGravity = true;
 
 		public Rigidbody()
@@ -22,21 +21,14 @@ namespace UnityEngine
 			Engine.s_PhysicsStep = Physics.Simulate;
 		}
 
-		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public Vector3 angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; } }
-		public float mass { get { return m_Mass; } set { m_Mass = Math.Max(value, 1E-07f); } }
 		public float drag { get { return m_Drag; } set { m_Drag = value; } }
 		public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.position; } }
 
 		//////////////////////////////////////////////////////////////////////////
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (m_IsKinematic) return;
 			switch (mode)
 			{
 				case ForceMode.Force: m_Force += force / m_Mass; break;
@@ -45,12 +37,9 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: m_Velocity += force; break;
 			}
 		}
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
-			if (m_IsKinematic) return;
 			switch (mode)
 			{
 				case ForceMode.Force: m_Torque += torque / m_Mass; break;
@@ -59,7 +48,6 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: m_AngularVelocity += torque; break;
 			}
 		}
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 
 		/// <summary>The force, and the torque it makes about the centre of mass.</summary>
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
@@ -67,7 +55,6 @@ namespace UnityEngine
 			AddForce(force, mode);
 			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
 		}
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 
 		/// <summary>As Unity: a push away from explosionPosition (moved down by upwardsModifier), falling off linearly to nothing at explosionRadius (radius 0: full force at any distance).</summary>
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
@@ -83,30 +70,15 @@ namespace UnityEngine
 			if (dir.sqrMagnitude < 1E-12f) dir = Vector3.up;
 			AddForceAtPosition(dir.normalized * (explosionForce * falloff), nearest, mode);
 		}
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
-		{
-			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
-		}
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
 			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
 		}
 
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-		public void Sleep() { m_Velocity = Vector3.zero; m_AngularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-
 		//////////////////////////////////////////////////////////////////////////
 		/// <summary>One step of dt seconds (called by Physics.Simulate).</summary>
 		internal void Step(float dt)
 		{
-			if (m_IsKinematic)
-			{
-				m_Force = Vector3.zero;
-				m_Torque = Vector3.zero;
-				return;
-			}
 			Vector3 accel = m_Force;
 			if (m_UseGravity) accel += Physics.gravity;
 			m_Velocity += accel * dt;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: real HTTP GET/POST through System.Net.Http.
+// Stand-in for UnityEngine.WWW: real HTTP GET/POST through System.Net.Http.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,41 +10,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	/// <summary>Form fields for a POST (sent URL-encoded).</summary>
-	public class WWWForm
-	{
-		StringBuilder m_Body = new StringBuilder();
-
-		public void AddField(string fieldName, string value)
-		{
-			if (m_Body.Length > 0)
-			{
-				m_Body.Append('&');
-			}
-			m_Body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
-
-		public byte[] data
-		{
-			get { return Encoding.UTF8.GetBytes(m_Body.ToString()); }
-		}
-
-		public Dictionary<string, string> headers
-		{
-			get
-			{
-				Dictionary<string, string> h = new Dictionary<string, string>();
-				h["Content-Type"] = "application/x-www-form-urlencoded";
-				return h;
-			}
-		}
-	}
-
 	/// <summary>
 	/// An HTTP request made on construction (GET, or POST when there is data); it completes before the
 	/// constructor returns, so frames and tests see its answer at once. Yield it in a coroutine as in Unity. error is null on success, "code reason" on an HTTP error, or the failure text.
@@ -58,13 +23,8 @@ namespace UnityEngine
 		volatile bool m_Done = false;
 		string m_Error;
 		byte[] m_Bytes = new byte[0];
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null)
-		{
-		}
-
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
 		{
 		}
 
@@ -82,39 +42,14 @@ namespace UnityEngine
 		//// Results
 		////
 
-		public string url
-		{
-			get { return m_Url; }
-		}
-
-		public bool isDone
-		{
-			get { return m_Done; }
-		}
-
-		public float progress
-		{
-			get { return m_Done ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return m_Done ? m_Error : null; }
 		}
 
-		public byte[] bytes
-		{
-			get { return m_Done ? m_Bytes : new byte[0]; }
-		}
-
 		public string text
 		{
 			get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; }
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); }
 		}
 
 		public override bool keepWaiting
@@ -128,16 +63,6 @@ namespace UnityEngine
 			{
 				m_Cancel.Cancel();
 			}
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s ?? "");
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return Uri.UnescapeDataString(s ?? "");
 		}
 
 		////
@@ -172,17 +97,6 @@ namespace UnityEngine
 				using (HttpResponseMessage resp = await s_Client.SendAsync(req, m_Cancel.Token))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync();
-					Dictionary<string, string> rh = new Dictionary<string, string>();
-					rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers)
-					{
-						rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					}
-					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers)
-					{
-						rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					}
-					m_ResponseHeaders = rh;
 					if (!resp.IsSuccessStatusCode)
 					{
 						m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;

@@ -9,14 +9,7 @@ namespace UnityEngine.Analytics
 	/// <summary>What an Analytics call returns.</summary>
 	public enum AnalyticsResult
 	{
-		Ok = 0,
-		NotInitialized = 1,
-		AnalyticsDisabled = 2,
-		TooManyItems = 3,
-		SizeLimitReached = 4,
-		TooManyRequests = 5,
-		InvalidData = 6,
-		UnsupportedPlatform = 7
+		Ok = 0
 	}
 
 	/// <summary>One event Analytics was sent.</summary>
@@ -55,8 +48,6 @@ namespace UnityEngine.Analytics
 		/// <summary>The events sent since start (or since the last EngineHost.ResetAll / Clear).</summary>
 		public static readonly List<AnalyticsEventRecord> Events = new List<AnalyticsEventRecord>();
 
-		public static bool enabled { get; set; } = true;
-
 		static Analytics()
 		{
 			Engine.s_ResetHooks += Clear;
@@ -79,11 +70,6 @@ namespace UnityEngine.Analytics
 			return Record("CustomEvent", customEventName, copy);
 		}
 
-		public static AnalyticsResult Transaction(string productId, decimal amount, string currency)
-		{
-			return Transaction(productId, amount, currency, null, null);
-		}
-
 		public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature)
 		{
 			Dictionary<string, object> data = new Dictionary<string, object>();
@@ -97,7 +83,6 @@ namespace UnityEngine.Analytics
 
 		private static AnalyticsResult Record(string kind, string name, Dictionary<string, object> data)
 		{
-			if (!enabled) return AnalyticsResult.AnalyticsDisabled;
 			AnalyticsEventRecord record = new AnalyticsEventRecord();
 			record.Kind = kind;
 			record.Name = name;

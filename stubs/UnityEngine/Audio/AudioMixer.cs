@@ -8,18 +8,15 @@ namespace UnityEngine.Audio
 	public class AudioMixer : Object
 	{
 		private List<AudioMixerGroup> m_Groups = new List<AudioMixerGroup>();
-		private List<AudioMixerSnapshot> m_Snapshots = new List<AudioMixerSnapshot>();
-		private Dictionary<string, float> m_Params = new Dictionary<string, float>();
 
 		public AudioMixer() { }
 
-		/// <summary>For the host: a mixer with the groups at these paths (and their parents), in order, and a "Snapshot" snapshot.</summary>
+		/// <summary>For the host: a mixer with the groups at these paths (and their parents), in order.</summary>
 		public static AudioMixer Create(string name, params string[] groupPaths)
 		{
 			AudioMixer mixer = new AudioMixer();
 			mixer.name = name;
 			for (int i = 0; i < groupPaths.Length; i++) mixer.AddGroup(groupPaths[i]);
-			mixer.AddSnapshot("Snapshot");
 			return mixer;
 		}
 
@@ -42,13 +39,6 @@ namespace UnityEngine.Audio
 			return group;
 		}
 
-		public AudioMixerSnapshot AddSnapshot(string snapshotName)
-		{
-			AudioMixerSnapshot snapshot = new AudioMixerSnapshot(this, snapshotName);
-			m_Snapshots.Add(snapshot);
-			return snapshot;
-		}
-
 		private AudioMixerGroup FindGroup(string path)
 		{
 			for (int i = 0; i < m_Groups.Count; i++)
@@ -57,11 +47,6 @@ namespace UnityEngine.Audio
 			}
 			return null;
 		}
-
-		/// <summary>The mixer's groups as a copy.</summary>
-		public AudioMixerGroup[] groups { get { return m_Groups.ToArray(); } }
-
-		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
 		//////////////////////////////////////////////////////////////////////////
 		/// <summary>As Unity: the groups at subPath and below it; a path not from the root matches a group anywhere ending in it.</summary>
@@ -90,38 +75,11 @@ namespace UnityEngine.Audio
 			return false;
 		}
 
-		public AudioMixerSnapshot FindSnapshot(string name)
-		{
-			for (int i = 0; i < m_Snapshots.Count; i++)
-			{
-				if (m_Snapshots[i].name == name) return m_Snapshots[i];
-			}
-			return null;
-		}
-
-		/// <summary>The snapshot last transitioned to.</summary>
-		public AudioMixerSnapshot currentSnapshot { get; internal set; }
-
-		public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
-		{
-			if (snapshots != null && snapshots.Length > 0) currentSnapshot = snapshots[0];
-		}
-
 		//////////////////////////////////////////////////////////////////////////
-		/// <summary>Sets an exposed parameter (every name counts as exposed here).</summary>
+		/// <summary>Sets an exposed parameter (every name counts as exposed here; nothing reads it back).</summary>
 		public bool SetFloat(string name, float value)
 		{
-			m_Params[name] = value;
 			return true;
-		}
-		/// <summary>The exposed parameter's value; false when it was never set.</summary>
-		public bool GetFloat(string name, out float value)
-		{
-			return m_Params.TryGetValue(name, out value);
-		}
-		public bool ClearFloat(string name)
-		{
-			return m_Params.Remove(name);
 		}
 	}
 
@@ -141,21 +99,5 @@ namespace UnityEngine.Audio
 		public AudioMixer audioMixer { get { return m_Mixer; } }
 		/// <summary>"Master/SoundFX/Weapons" style.</summary>
 		public string path { get { return m_Path; } }
-	}
-
-	/// <summary>A snapshot of a mixer's settings.</summary>
-	public class AudioMixerSnapshot : Object
-	{
-		private AudioMixer m_Mixer;
-
-		internal AudioMixerSnapshot(AudioMixer mixer, string name)
-		{
-			m_Mixer = mixer;
-			this.name = name;
-		}
-
-		public AudioMixer audioMixer { get { return m_Mixer; } }
-
-		public void TransitionTo(float timeToReach) { m_Mixer.currentSnapshot = this; }
 	}
 }

@@ -8,32 +8,11 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 		protected readonly EventSystem m_EventSystem;
-		bool m_Used;
 		GameObject m_Selected;
 
 		public BaseEventData(EventSystem eventSystem)
 		{
 			m_EventSystem = eventSystem;
-		}
-
-		public bool used
-		{
-			get { return m_Used; }
-		}
-
-		public void Use()
-		{
-			m_Used = true;
-		}
-
-		public void Reset()
-		{
-			m_Used = false;
-		}
-
-		public BaseInputModule currentInputModule
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; }
 		}
 
 		/// <summary>The event system's selected object (setting it selects the object).</summary>
@@ -54,54 +33,24 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	/// <summary>A move direction from the keys or a pad.</summary>
-	public enum MoveDirection
-	{
-		Left,
-		Up,
-		Right,
-		Down,
-		None
-	}
-
-	/// <summary>Data of a move event.</summary>
-	public class AxisEventData : BaseEventData
-	{
-		public Vector2 moveVector;
-		public MoveDirection moveDir;
-
-		public AxisEventData(EventSystem eventSystem) : base(eventSystem)
-		{
-			moveDir = MoveDirection.None;
-		}
-	}
-
 	/// <summary>Data of a pointer event: where, which button, and the objects it went to.</summary>
 	public class PointerEventData : BaseEventData
 	{
 		public enum InputButton
 		{
-			Left = 0,
-			Right = 1,
-			Middle = 2
+			Left = 0
 		}
 
 		public GameObject pointerEnter;
 		public GameObject lastPress;
-		public GameObject rawPointerPress;
 		public GameObject pointerDrag;
-		public RaycastResult pointerCurrentRaycast;
-		public RaycastResult pointerPressRaycast;
 		public List<GameObject> hovered = new List<GameObject>();
 		public bool eligibleForClick;
-		public int pointerId;
 		public Vector2 position;
 		public Vector2 delta;
 		public Vector2 pressPosition;
 		public float clickTime;
 		public int clickCount;
-		public Vector2 scrollDelta;
-		public bool useDragThreshold = true;
 		public bool dragging;
 		public InputButton button;
 
@@ -109,7 +58,6 @@ namespace UnityEngine.EventSystems
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
 		{
-			pointerId = -1;
 		}
 
 		public GameObject pointerPress
@@ -135,27 +83,6 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public BaseRaycaster module;
-		public float distance;
-		public int index;
 		public int depth;
-		public int sortingOrder;
-		public Vector3 worldPosition;
-		public Vector2 screenPosition;
-
-		public bool isValid
-		{
-			get { return module != null && gameObject != null; }
-		}
-
-		public void Clear()
-		{
-			gameObject = null;
-			module = null;
-			distance = 0f;
-			index = 0;
-			depth = 0;
-			sortingOrder = 0;
-		}
 	}
 }

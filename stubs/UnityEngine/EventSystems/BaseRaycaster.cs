@@ -18,11 +18,6 @@ namespace UnityEngine.EventSystems
 			get { return int.MinValue; }
 		}
 
-		public virtual int renderOrderPriority
-		{
-			get { return int.MinValue; }
-		}
-
 		protected override void OnEnable()
 		{
 			base.OnEnable();

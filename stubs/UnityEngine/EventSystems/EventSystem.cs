@@ -13,10 +13,6 @@ namespace UnityEngine.EventSystems
 		static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
 
 		[SerializeField]
-		GameObject m_FirstSelected;
-		[SerializeField]
-		bool m_sendNavigationEvents = true;
-		[SerializeField]
 		int m_DragThreshold = 10;
 
 		GameObject m_CurrentSelected;
@@ -26,48 +22,16 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current
 		{
 			get { return m_EventSystems.Count > 0 ? m_EventSystems[0] : null; }
-			set
-			{
-				int index = m_EventSystems.IndexOf(value);
-				if (index >= 0)
-				{
-					m_EventSystems.RemoveAt(index);
-					m_EventSystems.Insert(0, value);
-				}
-			}
-		}
-
-		public bool sendNavigationEvents
-		{
-			get { return m_sendNavigationEvents; }
-			set { m_sendNavigationEvents = value; }
 		}
 
 		public int pixelDragThreshold
 		{
 			get { return m_DragThreshold; }
-			set { m_DragThreshold = value; }
-		}
-
-		public BaseInputModule currentInputModule
-		{
-			get { return m_CurrentInputModule; }
-		}
-
-		public GameObject firstSelectedGameObject
-		{
-			get { return m_FirstSelected; }
-			set { m_FirstSelected = value; }
 		}
 
 		public GameObject currentSelectedGameObject
 		{
 			get { return m_CurrentSelected; }
-		}
-
-		public bool alreadySelecting
-		{
-			get { return m_SelectionGuard; }
 		}
 
 		////
@@ -119,22 +83,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		/// <summary>Whether the mouse pointer is over a UI object that takes raycasts.</summary>
-		public bool IsPointerOverGameObject()
-		{
-			return IsPointerOverGameObject(-1);
-		}
-
-		public bool IsPointerOverGameObject(int pointerId)
-		{
-			PointerEventData data = new PointerEventData(this);
-			data.pointerId = pointerId;
-			data.position = Input.mousePosition;
-			List<RaycastResult> results = new List<RaycastResult>();
-			RaycastAll(data, results);
-			return results.Count > 0;
-		}
-
 		////
 		//// Lifecycle
 		////
@@ -149,15 +97,6 @@ namespace UnityEngine.EventSystems
 		{
 			m_EventSystems.Remove(this);
 			base.OnDisable();
-		}
-
-		protected override void Start()
-		{
-			base.Start();
-			if (m_FirstSelected != null && m_CurrentSelected == null)
-			{
-				SetSelectedGameObject(m_FirstSelected);
-			}
 		}
 
 		/// <summary>Lets the first active input module on this object process the pointer (none: no UI input).</summary>

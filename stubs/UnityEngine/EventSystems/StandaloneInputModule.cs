@@ -87,11 +87,9 @@ namespace UnityEngine.EventSystems
 			if (m_Pointer == null)
 			{
 				m_Pointer = new PointerEventData(es);
-				m_Pointer.pointerId = -1;
 				m_LastPosition = Input.mousePosition;
 			}
 			PointerEventData data = m_Pointer;
-			data.Reset();
 			Vector2 pos = Input.mousePosition;
 			data.delta = pos - m_LastPosition;
 			data.position = pos;
@@ -100,7 +98,6 @@ namespace UnityEngine.EventSystems
 
 			es.RaycastAll(data, m_RaycastResultCache);
 			RaycastResult hit = FindFirstRaycast(m_RaycastResultCache);
-			data.pointerCurrentRaycast = hit;
 			m_RaycastResultCache.Clear();
 			GameObject currentOverGo = hit.gameObject;
 
@@ -124,9 +121,7 @@ namespace UnityEngine.EventSystems
 			data.eligibleForClick = true;
 			data.delta = Vector2.zero;
 			data.dragging = false;
-			data.useDragThreshold = true;
 			data.pressPosition = data.position;
-			data.pointerPressRaycast = data.pointerCurrentRaycast;
 
 			DeselectIfSelectionChanged(currentOverGo, data);
 
@@ -151,7 +146,6 @@ namespace UnityEngine.EventSystems
 			}
 			data.clickTime = time;
 			data.pointerPress = newPressed;
-			data.rawPointerPress = currentOverGo;
 
 			data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(currentOverGo);
 			if (data.pointerDrag != null)
@@ -176,7 +170,6 @@ namespace UnityEngine.EventSystems
 
 			data.eligibleForClick = false;
 			data.pointerPress = null;
-			data.rawPointerPress = null;
 
 			if (data.pointerDrag != null && data.dragging)
 			{
@@ -211,7 +204,6 @@ namespace UnityEngine.EventSystems
 					ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
 					data.eligibleForClick = false;
 					data.pointerPress = null;
-					data.rawPointerPress = null;
 				}
 				ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
 			}

@@ -19,10 +19,5 @@ namespace UnityEngine.EventSystems
 		{
 			return isActiveAndEnabled;
 		}
-
-		public bool IsDestroyed()
-		{
-			return this == null;
-		}
 	}
 }

@@ -6,10 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
 	/// <summary>
 	/// Base of all UnityEvents. Persistent calls (the inspector's wiring: a target, the name of its
@@ -70,20 +67,9 @@ namespace UnityEngine.Events
 		//// Runtime listeners
 		////
 
-		/// <summary>Removes the runtime listeners (the persistent calls stay, as in Unity).</summary>
-		public void RemoveAllListeners()
-		{
-			m_Listeners = null;
-		}
-
 		protected void AddDelegate(Delegate d)
 		{
 			m_Listeners = Delegate.Combine(m_Listeners, d);
-		}
-
-		protected void RemoveDelegate(Delegate d)
-		{
-			m_Listeners = Delegate.Remove(m_Listeners, d);
 		}
 
 		////
@@ -220,8 +206,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		public void AddListener(UnityAction call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
 		public void Invoke() { InvokeAll(new object[0]); }
 	}
 
@@ -230,16 +214,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 		public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
-	}
-
-	/// <summary>An event with two arguments.</summary>
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveDelegate(call); }
-		public void Invoke(T0 arg0, T1 arg1) { InvokeAll(new object[] { arg0, arg1 }); }
 	}
 }

@@ -5,8 +5,7 @@ namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
 	{
-		Single = 0,
-		Additive = 1
+		Single = 0
 	}
 
 	/// <summary>A loaded scene (its name).</summary>
@@ -17,11 +16,6 @@ namespace UnityEngine.SceneManagement
 		public string name
 		{
 			get { return m_Name; }
-		}
-
-		public bool IsValid()
-		{
-			return !string.IsNullOrEmpty(m_Name);
 		}
 	}
 

@@ -5,8 +5,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	/// <summary>A push button: a left click (or submit) while it is active and interactable runs onClick.</summary>
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	/// <summary>A push button: a left click while it is active and interactable runs onClick.</summary>
+	public class Button : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
@@ -17,7 +17,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return m_OnClick; }
-			set { m_OnClick = value; }
 		}
 
 		void Press()
@@ -35,11 +34,6 @@ namespace UnityEngine.UI
 			{
 				return;
 			}
-			Press();
-		}
-
-		public virtual void OnSubmit(BaseEventData eventData)
-		{
 			Press();
 		}
 	}

@@ -12,24 +12,15 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(Canvas))]
 	public class GraphicRaycaster : BaseRaycaster
 	{
-		public bool ignoreReversedGraphics = true;
-
 		Canvas canvas
 		{
 			get { return GetComponent<Canvas>(); }
 		}
 
+		/// <summary>None: the canvases are screen-space overlays.</summary>
 		public override Camera eventCamera
 		{
-			get
-			{
-				Canvas c = canvas;
-				if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay)
-				{
-					return null;
-				}
-				return c.worldCamera != null ? c.worldCamera : Camera.main;
-			}
+			get { return null; }
 		}
 
 		public override int sortOrderPriority
@@ -37,7 +28,7 @@ namespace UnityEngine.UI
 			get
 			{
 				Canvas c = canvas;
-				return c != null && c.renderMode != RenderMode.WorldSpace ? c.sortingOrder : int.MinValue;
+				return c != null ? c.sortingOrder : int.MinValue;
 			}
 		}
 
@@ -59,26 +50,17 @@ namespace UnityEngine.UI
 				{
 					continue;
 				}
-				if (!CanvasGroup.Allows(g.transform, true) || !g.Raycast(eventData.position, cam))
+				if (!g.Raycast(eventData.position, cam))
 				{
 					continue;
 				}
 				RaycastResult r = new RaycastResult();
 				r.gameObject = g.gameObject;
-				r.module = this;
 				r.depth = i;
-				r.sortingOrder = c.sortingOrder;
-				r.screenPosition = eventData.position;
-				r.worldPosition = g.transform.position;
 				hits.Add(r);
 			}
 			hits.Sort((a, b) => b.depth.CompareTo(a.depth));
-			for (int i = 0; i < hits.Count; i++)
-			{
-				RaycastResult r = hits[i];
-				r.index = resultAppendList.Count;
-				resultAppendList.Add(r);
-			}
+			resultAppendList.AddRange(hits);
 		}
 	}
 }

@@ -4,146 +4,24 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	/// <summary>Base of the layout groups: padding and child alignment.</summary>
+	/// <summary>Base of the layout groups: padding.</summary>
 	public abstract class LayoutGroup : UIBehaviour
 	{
 		[SerializeField]
 		protected RectOffset m_Padding = new RectOffset();
-		[SerializeField]
-		protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
 
 		public RectOffset padding
 		{
 			get { return m_Padding; }
-			set { m_Padding = value; }
-		}
-
-		public TextAnchor childAlignment
-		{
-			get { return m_ChildAlignment; }
-			set { m_ChildAlignment = value; }
 		}
 	}
 
-	/// <summary>A row or column of children with spacing.</summary>
+	/// <summary>A row or column of children.</summary>
 	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
 	{
-		[SerializeField]
-		protected float m_Spacing;
-		[SerializeField]
-		protected bool m_ChildForceExpandWidth = true;
-		[SerializeField]
-		protected bool m_ChildForceExpandHeight = true;
-		[SerializeField]
-		protected bool m_ChildControlWidth = true;
-		[SerializeField]
-		protected bool m_ChildControlHeight = true;
-
-		public float spacing
-		{
-			get { return m_Spacing; }
-			set { m_Spacing = value; }
-		}
-
-		public bool childForceExpandWidth
-		{
-			get { return m_ChildForceExpandWidth; }
-			set { m_ChildForceExpandWidth = value; }
-		}
-
-		public bool childForceExpandHeight
-		{
-			get { return m_ChildForceExpandHeight; }
-			set { m_ChildForceExpandHeight = value; }
-		}
-
-		public bool childControlWidth
-		{
-			get { return m_ChildControlWidth; }
-			set { m_ChildControlWidth = value; }
-		}
-
-		public bool childControlHeight
-		{
-			get { return m_ChildControlHeight; }
-			set { m_ChildControlHeight = value; }
-		}
 	}
 
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
 	{
-	}
-
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-	{
-	}
-
-	/// <summary>A grid of equal cells.</summary>
-	public class GridLayoutGroup : LayoutGroup
-	{
-		public enum Corner { UpperLeft = 0, UpperRight = 1, LowerLeft = 2, LowerRight = 3 }
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-		public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
-
-		[SerializeField]
-		Vector2 m_CellSize = new Vector2(100f, 100f);
-		[SerializeField]
-		Vector2 m_Spacing = Vector2.zero;
-		[SerializeField]
-		Corner m_StartCorner = Corner.UpperLeft;
-		[SerializeField]
-		Axis m_StartAxis = Axis.Horizontal;
-		[SerializeField]
-		Constraint m_Constraint = Constraint.Flexible;
-		[SerializeField]
-		int m_ConstraintCount = 2;
-
-		public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
-		public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
-		public Corner startCorner { get { return m_StartCorner; } set { m_StartCorner = value; } }
-		public Axis startAxis { get { return m_StartAxis; } set { m_StartAxis = value; } }
-		public Constraint constraint { get { return m_Constraint; } set { m_Constraint = value; } }
-		public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Math.Max(1, value); } }
-	}
-
-	/// <summary>Sizes its rect to the content (settings only).</summary>
-	public class ContentSizeFitter : UIBehaviour
-	{
-		public enum FitMode { Unconstrained = 0, MinSize = 1, PreferredSize = 2 }
-
-		[SerializeField]
-		FitMode m_HorizontalFit = FitMode.Unconstrained;
-		[SerializeField]
-		FitMode m_VerticalFit = FitMode.Unconstrained;
-
-		public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
-		public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
-	}
-
-	/// <summary>Overrides a child's layout sizes (settings only; -1 = unset).</summary>
-	public class LayoutElement : UIBehaviour
-	{
-		[SerializeField]
-		bool m_IgnoreLayout;
-		[SerializeField]
-		float m_MinWidth = -1f;
-		[SerializeField]
-		float m_MinHeight = -1f;
-		[SerializeField]
-		float m_PreferredWidth = -1f;
-		[SerializeField]
-		float m_PreferredHeight = -1f;
-		[SerializeField]
-		float m_FlexibleWidth = -1f;
-		[SerializeField]
-		float m_FlexibleHeight = -1f;
-
-		public bool ignoreLayout { get { return m_IgnoreLayout; } set { m_IgnoreLayout = value; } }
-		public float minWidth { get { return m_MinWidth; } set { m_MinWidth = value; } }
-		public float minHeight { get { return m_MinHeight; } set { m_MinHeight = value; } }
-		public float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
-		public float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
-		public float flexibleWidth { get { return m_FlexibleWidth; } set { m_FlexibleWidth = value; } }
-		public float flexibleHeight { get { return m_FlexibleHeight; } set { m_FlexibleHeight = value; } }
 	}
 }

@@ -4,27 +4,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	/// <summary>Base of the controls: interactable state, selection on press, hover and press state.</summary>
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+	/// <summary>Base of the controls: interactable state and selection on press.</summary>
+	public class Selectable : UIBehaviour, IPointerDownHandler, ISelectHandler
 	{
-		public enum Transition
-		{
-			None = 0,
-			ColorTint = 1,
-			SpriteSwap = 2,
-			Animation = 3
-		}
-
 		[SerializeField]
 		bool m_Interactable = true;
-		[SerializeField]
-		Transition m_Transition = Transition.ColorTint;
-		[SerializeField]
-		Graphic m_TargetGraphic;
-
-		bool m_IsPointerInside;
-		bool m_IsPointerDown;
-		bool m_HasSelection;
 
 		public bool interactable
 		{
@@ -44,56 +28,10 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public Transition transition
-		{
-			get { return m_Transition; }
-			set { m_Transition = value; }
-		}
-
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
-		}
-
-		public Image image
-		{
-			get { return m_TargetGraphic as Image; }
-			set { m_TargetGraphic = value; }
-		}
-
-		/// <summary>Interactable, and no enclosing CanvasGroup forbids interaction.</summary>
+		/// <summary>Interactable (no CanvasGroup forbids it here).</summary>
 		public virtual bool IsInteractable()
 		{
-			return m_Interactable && CanvasGroup.Allows(transform, false);
-		}
-
-		protected bool IsPressed()
-		{
-			return IsActive() && IsInteractable() && m_IsPointerInside && m_IsPointerDown;
-		}
-
-		protected bool IsHighlighted()
-		{
-			return IsActive() && IsInteractable() && (m_IsPointerInside || m_HasSelection);
-		}
-
-		/// <summary>Makes this the event system's selected object.</summary>
-		public virtual void Select()
-		{
-			if (EventSystem.current == null || EventSystem.current.alreadySelecting)
-			{
-				return;
-			}
-			EventSystem.current.SetSelectedGameObject(gameObject);
-		}
-
-		protected override void OnDisable()
-		{
-			m_IsPointerInside = false;
-			m_IsPointerDown = false;
-			m_HasSelection = false;
-			base.OnDisable();
+			return m_Interactable;
 		}
 
 		////
@@ -110,35 +48,11 @@ namespace UnityEngine.UI
 			{
 				EventSystem.current.SetSelectedGameObject(gameObject, eventData);
 			}
-			m_IsPointerDown = true;
 		}
 
-		public virtual void OnPointerUp(PointerEventData eventData)
-		{
-			if (eventData.button == PointerEventData.InputButton.Left)
-			{
-				m_IsPointerDown = false;
-			}
-		}
-
-		public virtual void OnPointerEnter(PointerEventData eventData)
-		{
-			m_IsPointerInside = true;
-		}
-
-		public virtual void OnPointerExit(PointerEventData eventData)
-		{
-			m_IsPointerInside = false;
-		}
-
+		/// <summary>A selectable takes the selection (the input module keeps a press on it selected).</summary>
 		public virtual void OnSelect(BaseEventData eventData)
 		{
-			m_HasSelection = true;
-		}
-
-		public virtual void OnDeselect(BaseEventData eventData)
-		{
-			m_HasSelection = false;
 		}
 	}
 }

@@ -7,27 +7,13 @@ namespace UnityEngine.UI
 {
 	/// <summary>
 	/// A value clamped to minValue..maxValue (rounded when wholeNumbers); a change fires
-	/// onValueChanged. A press or drag sets it from the pointer's place along the slider's rect.
+	/// onValueChanged. A press or drag sets it from the pointer's place along the slider's rect, left to right.
 	/// </summary>
-	public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
+	public class Slider : Selectable, IDragHandler
 	{
-		public enum Direction
-		{
-			LeftToRight = 0,
-			RightToLeft = 1,
-			BottomToTop = 2,
-			TopToBottom = 3
-		}
-
 		[Serializable]
 		public class SliderEvent : UnityEvent<float> { }
 
-		[SerializeField]
-		RectTransform m_FillRect;
-		[SerializeField]
-		RectTransform m_HandleRect;
-		[SerializeField]
-		Direction m_Direction = Direction.LeftToRight;
 		[SerializeField]
 		float m_MinValue = 0f;
 		[SerializeField]
@@ -38,24 +24,6 @@ namespace UnityEngine.UI
 		protected float m_Value;
 		[SerializeField]
 		SliderEvent m_OnValueChanged = new SliderEvent();
-
-		public RectTransform fillRect
-		{
-			get { return m_FillRect; }
-			set { m_FillRect = value; }
-		}
-
-		public RectTransform handleRect
-		{
-			get { return m_HandleRect; }
-			set { m_HandleRect = value; }
-		}
-
-		public Direction direction
-		{
-			get { return m_Direction; }
-			set { m_Direction = value; }
-		}
 
 		public float minValue
 		{
@@ -114,12 +82,6 @@ namespace UnityEngine.UI
 		public SliderEvent onValueChanged
 		{
 			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		public virtual void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
 		}
 
 		float ClampValue(float input)
@@ -159,18 +121,12 @@ namespace UnityEngine.UI
 				return;
 			}
 			Rect r = rt.rect;
-			bool horizontal = m_Direction == Direction.LeftToRight || m_Direction == Direction.RightToLeft;
-			float size = horizontal ? r.width : r.height;
+			float size = r.width;
 			if (size <= 0f)
 			{
 				return;
 			}
-			float v = Mathf.Clamp01(horizontal ? (local.x - r.xMin) / size : (local.y - r.yMin) / size);
-			if (m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom)
-			{
-				v = 1f - v;
-			}
-			normalizedValue = v;
+			normalizedValue = Mathf.Clamp01((local.x - r.xMin) / size);
 		}
 
 		public override void OnPointerDown(PointerEventData eventData)
@@ -190,11 +146,6 @@ namespace UnityEngine.UI
 				return;
 			}
 			UpdateDrag(eventData);
-		}
-
-		public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-		{
-			eventData.useDragThreshold = false;
 		}
 	}
 }

@@ -11,27 +11,9 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		[SerializeField]
-		Font m_Font;
-		[SerializeField]
 		int m_FontSize = 14;
 		[SerializeField]
 		FontStyle m_FontStyle = FontStyle.Normal;
-		[SerializeField]
-		TextAnchor m_Alignment = TextAnchor.UpperLeft;
-		[SerializeField]
-		bool m_RichText = true;
-		[SerializeField]
-		bool m_BestFit;
-		[SerializeField]
-		int m_MinSize = 10;
-		[SerializeField]
-		int m_MaxSize = 40;
-		[SerializeField]
-		float m_LineSpacing = 1f;
-		[SerializeField]
-		HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
-		[SerializeField]
-		VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
 		[SerializeField]
 		protected string m_Text = "";
 
@@ -39,12 +21,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_Text; }
 			set { m_Text = value ?? ""; }
-		}
-
-		public Font font
-		{
-			get { return m_Font; }
-			set { m_Font = value; }
 		}
 
 		public int fontSize
@@ -57,54 +33,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_FontStyle; }
 			set { m_FontStyle = value; }
-		}
-
-		public TextAnchor alignment
-		{
-			get { return m_Alignment; }
-			set { m_Alignment = value; }
-		}
-
-		public bool supportRichText
-		{
-			get { return m_RichText; }
-			set { m_RichText = value; }
-		}
-
-		public bool resizeTextForBestFit
-		{
-			get { return m_BestFit; }
-			set { m_BestFit = value; }
-		}
-
-		public int resizeTextMinSize
-		{
-			get { return m_MinSize; }
-			set { m_MinSize = value; }
-		}
-
-		public int resizeTextMaxSize
-		{
-			get { return m_MaxSize; }
-			set { m_MaxSize = value; }
-		}
-
-		public float lineSpacing
-		{
-			get { return m_LineSpacing; }
-			set { m_LineSpacing = value; }
-		}
-
-		public HorizontalWrapMode horizontalOverflow
-		{
-			get { return m_HorizontalOverflow; }
-			set { m_HorizontalOverflow = value; }
-		}
-
-		public VerticalWrapMode verticalOverflow
-		{
-			get { return m_VerticalOverflow; }
-			set { m_VerticalOverflow = value; }
 		}
 
 		////
@@ -125,16 +53,10 @@ namespace UnityEngine.UI
 			}
 		}
 
-		/// <summary>The number of lines times the font size (and line spacing).</summary>
-		public virtual float preferredHeight
-		{
-			get { return VisibleText().Split('\n').Length * m_FontSize * m_LineSpacing; }
-		}
-
-		/// <summary>The text without its rich-text tags (when rich text is on).</summary>
+		/// <summary>The text without its rich-text tags.</summary>
 		string VisibleText()
 		{
-			if (!m_RichText || m_Text.IndexOf('<') < 0)
+			if (m_Text.IndexOf('<') < 0)
 			{
 				return m_Text;
 			}

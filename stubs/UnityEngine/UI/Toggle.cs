@@ -10,18 +10,11 @@ namespace UnityEngine.UI
 	/// An on/off switch. Setting isOn to a new value fires onValueChanged (as in Unity); a click
 	/// flips it. In a group, turning on turns the group's others off.
 	/// </summary>
-	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public enum ToggleTransition
-		{
-			None = 0,
-			Fade = 1
-		}
-
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
 
-		public ToggleTransition toggleTransition = ToggleTransition.Fade;
 		public Graphic graphic;
 
 		[SerializeField]
@@ -61,7 +54,7 @@ namespace UnityEngine.UI
 			m_IsOn = value;
 			if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
 			{
-				if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+				if (m_IsOn || !m_Group.AnyTogglesOn())
 				{
 					m_IsOn = true;
 					m_Group.NotifyToggleOn(this, sendCallback);
@@ -122,26 +115,12 @@ namespace UnityEngine.UI
 			}
 			InternalToggle();
 		}
-
-		public virtual void OnSubmit(BaseEventData eventData)
-		{
-			InternalToggle();
-		}
 	}
 
-	/// <summary>Keeps at most one of its toggles on (exactly one unless allowSwitchOff).</summary>
+	/// <summary>Keeps exactly one of its toggles on.</summary>
 	public class ToggleGroup : UIBehaviour
 	{
-		[SerializeField]
-		bool m_AllowSwitchOff;
-
 		List<Toggle> m_Toggles = new List<Toggle>();
-
-		public bool allowSwitchOff
-		{
-			get { return m_AllowSwitchOff; }
-			set { m_AllowSwitchOff = value; }
-		}
 
 		/// <summary>Turns the group's other toggles off (their events fire when sendCallback).</summary>
 		public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
@@ -186,37 +165,6 @@ namespace UnityEngine.UI
 				}
 			}
 			return false;
-		}
-
-		public IEnumerable<Toggle> ActiveToggles()
-		{
-			List<Toggle> on = new List<Toggle>();
-			foreach (Toggle t in m_Toggles)
-			{
-				if (t.isOn)
-				{
-					on.Add(t);
-				}
-			}
-			return on;
-		}
-
-		public void SetAllTogglesOff(bool sendCallback = true)
-		{
-			bool oldAllow = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (Toggle t in m_Toggles.ToArray())
-			{
-				if (sendCallback)
-				{
-					t.isOn = false;
-				}
-				else
-				{
-					t.SetIsOnWithoutNotify(false);
-				}
-			}
-			m_AllowSwitchOff = oldAllow;
 		}
 	}
 }
