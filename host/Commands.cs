@@ -97,7 +97,13 @@ public static class Commands
 		if (method == null)
 			return Fail("No public method " + typeName + "." + methodName + " with " + argCount + " arguments");
 
-		// A control wired to this call that the player can't press stops the click.
+		ParameterInfo[] parameters = method.GetParameters();
+		object[] values = new object[argCount];
+		for (int i = 0; i < argCount; ++i)
+			values[i] = Convert(words[i + 2], parameters[i].ParameterType);
+
+		// A control wired to this call (with no fixed argument, or this one) that the player can't
+		// press stops the click.
 		bool wired = false, pressable = false;
 		foreach (GameObject go in EngineHost.SceneObjects())
 		{
@@ -106,7 +112,9 @@ public static class Commands
 				continue;
 			for (int i = 0; i < b.onClick.GetPersistentEventCount(); ++i)
 			{
-				if (b.onClick.GetPersistentTarget(i) == instance && b.onClick.GetPersistentMethodName(i) == methodName)
+				object arg = b.onClick.GetPersistentArgument(i);
+				if (b.onClick.GetPersistentTarget(i) == instance && b.onClick.GetPersistentMethodName(i) == methodName
+					&& (arg == null || (argCount == 1 && arg.Equals(values[0]))))
 				{
 					wired = true;
 					pressable |= b.interactable && b.isActiveAndEnabled;
@@ -116,11 +124,7 @@ public static class Commands
 		if (wired && !pressable)
 			return Fail("The control for " + typeName + "." + methodName + " is not pressable");
 
-		ParameterInfo[] parameters = method.GetParameters();
-		object[] values = new object[argCount];
-		for (int i = 0; i < argCount; ++i)
-			values[i] = Convert(words[i + 2], parameters[i].ParameterType);
-		method.Invoke(instance, values);
+		method.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, values, null);
 		return true;
 	}
 

@@ -18,37 +18,37 @@ public static class FrontendPanels
 		//// Out of bucks
 		GameObject outOfBucks = SceneKit.Image("OutOfBucksPanel", canvas.transform, "PanelBG").gameObject;
 		ShopOutOfBucksPanel outPanel = outOfBucks.AddComponent<ShopOutOfBucksPanel>();
-		Label("TitleText", outOfBucks.transform, "Title_NotEnoughBucks");
+		SceneKit.Label("TitleText", outOfBucks.transform, "Title_NotEnoughBucks");
 		outPanel.m_RequiredBucksText = SceneKit.Text("RequiredBucksText", outOfBucks.transform);
 		outPanel.m_VisitShopText = SceneKit.Text("VisitShopText", outOfBucks.transform, "Visit the shop?");
-		outPanel.m_YesButton = Btn("YesButton", outOfBucks.transform, outPanel, "YesButtonClicked", null, "Btn_Yes").gameObject;
-		outPanel.m_NoButton = Btn("NoButton", outOfBucks.transform, outPanel, "NoButtonClicked", null, "Btn_No").gameObject;
-		outPanel.m_OKButton = Btn("OKButton", outOfBucks.transform, outPanel, "NoButtonClicked", null, "Btn_OK").gameObject;
+		outPanel.m_YesButton = SceneKit.KeyButton("YesButton", outOfBucks.transform, outPanel, "YesButtonClicked", "Btn_Yes").gameObject;
+		outPanel.m_NoButton = SceneKit.KeyButton("NoButton", outOfBucks.transform, outPanel, "NoButtonClicked", "Btn_No").gameObject;
+		outPanel.m_OKButton = SceneKit.KeyButton("OKButton", outOfBucks.transform, outPanel, "NoButtonClicked", "Btn_OK").gameObject;
 		shop.m_OutOfBucksPanel = outPanel;
 
 		//// Bucks spend confirmation
 		GameObject confirm = SceneKit.Image("ConfirmationPanel", canvas.transform, "PanelBG").gameObject;
 		ShopConfirmationPanel confirmPanel = confirm.AddComponent<ShopConfirmationPanel>();
 		confirmPanel.m_ConfirmationText = SceneKit.Text("ConfirmationText", confirm.transform);
-		Btn("OKButton", confirm.transform, confirmPanel, "OKPressed", null, "Btn_OK");
-		Btn("CancelButton", confirm.transform, confirmPanel, "CancelPressed", null, "Btn_Cancel");
+		SceneKit.KeyButton("OKButton", confirm.transform, confirmPanel, "OKPressed", "Btn_OK");
+		SceneKit.KeyButton("CancelButton", confirm.transform, confirmPanel, "CancelPressed", "Btn_Cancel");
 		shop.m_ConfirmationPanel = confirmPanel;
 
 		//// IAP progress
 		GameObject progress = SceneKit.Image("IAPProgressPanel", canvas.transform, "PanelBG").gameObject;
 		ShopIAPProgressPanel progressPanel = progress.AddComponent<ShopIAPProgressPanel>();
 		progressPanel.m_ProgressMessageText = SceneKit.Text("ProgressMessageText", progress.transform);
-		progressPanel.m_OKButton = Btn("OKButton", progress.transform, progressPanel, "OKButtonClicked", null, "Btn_OK");
+		progressPanel.m_OKButton = SceneKit.KeyButton("OKButton", progress.transform, progressPanel, "OKButtonClicked", "Btn_OK");
 		shop.m_IAPProgressPanel = progressPanel;
 
 		//// Buy campaign
 		GameObject campaign = SceneKit.Image("BuyCampaignPanel", canvas.transform, "PanelBG").gameObject;
 		ShopBuyCampaignPanel campaignPanel = campaign.AddComponent<ShopBuyCampaignPanel>();
-		Label("TitleText", campaign.transform, "Title_BuyCampaign");
+		SceneKit.Label("TitleText", campaign.transform, "Title_BuyCampaign");
 		SceneKit.Image("CampaignImage", campaign.transform, "Campaign1");
 		Button buy = SceneKit.Button("BuyButton", campaign.transform, campaignPanel, "BuyBtnPressed");
 		campaignPanel.m_BuyCampaignButtonText = SceneKit.Text("Text", buy.transform);
-		Btn("NoButton", campaign.transform, campaignPanel, "NoBtnPressed", null, "Btn_No");
+		SceneKit.KeyButton("NoButton", campaign.transform, campaignPanel, "NoBtnPressed", "Btn_No");
 		shop.m_BuyCampaignPanel = campaignPanel;
 
 		return canvas;
@@ -59,7 +59,7 @@ public static class FrontendPanels
 	{
 		GameObject main = SceneKit.Image("MainPanel", parent, "ShopPanelBG").gameObject;
 		ShopMainPanel panel = main.AddComponent<ShopMainPanel>();
-		Label("TitleText", main.transform, "Title_Shop");
+		SceneKit.Label("TitleText", main.transform, "Title_Shop");
 
 		int numPacks = 4;
 		panel.m_GemPackSizes = new Text[numPacks];
@@ -75,27 +75,27 @@ public static class FrontendPanels
 			GameObject bonus = SceneKit.Image("BonusPanel", pack.transform, "BonusBadge").gameObject;
 			panel.m_ServerBonusPanels[i] = bonus;
 			panel.m_GemPackBonuses[i] = SceneKit.Text("BonusText", bonus.transform);
-			Btn("BuyButton", pack.transform, panel, "ClickedBuyGems", i, "Btn_Buy");
+			SceneKit.KeyButton("BuyButton", pack.transform, panel, "ClickedBuyGems", "Btn_Buy", i);
 		}
 
 		GameObject sell = SceneKit.UI("SellGemsPanel", main.transform);
-		Label("TitleText", sell.transform, "Title_SellGems");
+		SceneKit.Label("TitleText", sell.transform, "Title_SellGems");
 		int[] sellSizes = { 1, 10, 100 };
 		for (int i = 0; i < sellSizes.Length; ++i)
 		{
-			Button b = Btn("SellButton" + sellSizes[i], sell.transform, panel, "ClickedSellGems", i, "Btn_Sell");
+			Button b = SceneKit.KeyButton("SellButton" + sellSizes[i], sell.transform, panel, "ClickedSellGems", "Btn_Sell", i);
 			SceneKit.Text("GemsText", b.transform, sellSizes[i].ToString());
 			SceneKit.Text("BucksText", b.transform, (sellSizes[i] * 10).ToString());
 		}
 
 		GameObject offer = SceneKit.UI("CampaignOffer", main.transform);
 		panel.m_BuyCampaignPanel = offer;
-		Label("TitleText", offer.transform, "Title_BuyCampaign");
+		SceneKit.Label("TitleText", offer.transform, "Title_BuyCampaign");
 		panel.m_CampaignPrice = SceneKit.Text("PriceText", offer.transform);
-		Btn("BuyCampaignButton", offer.transform, panel, "ClickedBuyCampaignButton", null, "Btn_Buy");
+		SceneKit.KeyButton("BuyCampaignButton", offer.transform, panel, "ClickedBuyCampaignButton", "Btn_Buy");
 
-		panel.m_RestorePurchaseButton = Btn("RestorePurchaseButton", main.transform, panel, "ClickedRestorePurchases", null, "Btn_Restore").gameObject;
-		Btn("BackButton", main.transform, panel, "ClickedBackBtn", null, "Btn_Back");
+		panel.m_RestorePurchaseButton = SceneKit.KeyButton("RestorePurchaseButton", main.transform, panel, "ClickedRestorePurchases", "Btn_Restore").gameObject;
+		SceneKit.KeyButton("BackButton", main.transform, panel, "ClickedBackBtn", "Btn_Back");
 		return panel;
 	}
 
@@ -105,7 +105,7 @@ public static class FrontendPanels
 		GameObject canvas = SceneKit.Canvas("DailyQuestCanvas", null, false);
 		DailyQuestCanvas quests = canvas.AddComponent<DailyQuestCanvas>();
 		GameObject panel = SceneKit.Image("Panel", canvas.transform, "QuestPanelBG").gameObject;
-		Label("TitleText", panel.transform, "Title_DailyQuests");
+		SceneKit.Label("TitleText", panel.transform, "Title_DailyQuests");
 
 		quests.m_QuestSlots = new GameObject[GlobalDefines.DAILY_QUEST_ACTIVE_NUM_MAX];
 		for (int i = 0; i < quests.m_QuestSlots.Length; ++i)
@@ -115,12 +115,12 @@ public static class FrontendPanels
 			SceneKit.Text("progressText", slot.transform);
 			Text reward = SceneKit.Text("rewardText", slot.transform);
 			SceneKit.Image("RewardIcon", reward.transform, "BucksIcon");
-			Btn("CollectButton", slot.transform, quests, "CollectButtonPressed", i, "Btn_Collect");
-			Btn("CancelButton", slot.transform, quests, "CancelButtonPressed", i, "Btn_Cancel");
+			SceneKit.KeyButton("CollectButton", slot.transform, quests, "CollectButtonPressed", "Btn_Collect", i);
+			SceneKit.KeyButton("CancelButton", slot.transform, quests, "CancelButtonPressed", "Btn_Cancel", i);
 			quests.m_QuestSlots[i] = slot;
 		}
 
-		Btn("BackButton", panel.transform, quests, "BackButtonPressed", null, "Btn_Back");
+		SceneKit.KeyButton("BackButton", panel.transform, quests, "BackButtonPressed", "Btn_Back");
 		return canvas;
 	}
 
@@ -130,16 +130,16 @@ public static class FrontendPanels
 		GameObject canvas = SceneKit.Canvas("TimedRewardCanvas", null, false);
 		TimedRewardCanvas reward = canvas.AddComponent<TimedRewardCanvas>();
 		GameObject panel = SceneKit.Image("Panel", canvas.transform, "DronePanelBG").gameObject;
-		Label("TitleText", panel.transform, "Title_ScoutDrone");
+		SceneKit.Label("TitleText", panel.transform, "Title_ScoutDrone");
 		SceneKit.Image("DroneImage", panel.transform, "ScoutDrone");
 		reward.m_ProgressText = SceneKit.Text("ProgressText", panel.transform);
 
 		GameObject rewardPanel = SceneKit.UI("RewardPanel", panel.transform);
 		reward.m_RewardPanel = rewardPanel;
 		reward.m_RewardText = SceneKit.Text("RewardText", rewardPanel.transform);
-		reward.m_RewardButton = Btn("ClaimButton", rewardPanel.transform, reward, "ClaimRewardButtonPressed", null, "Btn_Claim").gameObject;
+		reward.m_RewardButton = SceneKit.KeyButton("ClaimButton", rewardPanel.transform, reward, "ClaimRewardButtonPressed", "Btn_Claim").gameObject;
 
-		Btn("BackButton", panel.transform, reward, "BackButtonPressed", null, "Btn_Back");
+		SceneKit.KeyButton("BackButton", panel.transform, reward, "BackButtonPressed", "Btn_Back");
 		return canvas;
 	}
 
@@ -149,7 +149,7 @@ public static class FrontendPanels
 		// Active in the scene so its Awake registers the conflict listener; MainMenuCanvas hides it.
 		GameObject go = SceneKit.Image("BackupPanel", parent, "BackupPanelBG").gameObject;
 		CloudSavePanel panel = go.AddComponent<CloudSavePanel>();
-		Label("TitleText", go.transform, "Title_CloudBackup");
+		SceneKit.Label("TitleText", go.transform, "Title_CloudBackup");
 		panel.m_StatusText = SceneKit.Text("StatusText", go.transform);
 		panel.m_DeviceNameText = SceneKit.Text("DeviceNameText", go.transform);
 
@@ -162,16 +162,16 @@ public static class FrontendPanels
 		panel.m_SaveGameList = list.GetComponent<RectTransform>();
 		panel.m_SaveGameInfoPrefab = BuildSaveGameInfoPrefab();
 
-		panel.m_UploadButton = Btn("UploadButton", go.transform, panel, "UploadButtonClicked", null, "Btn_Upload");
-		panel.m_DownloadButton = Btn("DownloadButton", go.transform, panel, "DownloadButtonClicked", null, "Btn_Download");
-		Btn("CloseButton", go.transform, panel, "ToggleOpen", null, "Btn_Close");
+		panel.m_UploadButton = SceneKit.KeyButton("UploadButton", go.transform, panel, "UploadButtonClicked", "Btn_Upload");
+		panel.m_DownloadButton = SceneKit.KeyButton("DownloadButton", go.transform, panel, "DownloadButtonClicked", "Btn_Download");
+		SceneKit.KeyButton("CloseButton", go.transform, panel, "ToggleOpen", "Btn_Close");
 
 		GameObject confirm = SceneKit.Image("ConfirmationPanel", go.transform, "PanelBG").gameObject;
 		CloudSaveConfirmationPanel confirmPanel = confirm.AddComponent<CloudSaveConfirmationPanel>();
 		confirmPanel.m_Text = SceneKit.Text("Text", confirm.transform);
-		confirmPanel.m_YesButton = Btn("YesButton", confirm.transform, confirmPanel, "YesButtonPressed", null, "Btn_Yes").gameObject;
-		confirmPanel.m_NoButton = Btn("NoButton", confirm.transform, confirmPanel, "NoButtonPressed", null, "Btn_No").gameObject;
-		confirmPanel.m_OKButton = Btn("OKButton", confirm.transform, confirmPanel, "OKButtonPressed", null, "Btn_OK").gameObject;
+		confirmPanel.m_YesButton = SceneKit.KeyButton("YesButton", confirm.transform, confirmPanel, "YesButtonPressed", "Btn_Yes").gameObject;
+		confirmPanel.m_NoButton = SceneKit.KeyButton("NoButton", confirm.transform, confirmPanel, "NoButtonPressed", "Btn_No").gameObject;
+		confirmPanel.m_OKButton = SceneKit.KeyButton("OKButton", confirm.transform, confirmPanel, "OKButtonPressed", "Btn_OK").gameObject;
 		confirmPanel.m_CloudSavePanel = panel;
 		panel.m_ConfirmationPanel = confirmPanel;
 
@@ -198,7 +198,7 @@ public static class FrontendPanels
 		// LevelSelectCanvas.Start hides it; OnlineGamePanel.Start finds the labels by path.
 		GameObject go = SceneKit.Image("OnlineGamePanel", parent, "OnlinePanelBG").gameObject;
 		OnlineGamePanel panel = go.AddComponent<OnlineGamePanel>();
-		Label("TitleText", go.transform, "Title_OnlineSector");
+		SceneKit.Label("TitleText", go.transform, "Title_OnlineSector");
 
 		GameObject info = SceneKit.UI("InfoPanel", go.transform);
 		Caption(info.transform, "ConnectedLabel", "Connection");
@@ -212,30 +212,14 @@ public static class FrontendPanels
 		Caption(sector.transform, "CrystalLabel", "Crystal");
 		Caption(sector.transform, "OwnedPlayerLabel", "Owner");
 
-		Btn("FindSectorButton", go.transform, panel, "FindSectorButtonPressed", null, "Title_NextSector");
-		Btn("PlayButton", go.transform, panel, "PlayButtonPressed", null, "Btn_Play");
-		Btn("BackButton", go.transform, panel, "BackButtonPressed", null, "Btn_Back");
+		SceneKit.KeyButton("FindSectorButton", go.transform, panel, "FindSectorButtonPressed", "Title_NextSector");
+		SceneKit.KeyButton("PlayButton", go.transform, panel, "PlayButtonPressed", "Btn_Play");
+		SceneKit.KeyButton("BackButton", go.transform, panel, "BackButtonPressed", "Btn_Back");
 		return go;
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
 	// Helpers
-
-	/// <summary>A text showing the string of key in the current language (MLTText).</summary>
-	static Text Label(string name, Transform parent, string key)
-	{
-		Text t = SceneKit.Text(name, parent);
-		t.gameObject.AddComponent<MLTText>().m_TextKey = key;
-		return t;
-	}
-
-	/// <summary>A button with a localised label.</summary>
-	static Button Btn(string name, Transform parent, Component target, string method, object argument, string key)
-	{
-		Button b = SceneKit.Button(name, parent, target, method, argument);
-		Label("Text", b.transform, key);
-		return b;
-	}
 
 	/// <summary>A value label (filled by code) with a fixed caption before it.</summary>
 	static Text Caption(Transform parent, string labelName, string caption)

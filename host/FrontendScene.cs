@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class FrontendScene
@@ -19,9 +18,7 @@ public static partial class FrontendScene
 	{
 		BuildGlobalManagers();
 
-		GameObject eventSystem = SceneKit.Obj("EventSystem");
-		eventSystem.AddComponent<EventSystem>();
-		eventSystem.AddComponent<StandaloneInputModule>();
+		SceneKit.EventSystem();
 
 		// Cameras: the main (UI and backdrop) camera, and the camera that renders the weapon previews.
 		GameObject mainCam = SceneKit.Obj("Main Camera");
@@ -51,7 +48,7 @@ public static partial class FrontendScene
 		fe.m_LevelSelect = BuildLevelSelect();
 		fe.m_BattleReport = BuildBattleReport();
 		fe.m_EngineeringBayCanvas = BuildEngineeringBay();
-		fe.m_LoadingScreenPrefab = BuildLoadingScreen();
+		fe.m_LoadingScreenPrefab = SceneKit.LoadingScreen(true);
 		fe.m_TimedRewardCanvas = FrontendPanels.BuildTimedRewardCanvas();
 		fe.m_DailyQuestCanvas = FrontendPanels.BuildDailyQuestCanvas();
 		fe.m_ShopManagerCanvas = FrontendPanels.BuildShopCanvas();
@@ -123,12 +120,12 @@ public static partial class FrontendScene
 		menu.m_VersionText = SceneKit.Text("VersionText", t);
 		menu.m_SocialText = SceneKit.Text("SocialText", t);
 
-		KeyButton("CampaignButton", t, menu, "ClickedCampaignBtn", "Btn_Campaign");
-		KeyButton("OptionsButton", t, menu, "ClickedOptionsBtn", "Btn_Options");
-		KeyButton("CreditsButton", t, menu, "ClickedCreditsButton", "Btn_Credits");
-		menu.m_BackupButton = KeyButton("BackupButton", t, menu, "ClickedBackupBtn", "Btn_Backup");
+		SceneKit.KeyButton("CampaignButton", t, menu, "ClickedCampaignBtn", "Btn_Campaign");
+		SceneKit.KeyButton("OptionsButton", t, menu, "ClickedOptionsBtn", "Btn_Options");
+		SceneKit.KeyButton("CreditsButton", t, menu, "ClickedCreditsButton", "Btn_Credits");
+		menu.m_BackupButton = SceneKit.KeyButton("BackupButton", t, menu, "ClickedBackupBtn", "Btn_Backup");
 		menu.m_AchievementsButton = SceneKit.Button("AchievementsButton", t, menu, "ClickedSocialAchievementsBtn", null, "Achievements");
-		menu.m_QuitButton = KeyButton("QuitButton", t, menu, "ClickedQuitBtn", "Btn_Quit");
+		menu.m_QuitButton = SceneKit.KeyButton("QuitButton", t, menu, "ClickedQuitBtn", "Btn_Quit");
 
 		// News ticker.
 		GameObject serverInfo = SceneKit.Image("ServerInfoPanel", t).gameObject;
@@ -154,10 +151,10 @@ public static partial class FrontendScene
 	{
 		GameObject panel = SceneKit.Image("LanguagePanel", parent).gameObject;
 		ToggleGroup group = panel.AddComponent<ToggleGroup>();
-		Label("Title", panel.transform, "Title_Language");
+		SceneKit.Label("Title", panel.transform, "Title_Language");
 		LanguageToggle(MultiLanguageManager.DEFAULT_LANGUAGE, panel.transform, group, master);
 		LanguageToggle(SECOND_LANGUAGE, panel.transform, group, master);
-		KeyButton("CloseButton", panel.transform, menu, "ClickedLanguageButton", "Btn_Close");
+		SceneKit.KeyButton("CloseButton", panel.transform, menu, "ClickedLanguageButton", "Btn_Close");
 		return panel;
 	}
 
@@ -166,7 +163,7 @@ public static partial class FrontendScene
 		GameObject go = SceneKit.UI(language + "Toggle", parent);
 		go.AddComponent<Image>();
 		Toggle toggle = go.AddComponent<Toggle>();
-		SceneKit.Set(toggle, "m_Group", group);
+		toggle.group = group;
 		LanguageSelectButton select = go.AddComponent<LanguageSelectButton>();
 		select.m_Language = language;
 		select.m_LanguageIcon = SceneKit.Image("Icon", go.transform, "Flag_" + language);
@@ -180,32 +177,32 @@ public static partial class FrontendScene
 		GameObject panel = SceneKit.Image("OptionsPanel", parent, null, false).gameObject;
 		OptionsPanel options = panel.AddComponent<OptionsPanel>();
 		Transform t = panel.transform;
-		Label("Title", t, "Title_Options");
+		SceneKit.Label("Title", t, "Title_Options");
 
 		// Volumes are mixer levels in dB: -80 is silent, 0 is full volume.
-		Label("MusicLabel", t, "Title_Music");
+		SceneKit.Label("MusicLabel", t, "Title_Music");
 		options.m_MusicVolSlider = RangeSlider("MusicVolSlider", t, options, "MusicVolChanged", -80f, 0f, false);
-		Label("SFXLabel", t, "Title_SFX");
+		SceneKit.Label("SFXLabel", t, "Title_SFX");
 		options.m_SFXVolSlider = RangeSlider("SFXVolSlider", t, options, "SFXVolChanged", -80f, 0f, false);
-		Label("VoiceLabel", t, "Title_Voice");
+		SceneKit.Label("VoiceLabel", t, "Title_Voice");
 		options.m_VoiceVolSlider = RangeSlider("VoiceVolSlider", t, options, "VoiceVolChanged", -80f, 0f, false);
-		Label("GFXLabel", t, "Title_Graphics");
+		SceneKit.Label("GFXLabel", t, "Title_Graphics");
 		options.m_GFXSlider = RangeSlider("GFXSlider", t, options, "GFXQualityChanged", 0f, 5f, true);
-		Label("BatterySaverLabel", t, "Title_BatterySaver");
+		SceneKit.Label("BatterySaverLabel", t, "Title_BatterySaver");
 		options.m_BatterySaverToggle = SceneKit.Toggle("BatterySaverToggle", t, options, "BatterySaverToggleChanged");
 		options.m_TooltipsSlider = RangeSlider("TooltipsSlider", t, options, "TooltipsSliderChanged", 0f, 3f, false);
 
-		KeyButton("CloseButton", t, options, "CloseButtonPressed", "Btn_Close");
+		SceneKit.KeyButton("CloseButton", t, options, "CloseButtonPressed", "Btn_Close");
 		return panel;
 	}
 
 	static GameObject BuildCreditsPanel(Transform parent, MainMenuCanvas menu)
 	{
 		GameObject panel = SceneKit.Image("CreditsPanel", parent, null, false).gameObject;
-		Label("Title", panel.transform, "Title_Credits");
+		SceneKit.Label("Title", panel.transform, "Title_Credits");
 		Text credits = SceneKit.Text("CreditsText", panel.transform, "Thanks for playing!");
 		credits.gameObject.AddComponent<CreditsPanel>().scrollSpeed = 20f;
-		KeyButton("CloseButton", panel.transform, menu, "ClickedCreditsButton", "Btn_Close");
+		SceneKit.KeyButton("CloseButton", panel.transform, menu, "ClickedCreditsButton", "Btn_Close");
 		return panel;
 	}
 
@@ -239,12 +236,12 @@ public static partial class FrontendScene
 		GameObject panel = SceneKit.UI("Panel", root.transform);
 		Transform p = panel.transform;
 		nav.m_NavPanel = panel;
-		KeyButton("BackButton", p, nav, "ClickedBackBtn", "Btn_Back");
-		nav.m_StarMapButton = KeyButton("StarMapButton", p, nav, "ClickedLevelSelectBtn", "Btn_LevelSelect").gameObject;
-		nav.m_EngineeringButton = KeyButton("EngineeringButton", p, nav, "ClickedEngineeringBayBtn", "Btn_EngineeringBay").gameObject;
-		nav.m_ShopButton = KeyButton("ShopButton", p, nav, "ClickedShopBtn", "Btn_Shop").gameObject;
-		nav.m_DailyQuestButton = KeyButton("DailyQuestButton", p, nav, "ClickedQuestsBtn", "Title_DailyQuests").gameObject;
-		nav.m_TimedRewardButton = KeyButton("TimedRewardButton", p, nav, "ClickedTimedRewardBtn", "Title_ScoutDrone").gameObject;
+		SceneKit.KeyButton("BackButton", p, nav, "ClickedBackBtn", "Btn_Back");
+		nav.m_StarMapButton = SceneKit.KeyButton("StarMapButton", p, nav, "ClickedLevelSelectBtn", "Btn_LevelSelect").gameObject;
+		nav.m_EngineeringButton = SceneKit.KeyButton("EngineeringButton", p, nav, "ClickedEngineeringBayBtn", "Btn_EngineeringBay").gameObject;
+		nav.m_ShopButton = SceneKit.KeyButton("ShopButton", p, nav, "ClickedShopBtn", "Btn_Shop").gameObject;
+		nav.m_DailyQuestButton = SceneKit.KeyButton("DailyQuestButton", p, nav, "ClickedQuestsBtn", "Title_DailyQuests").gameObject;
+		nav.m_TimedRewardButton = SceneKit.KeyButton("TimedRewardButton", p, nav, "ClickedTimedRewardBtn", "Title_ScoutDrone").gameObject;
 		nav.m_TimedRewardBadge = SceneKit.Image("TimedRewardBadge", nav.m_TimedRewardButton.transform, "Badge").gameObject;
 		GameObject engBadge = SceneKit.Image("EngineeringBayBadge", p, "Badge").gameObject;
 		SceneKit.Text("Text", engBadge.transform);
@@ -257,23 +254,6 @@ public static partial class FrontendScene
 		nav.m_GemsDisplayPanel = SceneKit.Image("GemsDisplayPanel", currency.transform, "GemsIcon").gameObject;
 		nav.m_GemsAmountText = SceneKit.Text("GemsAmountText", nav.m_GemsDisplayPanel.transform);
 		return root;
-	}
-
-	////////////////////////////////////////////////////////////////////////// Loading screen
-
-	/// <summary>The loading screen prefab: its panel is a canvas of its own, shown only while loading.</summary>
-	static LoadingScreen BuildLoadingScreen()
-	{
-		GameObject root = SceneKit.Prefab("LoadingScreen", true);
-		LoadingScreen loading = root.AddComponent<LoadingScreen>();
-		GameObject panel = SceneKit.Canvas("LoadingScreenPanel", root.transform);
-		panel.AddComponent<Image>();
-		Label("LoadingText", panel.transform, "Title_Loading");
-		Image bar = SceneKit.Image("ProgressBar", panel.transform, "LoadingProgressBar");
-		bar.type = Image.Type.Filled;
-		loading.m_Panel = panel;
-		loading.m_ProgressBar = bar;
-		return loading;
 	}
 
 	////////////////////////////////////////////////////////////////////////// Icons
@@ -316,29 +296,13 @@ public static partial class FrontendScene
 		return root;
 	}
 
-	/// <summary>A text showing the string of a key in the current language (Text with MLTText).</summary>
-	static Text Label(string name, Transform parent, string key, bool active = true)
-	{
-		Text text = SceneKit.Text(name, parent, "", active);
-		text.gameObject.AddComponent<MLTText>().m_TextKey = key;
-		return text;
-	}
-
-	/// <summary>A button whose "Text" child shows the string of a key.</summary>
-	static Button KeyButton(string name, Transform parent, Component target, string method, string key, object argument = null, bool active = true)
-	{
-		Button b = SceneKit.Button(name, parent, target, method, argument, null, active);
-		Label("Text", b.transform, key);
-		return b;
-	}
-
 	/// <summary>A slider with its range set as the inspector holds it.</summary>
 	static Slider RangeSlider(string name, Transform parent, Component target, string method, float min, float max, bool wholeNumbers)
 	{
 		Slider s = SceneKit.Slider(name, parent, target, method);
-		SceneKit.Set(s, "m_MinValue", min);
-		SceneKit.Set(s, "m_MaxValue", max);
-		SceneKit.Set(s, "m_WholeNumbers", wholeNumbers);
+		s.minValue = min;
+		s.maxValue = max;
+		s.wholeNumbers = wholeNumbers;
 		return s;
 	}
 }

@@ -20,7 +20,7 @@ public static partial class FrontendScene
 		GameObject root = PrefabCanvas("LevelSelectCanvas");
 		LevelSelectCanvas ls = root.AddComponent<LevelSelectCanvas>();
 		Transform t = root.transform;
-		Label("Title", t, "Title_LevelSelect");
+		SceneKit.Label("Title", t, "Title_LevelSelect");
 
 		// The star map: campaign levels, endless maps and the selection marker.
 		GameObject content = SceneKit.UI("LevelSelectContentView", t);
@@ -39,8 +39,8 @@ public static partial class FrontendScene
 			GameObject best = SceneKit.Image("bestPercent", b.transform, "BestPercentBG").gameObject;
 			SceneKit.Text("Text", best.transform);
 		}
-		ls.m_PrologueButton = KeyButton("PrologueButton", c, ls, "ClickedCampaignLevelStartBtn", "Btn_Prologue", 0).gameObject;
-		ls.m_IntroButton = KeyButton("IntroButton", c, ls, "ClickedIntroButton", "Btn_Intro").gameObject;
+		ls.m_PrologueButton = SceneKit.KeyButton("PrologueButton", c, ls, "ClickedCampaignLevelStartBtn", "Btn_Prologue", 0).gameObject;
+		ls.m_IntroButton = SceneKit.KeyButton("IntroButton", c, ls, "ClickedIntroButton", "Btn_Intro").gameObject;
 		ls.m_ActiveMarker = SceneKit.Image("ActiveMarker", c, "LevelActiveMarker").gameObject;
 
 		// Difficulty: the button that opens the panel, and a button per difficulty.
@@ -52,7 +52,7 @@ public static partial class FrontendScene
 		for (int i = 0; i < 4; ++i)
 		{
 			string name = ((Difficulty)i).ToString();
-			Button b = KeyButton(name + "Button", diffPanel.transform, ls, "ClickedDifficultyLevelButton", "Btn_" + name, i);
+			Button b = SceneKit.KeyButton(name + "Button", diffPanel.transform, ls, "ClickedDifficultyLevelButton", "Btn_" + name, i);
 			SceneKit.Image("selected", b.transform, "DifficultySelected");
 			SceneKit.Image("locked", b.transform, "DifficultyLocked");
 			Image progress = SceneKit.Image("progress", b.transform, "DifficultyProgress");
@@ -68,19 +68,19 @@ public static partial class FrontendScene
 		GameObject titleBG = SceneKit.Image("titleBG", d).gameObject;
 		SceneKit.Text("levelNameText", titleBG.transform);
 		SceneKit.Text("levelDescriptionText", d);
-		ls.m_PlayButton = KeyButton("PlayButton", d, ls, "ClickedLevelStartBtn", "Btn_Play").gameObject;
-		Button buy = KeyButton("BuyButton", d, ls, "ClickedLevelStartBtn", "Btn_Buy");
+		ls.m_PlayButton = SceneKit.KeyButton("PlayButton", d, ls, "ClickedLevelStartBtn", "Btn_Play").gameObject;
+		Button buy = SceneKit.KeyButton("BuyButton", d, ls, "ClickedLevelStartBtn", "Btn_Buy");
 		SceneKit.Text("price", buy.transform);
 		ls.m_BuyButton = buy.gameObject;
 		GameObject reward = SceneKit.Image("RewardPanel", d).gameObject;
 		ls.m_RewardPanel = reward;
-		Label("Title", reward.transform, "Title_Reward");
+		SceneKit.Label("Title", reward.transform, "Title_Reward");
 		ls.m_LevelRewardIcon = SceneKit.Image("RewardIcon", reward.transform);
 		ls.m_LevelRewardName = SceneKit.Text("RewardName", reward.transform);
 		GameObject endless = SceneKit.UI("EndlessModePanel", d);
 		ls.m_EndlessModePanel = endless;
 		Toggle protect = SceneKit.Toggle("ProtectButton", endless.transform, null, null);
-		Label("Label", protect.transform, "Btn_Protect");
+		SceneKit.Label("Label", protect.transform, "Btn_Protect");
 		ls.m_ProtectButton = protect.gameObject;
 
 		// Reward ad and online game.
@@ -88,37 +88,33 @@ public static partial class FrontendScene
 		Button watch = SceneKit.Button("WatchRewardAdPanel", t, ls, "ClickedWatchAdBtn");
 		ls.m_WatchRewardAdPanel = watch.gameObject;
 		ls.m_WatchRewardAdButtonText = SceneKit.Text("Text", watch.transform);
-		KeyButton("OnlineButton", t, ls, "ClickedOnlineGameBtn", "Btn_Online");
+		SceneKit.KeyButton("OnlineButton", t, ls, "ClickedOnlineGameBtn", "Btn_Online");
 
 		// Pop-ups.
 		GameObject buyPanel = SceneKit.Image("BuyLevelPanel", t).gameObject;
 		ls.m_BuyLevelPanel = buyPanel;
 		GameObject frame = SceneKit.Image("panelFrame", buyPanel.transform).gameObject;
-		Label("Title", frame.transform, "Title_BuyLevel");
+		SceneKit.Label("Title", frame.transform, "Title_BuyLevel");
 		SceneKit.Text("LevelNameText", frame.transform);
 		Button bucksBuy = SceneKit.Button("BucksBuyBtn", frame.transform, ls, "BuyLevelPanelClickedBucksBuyBtn");
 		SceneKit.Text("BucksBuyTxt", bucksBuy.transform);
-		KeyButton("CampaignBuyBtn", frame.transform, ls, "BuyLevelPanelClickedCampaignBuyBtn", "Title_BuyCampaign");
-		KeyButton("CancelBtn", frame.transform, ls, "BuyLevelPanelClickedCancelBtn", "Btn_Cancel");
+		SceneKit.KeyButton("CampaignBuyBtn", frame.transform, ls, "BuyLevelPanelClickedCampaignBuyBtn", "Title_BuyCampaign");
+		SceneKit.KeyButton("CancelBtn", frame.transform, ls, "BuyLevelPanelClickedCancelBtn", "Btn_Cancel");
 
 		GameObject reqPanel = SceneKit.Image("LevelRequirementPanel", t).gameObject;
 		ls.m_LevelRequirementPanel = reqPanel;
 		frame = SceneKit.Image("panelFrame", reqPanel.transform).gameObject;
-		Label("Title", frame.transform, "Title_LevelRequirement");
+		SceneKit.Label("Title", frame.transform, "Title_LevelRequirement");
 		SceneKit.Text("MissingItemText", frame.transform);
 		SceneKit.Image("MissingItemIcon", frame.transform);
-		KeyButton("OKBtn", frame.transform, ls, "LevelRequirementPanelClickedOKBtn", "Btn_OK");
+		SceneKit.KeyButton("OKBtn", frame.transform, ls, "LevelRequirementPanelClickedOKBtn", "Btn_OK");
 
 		GameObject lockedPanel = SceneKit.Image("LockedDifficultyPanel", t).gameObject;
 		ls.m_LockedDifficultyPanel = lockedPanel;
-		Label("Text", lockedPanel.transform, "Title_LockedDifficulty");
-		KeyButton("OKBtn", lockedPanel.transform, ls, "LockedDifficultyPanelClickedOKBtn", "Btn_OK");
+		SceneKit.Label("Text", lockedPanel.transform, "Title_LockedDifficulty");
+		SceneKit.KeyButton("OKBtn", lockedPanel.transform, ls, "LockedDifficultyPanelClickedOKBtn", "Btn_OK");
 
 		ls.m_OnlineGamePanel = FrontendPanels.BuildOnlinePanel(t);
-		if (ls.m_OnlineGamePanel == null)
-		{
-			ls.m_OnlineGamePanel = SceneKit.UI("OnlineGamePanel", t);
-		}
 		return root;
 	}
 
@@ -137,14 +133,14 @@ public static partial class FrontendScene
 		SceneKit.Text("Text", status.transform);
 		GameObject titleBar = SceneKit.Image("titleBar", inner.transform).gameObject;
 		SceneKit.Text("levelTitle", titleBar.transform);
-		Label("Title", inner.transform, "Title_BattleReport");
+		SceneKit.Label("Title", inner.transform, "Title_BattleReport");
 
 		GameObject summary = SceneKit.UI("Summary", main.transform);
-		Label("CrystalMinedLabel", summary.transform, "Title_CrystalMined");
+		SceneKit.Label("CrystalMinedLabel", summary.transform, "Title_CrystalMined");
 		br.m_SummaryCrystalMinedText = SceneKit.Text("CrystalMinedText", summary.transform);
-		Label("EnemiesKilledLabel", summary.transform, "Title_EnemiesKilled");
+		SceneKit.Label("EnemiesKilledLabel", summary.transform, "Title_EnemiesKilled");
 		br.m_SummaryEnemiesKilledText = SceneKit.Text("EnemiesKilledText", summary.transform);
-		Label("TimeSurvivedLabel", summary.transform, "Title_TimeSurvived");
+		SceneKit.Label("TimeSurvivedLabel", summary.transform, "Title_TimeSurvived");
 		br.m_SummarTimeSurvivedText = SceneKit.Text("TimeSurvivedText", summary.transform);
 
 		GameObject bucks = SceneKit.Image("statsRewards", p, "BucksIcon").gameObject;
@@ -156,10 +152,10 @@ public static partial class FrontendScene
 
 		GameObject mined = SceneKit.Image("MinedPercentPanel", p).gameObject;
 		br.m_MinedPercentPanel = mined;
-		Label("Title", mined.transform, "Title_MinedPercent");
+		SceneKit.Label("Title", mined.transform, "Title_MinedPercent");
 		br.m_MinedPercentText = SceneKit.Text("MinedPercentText", mined.transform);
 		br.m_BestMinedPercentText = SceneKit.Text("BestMinedPercentText", mined.transform);
-		br.m_NewBestLabel = Label("NewBestLabel", mined.transform, "Title_NewBest").gameObject;
+		br.m_NewBestLabel = SceneKit.Label("NewBestLabel", mined.transform, "Title_NewBest").gameObject;
 
 		GameObject unlock = SceneKit.Image("UnlockPanel", p).gameObject;
 		br.m_UnlockPanel = unlock;
@@ -170,15 +166,15 @@ public static partial class FrontendScene
 		weaponImage.AddComponent<RawImage>();
 		br.m_UnlockWeaponImage = weaponImage;
 
-		br.m_OKButton = KeyButton("OKButton", p, br, "ClickedBackBtn", "Btn_OK").gameObject;
+		br.m_OKButton = SceneKit.KeyButton("OKButton", p, br, "ClickedBackBtn", "Btn_OK").gameObject;
 
 		GameObject complete = SceneKit.Image("CampaignCompletePanel", root.transform).gameObject;
 		br.m_CampaignCompletePanel = complete;
-		Label("Title", complete.transform, "Title_CampaignComplete");
+		SceneKit.Label("Title", complete.transform, "Title_CampaignComplete");
 		br.m_CampaignDifficultyCompleteText = SceneKit.Text("CampaignDifficultyCompleteText", complete.transform);
 		br.m_CampaignBonusText = SceneKit.Text("CampaignBonusText", complete.transform);
 		br.m_CampaignBonusTotalText = SceneKit.Text("CampaignBonusTotalText", complete.transform);
-		br.m_CampaignCompleteOKButton = KeyButton("OKButton", complete.transform, br, "ClickedCampaignCompleteOKBtn", "Btn_OK").gameObject;
+		br.m_CampaignCompleteOKButton = SceneKit.KeyButton("OKButton", complete.transform, br, "ClickedCampaignCompleteOKBtn", "Btn_OK").gameObject;
 		return root;
 	}
 
@@ -191,7 +187,7 @@ public static partial class FrontendScene
 		Transform t = root.transform;
 
 		GameObject titleBG = SceneKit.Image("titleBG", t).gameObject;
-		Label("TitleText", titleBG.transform, "Title_EngineeringBay");
+		SceneKit.Label("TitleText", titleBG.transform, "Title_EngineeringBay");
 		SceneKit.Text("selectedButtonText", t);
 
 		// The weapon buttons, each with its label first and its research badge.
@@ -214,7 +210,7 @@ public static partial class FrontendScene
 		GameObject purchaseTitle = SceneKit.Image("titleBG", pt).gameObject;
 		SceneKit.Text("WeaponNameText", purchaseTitle.transform);
 		SceneKit.Text("WeaponDescriptionText", pt);
-		Label("ResearchLabel", pt, "Title_Research");
+		SceneKit.Label("ResearchLabel", pt, "Title_Research");
 		SceneKit.Button("BuyButton", pt, eb, "WeaponPurchaseBuyButtonPressed", null, "");
 		eb.m_PurchaseWeapon_Render = SceneKit.UI("WeaponRender", pt);
 		eb.m_PurchaseWeapon_Render.AddComponent<RawImage>();
@@ -230,7 +226,7 @@ public static partial class FrontendScene
 		SceneKit.Text("WeaponNameText", statsPanel.transform);
 		SceneKit.Text("WeaponDescriptionText", statsPanel.transform);
 		GameObject upgrades = SceneKit.UI("Upgrades", upgrade.transform);
-		Label("Title", upgrades.transform, "Title_Upgrades");
+		SceneKit.Label("Title", upgrades.transform, "Title_Upgrades");
 		for (int i = 0; i < 6; ++i)
 		{
 			GameObject slot = SceneKit.Image("UpgradePanel" + (i + 1), upgrades.transform).gameObject;
@@ -242,7 +238,7 @@ public static partial class FrontendScene
 			SceneKit.Button("UpgradeButton", s, eb, "PersistentUpgradeButtonPressed", i, "");
 			Button dummy = SceneKit.Button("DummyButton", s, null, null);
 			dummy.interactable = false;
-			Label("Text", dummy.transform, "Title_Max");
+			SceneKit.Label("Text", dummy.transform, "Title_Max");
 		}
 
 		// Render textures the weapon camera draws the previews into.
@@ -253,7 +249,7 @@ public static partial class FrontendScene
 		eb.m_RenderTexture = rt;
 		eb.m_RenderTexture_mobile = rtMobile;
 
-		KeyButton("BackButton", t, eb, "BackButtonPressed", "Btn_Back");
+		SceneKit.KeyButton("BackButton", t, eb, "BackButtonPressed", "Btn_Back");
 		return root;
 	}
 }

@@ -1,7 +1,6 @@
 // The Intro scene, built the way the scene file holds it: the global managers, a camera, the
 // intro's controller, its canvas with the story text and the skip button, and the loading screen.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class IntroScene
 {
@@ -22,17 +21,12 @@ public static class IntroScene
 
 		GameObject canvas = SceneKit.Canvas("IntroCanvas");
 		SceneKit.Image("IntroArt", canvas.transform, "intro_story");
-		LevelPrefabs.Label("Title", canvas.transform, "Btn_Intro");
+		SceneKit.Label("Title", canvas.transform, "Btn_Intro");
 		SceneKit.Button("SkipButton", canvas.transform, intro, "SkipPressed", null, "Skip");
 
 		// The loading screen the intro hands over to, as every scene has one.
-		GameObject loading = SceneKit.Canvas("LoadingScreen");
-		LoadingScreen screen = loading.AddComponent<LoadingScreen>();
-		GameObject panel = SceneKit.Image("Panel", loading.transform).gameObject;
-		LevelPrefabs.Label("LoadingText", panel.transform, "Title_Loading");
-		screen.m_Panel = panel;
-		screen.m_ProgressBar = SceneKit.Image("ProgressBar", panel.transform, "ui_loadingBar");
+		SceneKit.LoadingScreen(false);
 
-		LevelPrefabs.BuildEventSystem();
+		SceneKit.EventSystem();
 	}
 }

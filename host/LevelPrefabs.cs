@@ -33,36 +33,6 @@ public static class LevelPrefabs
 	//// Scene-wide objects
 	////////////////////////////////////////////////////////////////////////////
 
-	/// <summary>
-	/// The loading screen prefab (LoadingScreen with its hidden panel and progress bar).
-	/// </summary>
-	public static LoadingScreen BuildLoadingScreenPrefab()
-	{
-		GameObject go = SceneKit.Prefab("LoadingScreen", true);
-		go.AddComponent<Canvas>();
-		go.AddComponent<CanvasScaler>();
-		LoadingScreen screen = go.AddComponent<LoadingScreen>();
-		GameObject panel = SceneKit.UI("Panel", go.transform);
-		panel.AddComponent<Image>();
-		Label("LoadingText", panel.transform, "Title_Loading");
-		screen.m_Panel = panel;
-		screen.m_ProgressBar = SceneKit.Image("ProgressBar", panel.transform, "ui_loadingBar");
-		Place(screen.m_ProgressBar.gameObject, new Vector2(0.5f, 0f), new Vector2(0f, 40f), new Vector2(600f, 20f));
-		FillRest(go.transform);
-		return screen;
-	}
-
-	/// <summary>
-	/// The EventSystem object every UI scene has.
-	/// </summary>
-	public static GameObject BuildEventSystem()
-	{
-		GameObject go = SceneKit.Obj("EventSystem");
-		go.AddComponent<EventSystem>();
-		go.AddComponent<StandaloneInputModule>();
-		return go;
-	}
-
 	////////////////////////////////////////////////////////////////////////////
 	//// Shots
 	////////////////////////////////////////////////////////////////////////////
@@ -739,16 +709,5 @@ public static class LevelPrefabs
 		MeshRenderer renderer = go.AddComponent<MeshRenderer>();
 		renderer.sharedMaterial = PlaceholderMaterial("SelectionRing");
 		return go;
-	}
-
-	/// <summary>
-	/// A text showing the string of the key in the current language.
-	/// </summary>
-	public static Text Label(string name, Transform parent, string key, bool active = true)
-	{
-		Text text = SceneKit.Text(name, parent, "", active);
-		MLTText mlt = text.gameObject.AddComponent<MLTText>();
-		mlt.m_TextKey = key;
-		return text;
 	}
 }

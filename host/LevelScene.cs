@@ -36,7 +36,7 @@ public static class LevelScene
 
 		// Managers
 		LevelManager levelManager = SceneKit.Obj("LevelManager").AddComponent<LevelManager>();
-		levelManager.m_LoadingScreenPrefab = LevelPrefabs.BuildLoadingScreenPrefab();
+		levelManager.m_LoadingScreenPrefab = SceneKit.LoadingScreen(true);
 		levelManager.m_TestLevelName = testLevelName;
 
 		SceneKit.Obj("PlayerManager").AddComponent<PlayerManager>();
@@ -74,7 +74,7 @@ public static class LevelScene
 
 		// HUD
 		BuildHUD(structures, environment);
-		LevelPrefabs.BuildEventSystem();
+		SceneKit.EventSystem();
 	}
 
 	////////////////////////////////////////////////////////////////////////////
@@ -213,7 +213,7 @@ public static class LevelScene
 		// Incoming wave alert
 		GameObject wave = SceneKit.Image("IncomingWavePanel", root, "ui_incomingWavePanel").gameObject;
 		wave.AddComponent<Animator>();
-		LevelPrefabs.Label("Title", wave.transform, "Title_IncomingWave");
+		SceneKit.Label("Title", wave.transform, "Title_IncomingWave");
 		ui.m_IncomingWaveIcon = SceneKit.Image("IncomingWaveIcon", wave.transform, "icon_EnemyFighter");
 		ui.m_IncomingWaveText = SceneKit.Text("IncomingWaveText", wave.transform);
 		ui.m_IncomingWaveTextVal = SceneKit.Text("IncomingWaveTextVal", wave.transform);
@@ -225,7 +225,7 @@ public static class LevelScene
 		// Dialog and objective
 		BuildDialogPanel(ui, root);
 		GameObject objective = SceneKit.Image("ObjectivePanel", root, "ui_objectivePanel").gameObject;
-		LevelPrefabs.Label("Title", objective.transform, "Title_Objective");
+		SceneKit.Label("Title", objective.transform, "Title_Objective");
 		ui.m_ObjectiveText = SceneKit.Text("ObjectiveText", objective.transform);
 		GameObject goal = SceneKit.UI("ObjectiveGoalPanel", objective.transform);
 		ui.m_ObjectiveGoalText = SceneKit.Text("ObjectiveGoalText", goal.transform);
@@ -251,10 +251,10 @@ public static class LevelScene
 
 		// End screens
 		GameObject gameOver = SceneKit.Image("GameOverPanel", root, "ui_gameOverPanel").gameObject;
-		LevelPrefabs.Label("Title", gameOver.transform, "Title_Defeat");
+		SceneKit.Label("Title", gameOver.transform, "Title_Defeat");
 		ui.m_GameOverPanel = gameOver;
 		GameObject victory = SceneKit.Image("VictoryPanel", root, "ui_victoryPanel").gameObject;
-		LevelPrefabs.Label("Title", victory.transform, "Title_Victory");
+		SceneKit.Label("Title", victory.transform, "Title_Victory");
 		ui.m_VictoryPanel = victory;
 		Place(gameOver, 0.5f, 0.5f, 0f, 0f, 500f, 200f);
 		Place(victory, 0.5f, 0.5f, 0f, 0f, 500f, 200f);
@@ -300,7 +300,7 @@ public static class LevelScene
 		StructureControls(sel, ui, panel.transform);
 		sel.m_CallCarrierButton = SceneKit.Button("CallCarrierButton", panel.transform, ui, "SelectedObjectPanelCallCarrierClicked", null, "Call Carrier");
 		GameObject links = SceneKit.UI("PowerLinks", panel.transform);
-		LevelPrefabs.Label("Title", links.transform, "Title_PowerLinks");
+		SceneKit.Label("Title", links.transform, "Title_PowerLinks");
 		ui.m_PowerLinksUsedText = SceneKit.Text("PowerLinksUsed", links.transform).gameObject;
 		return panel;
 	}
@@ -352,10 +352,10 @@ public static class LevelScene
 	{
 		sel.m_ObjectName = SceneKit.Text("ObjectName", panel);
 		sel.m_SellButton = SceneKit.Button("SellButton", panel, ui, "SelectedObjectPanelSellButtonClicked");
-		LevelPrefabs.Label("Label", sel.m_SellButton.transform, "Btn_Sell");
+		SceneKit.Label("Label", sel.m_SellButton.transform, "Btn_Sell");
 		sel.m_SellPrice = SceneKit.Text("SellPrice", sel.m_SellButton.transform);
 		sel.m_UpgradeButton = SceneKit.Button("UpgradeButton", panel, ui, "SelectedObjectPanelUpgradeButtonClicked");
-		LevelPrefabs.Label("Label", sel.m_UpgradeButton.transform, "Btn_Upgrade");
+		SceneKit.Label("Label", sel.m_UpgradeButton.transform, "Btn_Upgrade");
 		sel.m_UpgradePrice = SceneKit.Text("UpgradePrice", sel.m_UpgradeButton.transform);
 
 		GameObject bonus = SceneKit.UI("Bonus", panel);
@@ -414,19 +414,19 @@ public static class LevelScene
 	{
 		GameObject panel = SceneKit.UI("VitalsPanel", root);
 		Transform t = panel.transform;
-		LevelPrefabs.Label("HealthLabel", t, "Title_Health");
+		SceneKit.Label("HealthLabel", t, "Title_Health");
 		ui.m_StationHealth = SceneKit.Slider("StationHealth", t, null, null);
-		LevelPrefabs.Label("PowerLabel", t, "Title_Power");
+		SceneKit.Label("PowerLabel", t, "Title_Power");
 		ui.m_StationPower = SceneKit.Slider("StationPower", t, null, null);
 
 		Button miners = SceneKit.Button("MinerPowerButton", t, ui, "MinerPanelActiveMinersPressed");
-		LevelPrefabs.Label("Label", miners.transform, "Title_Mining");
+		SceneKit.Label("Label", miners.transform, "Title_Mining");
 		ui.m_ActiveMinerPercent_Fill = SceneKit.Image("Fill", miners.transform, "ui_powerSplitFill");
 		ui.m_ActiveMinerPercent_Fill.type = Image.Type.Filled;
 		ui.m_MinerPowerButton = miners.gameObject;
 
 		Button construct = SceneKit.Button("ConstructPowerButton", t, ui, "ConstructionPercentagePressed");
-		LevelPrefabs.Label("Label", construct.transform, "Title_Construction");
+		SceneKit.Label("Label", construct.transform, "Title_Construction");
 		ui.m_ActiveConstructionPercent_Fill = SceneKit.Image("Fill", construct.transform, "ui_powerSplitFill");
 		ui.m_ActiveConstructionPercent_Fill.type = Image.Type.Filled;
 		ui.m_ConstructPowerButton = construct.gameObject;
@@ -437,10 +437,10 @@ public static class LevelScene
 		ui.m_SellMinersButton = sellMiners.gameObject;
 
 		Button boost = SceneKit.Button("BoostEnergyButton", t, ui, "ConfirmBoostPanel");
-		LevelPrefabs.Label("Label", boost.transform, "Title_EnergyBoost");
+		SceneKit.Label("Label", boost.transform, "Title_EnergyBoost");
 		ui.m_BoostEnergyButton = boost.gameObject;
 		Button shield = SceneKit.Button("BoostShieldButton", t, ui, "ConfirmBoostShieldPanel");
-		LevelPrefabs.Label("Label", shield.transform, "Title_Shield");
+		SceneKit.Label("Label", shield.transform, "Title_Shield");
 		ui.m_BoostShieldButton = shield.gameObject;
 		SceneKit.Image("GemsIcon", t, "icon_SpaceGem");
 		ui.m_PlayerGems2 = SceneKit.Text("PlayerGems2", t).gameObject.AddComponent<UINumberDisplay>();
@@ -504,7 +504,7 @@ public static class LevelScene
 	{
 		GameObject panel = SceneKit.Image(name, root, "ui_confirmPanel").gameObject;
 		SceneKit.OnClick(panel, ui, method);
-		LevelPrefabs.Label("Title", panel.transform, titleKey);
+		SceneKit.Label("Title", panel.transform, titleKey);
 		SceneKit.Image("GemsIcon", panel.transform, "icon_SpaceGem");
 		SceneKit.Text("Cost", panel.transform, gems.ToString());
 		return panel;
@@ -513,11 +513,11 @@ public static class LevelScene
 	static void BuildPauseMenu(GameUIManager ui, Transform root)
 	{
 		GameObject panel = SceneKit.Image("PauseMenuPanel", root, "ui_pausePanel").gameObject;
-		LevelPrefabs.Label("Title", panel.transform, "Title_Paused");
-		LevelPrefabs.Label("Label", SceneKit.Button("ResumeButton", panel.transform, ui, "PauseMenuResumeClicked").transform, "Btn_Resume");
-		LevelPrefabs.Label("Label", SceneKit.Button("OptionsButton", panel.transform, ui, "PauseMenuOptionsClicked").transform, "Btn_Options");
+		SceneKit.Label("Title", panel.transform, "Title_Paused");
+		SceneKit.Label("Label", SceneKit.Button("ResumeButton", panel.transform, ui, "PauseMenuResumeClicked").transform, "Btn_Resume");
+		SceneKit.Label("Label", SceneKit.Button("OptionsButton", panel.transform, ui, "PauseMenuOptionsClicked").transform, "Btn_Options");
 		SceneKit.Button("HelpButton", panel.transform, ui, "HelpMenuClicked", null, "?");
-		LevelPrefabs.Label("Label", SceneKit.Button("QuitButton", panel.transform, ui, "PauseMenuQuitClicked").transform, "Btn_Quit");
+		SceneKit.Label("Label", SceneKit.Button("QuitButton", panel.transform, ui, "PauseMenuQuitClicked").transform, "Btn_Quit");
 		ui.m_PauseMenuPanel = panel;
 		Place(panel, 0.5f, 0.5f, 0f, 0f, 300f, 300f);
 	}
@@ -530,12 +530,12 @@ public static class LevelScene
 		GameObject panel = SceneKit.Image("OptionsPanel", root, "ui_optionsPanel", false).gameObject;
 		OptionsPanel options = panel.AddComponent<OptionsPanel>();
 		Transform t = panel.transform;
-		LevelPrefabs.Label("Title", t, "Title_Options");
-		LevelPrefabs.Label("MusicLabel", t, "Title_Music");
+		SceneKit.Label("Title", t, "Title_Options");
+		SceneKit.Label("MusicLabel", t, "Title_Music");
 		options.m_MusicVolSlider = SceneKit.Slider("MusicVolSlider", t, options, "MusicVolChanged");
-		LevelPrefabs.Label("SFXLabel", t, "Title_SFX");
+		SceneKit.Label("SFXLabel", t, "Title_SFX");
 		options.m_SFXVolSlider = SceneKit.Slider("SFXVolSlider", t, options, "SFXVolChanged");
-		LevelPrefabs.Label("VoiceLabel", t, "Title_Voice");
+		SceneKit.Label("VoiceLabel", t, "Title_Voice");
 		options.m_VoiceVolSlider = SceneKit.Slider("VoiceVolSlider", t, options, "VoiceVolChanged");
 		// The volumes are the mixer's, in dB: -80 is silent, 0 is full.
 		foreach (Slider volume in new Slider[] { options.m_MusicVolSlider, options.m_SFXVolSlider, options.m_VoiceVolSlider })
@@ -543,14 +543,14 @@ public static class LevelScene
 			volume.minValue = -80f;
 			volume.maxValue = 0f;
 		}
-		LevelPrefabs.Label("GraphicsLabel", t, "Title_Graphics");
+		SceneKit.Label("GraphicsLabel", t, "Title_Graphics");
 		options.m_GFXSlider = SceneKit.Slider("GFXSlider", t, options, "GFXQualityChanged");
 		options.m_GFXSlider.wholeNumbers = true;
-		LevelPrefabs.Label("BatterySaverLabel", t, "Title_BatterySaver");
+		SceneKit.Label("BatterySaverLabel", t, "Title_BatterySaver");
 		options.m_BatterySaverToggle = SceneKit.Toggle("BatterySaverToggle", t, options, "BatterySaverToggleChanged");
-		LevelPrefabs.Label("TooltipsLabel", t, "Title_Tooltips");
+		SceneKit.Label("TooltipsLabel", t, "Title_Tooltips");
 		options.m_TooltipsSlider = SceneKit.Slider("TooltipsSlider", t, options, "TooltipsSliderChanged");
-		LevelPrefabs.Label("Label", SceneKit.Button("CloseButton", t, options, "CloseButtonPressed").transform, "Btn_Close");
+		SceneKit.Label("Label", SceneKit.Button("CloseButton", t, options, "CloseButtonPressed").transform, "Btn_Close");
 		return panel;
 	}
 

@@ -11,7 +11,14 @@ public static class Program
 	{
 		EngineHost.Development = Array.IndexOf(args, "--development") >= 0;
 		UnityEngine.Random.InitState(Environment.TickCount);
-		GameServerStandIn.Start();
+		try
+		{
+			GameServerStandIn.Start();
+		}
+		catch (System.Net.HttpListenerException e)
+		{
+			Debug.LogWarning("Game server stand-in not started: " + e.Message);
+		}
 		Scenes.RegisterAll();
 		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
 		EngineHost.Frame();

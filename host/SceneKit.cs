@@ -91,6 +91,22 @@ public static class SceneKit
 		return b;
 	}
 
+	/// <summary>A text showing the string of a key in the current language (Text with MLTText).</summary>
+	public static Text Label(string name, Transform parent, string key, bool active = true)
+	{
+		Text text = Text(name, parent, "", active);
+		text.gameObject.AddComponent<MLTText>().m_TextKey = key;
+		return text;
+	}
+
+	/// <summary>A button whose "Text" child shows the string of a key.</summary>
+	public static Button KeyButton(string name, Transform parent, Component target, string method, string key, object argument = null, bool active = true)
+	{
+		Button b = Button(name, parent, target, method, argument, null, active);
+		Label("Text", b.transform, key);
+		return b;
+	}
+
 	/// <summary>A toggle whose change calls target.method (with the new value, or with argument when given).</summary>
 	public static Toggle Toggle(string name, Transform parent, Component target, string method, object argument = null, bool active = true)
 	{
@@ -121,6 +137,28 @@ public static class SceneKit
 		trigger.triggers.Add(entry);
 	}
 
+	/// <summary>The EventSystem object every UI scene has.</summary>
+	public static GameObject EventSystem()
+	{
+		GameObject go = Obj("EventSystem");
+		go.AddComponent<EventSystem>();
+		go.AddComponent<StandaloneInputModule>();
+		return go;
+	}
+
+	/// <summary>The loading screen (a prefab, or a scene object): its panel, a canvas of its own hidden until a load, shows the loading text and progress bar.</summary>
+	public static LoadingScreen LoadingScreen(bool prefab)
+	{
+		GameObject go = prefab ? Prefab("LoadingScreen", true) : UI("LoadingScreen");
+		LoadingScreen screen = go.AddComponent<LoadingScreen>();
+		screen.m_Panel = Canvas("LoadingScreenPanel", go.transform);
+		screen.m_Panel.AddComponent<Image>();
+		Label("LoadingText", screen.m_Panel.transform, "Title_Loading");
+		screen.m_ProgressBar = Image("ProgressBar", screen.m_Panel.transform, "ui_loadingBar");
+		screen.m_ProgressBar.type = UnityEngine.UI.Image.Type.Filled;
+		return screen;
+	}
+
 	/// <summary>An AudioSource playing a placeholder clip of that name.</summary>
 	public static AudioSource Sound(string name, Transform parent)
 	{
@@ -129,11 +167,5 @@ public static class SceneKit
 		source.clip = new AudioClip();
 		source.clip.name = name;
 		return source;
-	}
-
-	/// <summary>Sets a field as the inspector would (any access level).</summary>
-	public static void Set(object target, string field, object value)
-	{
-		EngineHost.SetField(target, field, value);
 	}
 }

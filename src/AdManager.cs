@@ -35,9 +35,7 @@ public static class AdManager
 	public static void			ShowAd(AdFinishedCallback callback)
 	{
 		float now = Time.realtimeSinceStartup;
-		// the clock restarts with a new player run, so an earlier stamp than now is forgotten
-		bool bTooSoon = m_bInterstitialShown && now >= m_LastInterstitialTime &&
-			(now - m_LastInterstitialTime) < GlobalDefines.ADS_MINIMUM_INTERVAL;
+		bool bTooSoon = m_bInterstitialShown && (now - m_LastInterstitialTime) < GlobalDefines.ADS_MINIMUM_INTERVAL;
 
 		if (GlobalDefines.DEBUG_DISABLE_ADS || bTooSoon || !AdServiceStandIn.IsReady(false))
 		{

@@ -206,6 +206,9 @@ public static class DialogData
 		new DialogPage(17, 2, "Dlg_C1L17_2", START, 0, 0),
 		new DialogPage(17, 3, "Dlg_C1L17_3", DONE, 1, 0),
 
+		// Level 18
+		new DialogPage(18, 1, "Dlg_C1L18_1", START, 0, 1),
+
 		// Endless and Protect: a briefing that starts the objective
 		new DialogPage(GameMode.Endless, 1, "Dlg_Endless_1", START, 0, 1),
 		new DialogPage(GameMode.Protect, 1, "Dlg_Protect_1", START, 0, 1),

@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// An enemy ship. It flies at ENEMY_FLY_HEIGHT toward the nearest friendly structure and stops in
-/// range to let its Weapon work. Its health is scaled by the difficulty (and the endless wave
-/// bonus). Its death counts as a kill and may drop a space gem.
+/// An enemy ship. It flies at ENEMY_FLY_HEIGHT toward the nearest friendly structure or outpost
+/// and stops in range to let its Weapon work. Its health is scaled by the difficulty (and the
+/// endless wave bonus). Its death counts as a kill and may drop a space gem.
 /// </summary>
 public class EnemyController : ObjectController
 {
@@ -21,7 +21,7 @@ public class EnemyController : ObjectController
 
 	protected Health m_Health;
 	protected float m_HealthBonus = 1f;
-	protected StructureController m_TargetStructure;
+	protected Transform m_Target;				// the structure or outpost it heads for
 	protected float m_RetargetTimer;
 
 	protected const float RETARGET_TIME = 1f;
@@ -56,15 +56,16 @@ public class EnemyController : ObjectController
 			return;
 		}
 		m_RetargetTimer -= Time.deltaTime;
-		if (m_TargetStructure == null || m_TargetStructure.IsKilled() || m_RetargetTimer <= 0f)
+		StructureController structure = m_Target ? m_Target.GetComponent<StructureController>() : null;
+		if (m_Target == null || (structure && structure.IsKilled()) || m_RetargetTimer <= 0f)
 		{
 			m_RetargetTimer = RETARGET_TIME;
-			m_TargetStructure = FindNearestStructure();
+			m_Target = FindNearestStructure();
 		}
-		if (m_TargetStructure)
+		if (m_Target)
 		{
 			Vector3 pos = transform.position;
-			Vector3 target = m_TargetStructure.transform.position;
+			Vector3 target = m_Target.position;
 			target.z = GlobalDefines.ENEMY_FLY_HEIGHT;
 			Vector3 toTarget = target - pos;
 			if (toTarget.sqrMagnitude > m_AttackRange * m_AttackRange)
@@ -130,25 +131,35 @@ public class EnemyController : ObjectController
 	////
 	//// Helper functions
 	////
-	protected StructureController FindNearestStructure()
+	/// <summary>
+	/// The nearest (on the plane) live StructureController or FriendlyOutpostController; null if none.
+	/// </summary>
+	protected Transform FindNearestStructure()
 	{
-		StructureController best = null;
+		Transform best = null;
 		float bestDist = float.MaxValue;
-		Vector3 pos = transform.position;
 		foreach (StructureController s in FindObjectsOfType<StructureController>())
 		{
 			if (s == null || s.IsKilled() || s.IsWarped() || s.GetState() == StructureState.Placing)
 			{
 				continue;
 			}
-			Vector3 d = s.transform.position - pos;
-			d.z = 0f;
-			if (d.sqrMagnitude < bestDist)
-			{
-				best = s;
-				bestDist = d.sqrMagnitude;
-			}
+			CheckNearer(s.transform, ref best, ref bestDist);
+		}
+		foreach (FriendlyOutpostController o in FindObjectsOfType<FriendlyOutpostController>())
+		{
+			CheckNearer(o.transform, ref best, ref bestDist);
 		}
 		return best;
+	}
+
+	void CheckNearer(Transform t, ref Transform best, ref float bestDist)
+	{
+		float dist = Utils.GetXYDistSquared(t.position, transform.position);
+		if (dist < bestDist)
+		{
+			best = t;
+			bestDist = dist;
+		}
 	}
 }

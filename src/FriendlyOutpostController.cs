@@ -45,19 +45,11 @@ public class FriendlyOutpostController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Warps out through its structure when it has one, otherwise with the plain warp FX.
+	/// Warps out with the plain warp FX.
 	/// </summary>
 	public void ActivateEndOfLevelWarp()
 	{
-		StructureController structure = GetComponent<StructureController>();
-		if (structure)
-		{
-			structure.ActivateEndOfLevelWarp(true);
-		}
-		else
-		{
-			FXManager.SpawnWarpFX(transform.position);
-			Destroy(gameObject);
-		}
+		FXManager.SpawnWarpFX(transform.position);
+		Destroy(gameObject);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The objectives of each level: campaign 1 levels 0 to 17, Endless, Protect and Online. IDs start
+/// The objectives of each level: campaign 1 levels 0 to 18, Endless, Protect and Online. IDs start
 /// at 1; the dialogs activate them in order (DialogData).
 /// </summary>
 public static class ObjectiveData
@@ -53,7 +53,7 @@ public static class ObjectiveData
 
 	/// <summary>
 	/// Indexed by level. Build goals use only what the level is sure to have: the Miner (required
-	/// from level 2) and the Shipyard (required for level 9). Levels 5 and 15 have no enemy waves.
+	/// from level 2) and the Shipyard (required for level 9). Levels 5, 15 and 18 have no enemy waves.
 	/// </summary>
 	private static Objective[][] m_Campaign1Objectives =
 	{
@@ -140,6 +140,10 @@ public static class ObjectiveData
 		// 17
 		new Objective[] {
 			new Objective(1, Objective.Type.DestroyAllWaves, 0.0f, "Obj_DestroyWaves")
+		},
+		// 18
+		new Objective[] {
+			new Objective(1, Objective.Type.MineCrystal, 2000.0f, "Obj_MineCrystal")
 		}
 	};
 

@@ -100,7 +100,7 @@ public static class PersistentDataManager
 			{
 				m_Data = FromBytes(File.ReadAllBytes(path));
 			}
-			catch (IOException e)
+			catch (Exception e)
 			{
 				Debug.LogWarning("PersistentDataManager: could not read " + path + ": " + e.Message);
 			}

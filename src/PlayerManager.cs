@@ -12,16 +12,11 @@ public class PlayerManager : MonoBehaviour
 
 	private const float DEBUG_CRYSTAL_AMOUNT = 99999.0f;
 
-	/// <summary>
-	/// Space bucks each kill is worth, indexed by EnemyType.
-	/// </summary>
-	private static readonly int[] ENEMY_KILL_BUCKS = { 0, 1, 2, 3, 2, 5, 10 };
-
 	protected float m_Crystal;
 	protected int m_EnemiesKilled;
 	protected float m_TimeSurvived;
 	protected int m_ObjectivesMet;
-	protected int m_SpaceBucksCollected;
+	protected float m_SpaceBucksCollected;
 	protected int m_SpaceGemsCollected;
 
 	////
@@ -90,10 +85,11 @@ public class PlayerManager : MonoBehaviour
 		{
 			m_Instance.m_EnemiesKilled++;
 
-			int index = (int)enemyType;
-			if (index >= 0 && index < ENEMY_KILL_BUCKS.Length)
+			// Kills earn space bucks only in the endless modes.
+			GameMode mode = PersistentDataManager.GetData().SelectedGameModeGet();
+			if (mode == GameMode.Endless || mode == GameMode.Protect)
 			{
-				m_Instance.m_SpaceBucksCollected += ENEMY_KILL_BUCKS[index];
+				m_Instance.m_SpaceBucksCollected += GlobalDefines.ENDLESS_REWARDS_BUCKS_ENEMY_KILLS_MULTI[(int)enemyType];
 			}
 		}
 	}
@@ -188,7 +184,7 @@ public class PlayerManager : MonoBehaviour
 
 	public static int GetSpaceBucksCollected()
 	{
-		return m_Instance ? m_Instance.m_SpaceBucksCollected : 0;
+		return m_Instance ? (int)m_Instance.m_SpaceBucksCollected : 0;
 	}
 
 	public static int GetSpaceGemsCollected()

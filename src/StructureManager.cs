@@ -73,9 +73,9 @@ public class StructureManager : MonoBehaviour
 	public static int MinersGetNumFinished()
 	{
 		int count = 0;
-		foreach (Miner miner in Object.FindObjectsOfType<Miner>())
+		foreach (Miner miner in ObjectCacheManager.GetMiners())
 		{
-			if (miner.IsFinished())
+			if (miner && miner.IsFinished())
 			{
 				count++;
 			}
@@ -85,9 +85,9 @@ public class StructureManager : MonoBehaviour
 
 	public static void MinersSellAllFinished()
 	{
-		foreach (Miner miner in Object.FindObjectsOfType<Miner>())
+		foreach (Miner miner in ObjectCacheManager.GetMiners())
 		{
-			if (miner.IsFinished())
+			if (miner && miner.IsFinished())
 			{
 				StructureController controller = miner.GetComponent<StructureController>();
 				if (controller && controller.CanSell())

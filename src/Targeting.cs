@@ -70,7 +70,7 @@ public class Targeting : MonoBehaviour
 		{
 			return false;
 		}
-		return (target.transform.position - transform.position).sqrMagnitude <= m_Range * m_Range;
+		return Utils.GetXYDistSquared(target.transform.position, transform.position) <= m_Range * m_Range;
 	}
 
 	////
@@ -96,7 +96,7 @@ public class Targeting : MonoBehaviour
 			// Targets that shots already on their way will finish come last.
 			Health health = obj.GetComponent<Health>();
 			bool doomed = health && health.IsGuaranteedToDie();
-			float dist = (obj.transform.position - transform.position).sqrMagnitude;
+			float dist = Utils.GetXYDistSquared(obj.transform.position, transform.position);
 			if ((bestDoomed && !doomed) || (doomed == bestDoomed && dist < bestDist))
 			{
 				best = obj;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -12,11 +11,14 @@ public static class TimedRewardManager
 	////
 
 	/// <summary>
-	/// Sends the drone out: a duration between TIMED_REWARD_DURATION_MIN_DAYS and _MAX_DAYS, a
-	/// reward type drawn by TIMED_REWARD_WEIGHT, and a notification for when it comes back.
+	/// Sends the drone out, unless it is already out or back with an unclaimed reward: a duration
+	/// between TIMED_REWARD_DURATION_MIN_DAYS and _MAX_DAYS, a reward type drawn by
+	/// TIMED_REWARD_WEIGHT, and a notification for when it comes back.
 	/// </summary>
 	public static void ActivateScoutingDroneReward()
 	{
+		if (IsRewardActive()) return;
+
 		float days = UnityEngine.Random.Range(GlobalDefines.TIMED_REWARD_DURATION_MIN_DAYS, GlobalDefines.TIMED_REWARD_DURATION_MAX_DAYS);
 		long durationTicks = (long)(days * Utils.SystemGetTimeTicksForOneDay());
 
@@ -27,7 +29,7 @@ public static class TimedRewardManager
 		data.TimedRewardSetType(DrawRewardType());
 		PersistentDataManager.Save();
 
-		NotificationManager.SendTimedRewardNotification((int)(durationTicks / TimeSpan.TicksPerSecond));
+		NotificationManager.SendTimedRewardNotification((int)Utils.SystemGetTimeTicksToSeconds(durationTicks));
 	}
 
 	/// <summary>
@@ -90,7 +92,7 @@ public static class TimedRewardManager
 		if (IsRewardActive() && !IsRewardReadyToClaim())
 		{
 			long remainingTicks = GetEndTicks() - Utils.SystemGetTimeStampTicks();
-			NotificationManager.SendTimedRewardNotification((int)(remainingTicks / TimeSpan.TicksPerSecond));
+			NotificationManager.SendTimedRewardNotification((int)Utils.SystemGetTimeTicksToSeconds(remainingTicks));
 		}
 		else
 		{

@@ -1,9 +1,10 @@
 // Stand-in for the cloud-save service (Google Play saved games): snapshots are kept in a folder on
 // this machine that the setting GAME_CLOUD_DIR names (default a folder under the local application
-// data), one per device (the setting GAME_DEVICE_NAME, default the machine name), each with its
-// bytes, modification time and device name. Writing a save while the folder holds one from another
-// device makes a conflict, as the service would: the conflict listener is called and the list
-// shows the conflicting snapshots until one is chosen. A folder that can't be reached (the setting
+// data), each with its bytes, modification time and device name (the setting GAME_DEVICE_NAME,
+// default the machine name). Each device's last downloaded, resolved or written snapshot is
+// recorded: a save replaces the newest snapshot when this device has seen it, otherwise it is
+// written beside it and makes a conflict, as the service would: the conflict listener is called and
+// the list shows the conflicting snapshots until one is chosen. A folder that can't be reached (the setting
 // points at a file, or it can't be created) fails every call with a connection error.
 using System;
 using System.Collections.Generic;
@@ -79,13 +80,19 @@ public static class CloudSaveStandIn
 			return (false);
 		}
 
+		List<CloudSnapshotInfo> snapshots = List(saveName);
+		if (snapshots == null)
+		{
+			return (false);
+		}
 		string device = DeviceName;
-		string id = MakeId(device);
+		string id = snapshots.Count > 0 && snapshots[0].Id == GetSeen(folder) ? snapshots[0].Id : MakeId(device) + "-" + DateTime.UtcNow.Ticks;
 		try
 		{
 			File.WriteAllBytes(Path.Combine(folder, id + ".bin"), data);
 			File.WriteAllText(Path.Combine(folder, id + ".info"),
 				modificationTime.ToUniversalTime().ToString("o", CultureInfo.InvariantCulture) + "\n" + device + "\n", Encoding.UTF8);
+			SetSeen(folder, id);
 		}
 		catch (Exception)
 		{
@@ -150,7 +157,9 @@ public static class CloudSaveStandIn
 		}
 		try
 		{
-			return (File.ReadAllBytes(Path.Combine(folder, id + ".bin")));
+			byte[] data = File.ReadAllBytes(Path.Combine(folder, id + ".bin"));
+			SetSeen(folder, id);
+			return (data);
 		}
 		catch (Exception)
 		{
@@ -180,6 +189,7 @@ public static class CloudSaveStandIn
 					File.Delete(Path.Combine(folder, snapshot.Id + ".bin"));
 				}
 			}
+			SetSeen(folder, keepId);
 		}
 		catch (Exception)
 		{
@@ -202,6 +212,22 @@ public static class CloudSaveStandIn
 			UnityEngine.Debug.Log("Cloud save stand-in: " + CONNECTION_ERROR);
 			return (null);
 		}
+	}
+
+
+	/// <summary>
+	/// The snapshot this device last downloaded, resolved or wrote (null when none).
+	/// </summary>
+	private static string		GetSeen(string folder)
+	{
+		string file = Path.Combine(folder, MakeId(DeviceName) + ".seen");
+		return (File.Exists(file) ? File.ReadAllText(file) : null);
+	}
+
+
+	private static void			SetSeen(string folder, string id)
+	{
+		File.WriteAllText(Path.Combine(folder, MakeId(DeviceName) + ".seen"), id);
 	}
 
 

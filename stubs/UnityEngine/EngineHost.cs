@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: the host program drives the engine stand-in through this class
-// (scenes built in code, frames, input, inspector-style field setting).
+// (scenes built in code, frames, input).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -119,89 +119,18 @@ namespace UnityEngine
 		//// Inspector
 		////
 
-		/// <summary>Sets a field (private, protected or inherited too) by reflection, as the inspector would.</summary>
-		public static void SetField(object target, string field, object value)
-		{
-			FieldInfo fi = FindField(target.GetType(), field);
-			if (fi == null)
-			{
-				throw new MissingFieldException(target.GetType().Name, field);
-			}
-			fi.SetValue(target, ConvertValue(value, fi.FieldType));
-		}
-
-		/// <summary>Reads a field (any access level) by reflection.</summary>
+		/// <summary>Reads a field (any access level, inherited too) by reflection.</summary>
 		public static object GetField(object target, string field)
 		{
-			FieldInfo fi = FindField(target.GetType(), field);
-			if (fi == null)
-			{
-				throw new MissingFieldException(target.GetType().Name, field);
-			}
-			return fi.GetValue(target);
-		}
-
-		static FieldInfo FindField(Type type, string field)
-		{
-			for (Type t = type; t != null; t = t.BaseType)
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				FieldInfo fi = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 				if (fi != null)
 				{
-					return fi;
+					return fi.GetValue(target);
 				}
 			}
-			return null;
-		}
-
-		static object ConvertValue(object value, Type type)
-		{
-			if (value == null || type.IsInstanceOfType(value))
-			{
-				return value;
-			}
-			if (type.IsArray && value is IEnumerable)
-			{
-				List<object> items = new List<object>();
-				foreach (object o in (IEnumerable)value)
-				{
-					items.Add(o);
-				}
-				Array arr = Array.CreateInstance(type.GetElementType(), items.Count);
-				for (int i = 0; i < items.Count; i++)
-				{
-					arr.SetValue(ConvertValue(items[i], type.GetElementType()), i);
-				}
-				return arr;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value is IEnumerable)
-			{
-				IList list = (IList)Activator.CreateInstance(type);
-				Type elem = type.GetGenericArguments()[0];
-				foreach (object o in (IEnumerable)value)
-				{
-					list.Add(ConvertValue(o, elem));
-				}
-				return list;
-			}
-			if (type.IsEnum)
-			{
-				if (value is string)
-				{
-					return Enum.Parse(type, (string)value);
-				}
-				return Enum.ToObject(type, value);
-			}
-			// a GameObject given where a component is wanted, and the other way round
-			if (value is GameObject && typeof(Component).IsAssignableFrom(type))
-			{
-				return ((GameObject)value).GetComponent(type);
-			}
-			if (value is Component && type == typeof(GameObject))
-			{
-				return ((Component)value).gameObject;
-			}
-			return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+			throw new MissingFieldException(target.GetType().Name, field);
 		}
 
 		////

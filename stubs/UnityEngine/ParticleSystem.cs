@@ -1,18 +1,8 @@
-// Stand-in for UnityEngine.ParticleSystem: keeps its play state and settings; no particles are drawn.
+// Stand-in for UnityEngine.ParticleSystem: keeps its play state and emission switch; no particles are drawn.
 using System;
 
 namespace UnityEngine
 {
-	/// <summary>A float setting that may be a constant or a range (only the constant is kept here).</summary>
-	public struct MinMaxCurve
-	{
-		public float constant;
-
-		public MinMaxCurve(float constant) { this.constant = constant; }
-
-		public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-	}
-
 	/// <summary>A particle effect: Play/Simulate state, and the emission module, which writes through to it as Unity's does.</summary>
 	public class ParticleSystem : Component
 	{
@@ -27,71 +17,28 @@ namespace UnityEngine
 		}
 
 		internal bool m_EmissionEnabled = true;
-		internal MinMaxCurve m_RateOverTime = 10f;
-		internal bool m_PlayOnAwake = true;
-		internal MinMaxCurve m_StartLifetime = 5f;
-		internal float m_SimulationSpeed = 1f;
-		internal int m_MaxParticles = 1000;
-
-		private bool m_Controlled = false;	// Play/Stop/Pause/Simulate was called: playOnAwake no longer decides
-		private bool m_Playing = false;
-		private bool m_Paused = false;
-		private float m_PlayStartTime = 0f;
-		private float m_Time = 0f;
+		private bool m_Playing = true;	// playOnAwake
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 
-		//////////////////////////////////////////////////////////////////////////
-		/// <summary>Playing: when playOnAwake until first controlled; after Play.</summary>
-		public bool isPlaying
-		{
-			get
-			{
-				if (gameObject == null || !gameObject.activeInHierarchy) return false;
-				if (!m_Controlled) return m_PlayOnAwake;
-				if (!m_Playing) return false;
-				return true;
-			}
-		}
-		public bool isEmitting { get { return isPlaying && m_EmissionEnabled; } }
-		/// <summary>Seconds since Play (or the time Simulate set).</summary>
-		public float time
-		{
-			get { return m_Playing ? m_Time + (Time.time - m_PlayStartTime) * m_SimulationSpeed : m_Time; }
-		}
-		/// <summary>Live particles: rate * elapsed (capped) while emitting.</summary>
+		/// <summary>Live particles: some while it plays and emits, none once emission is off (their fading out is not modelled).</summary>
 		public int particleCount
 		{
-			get
-			{
-				int n = 0;
-				if (isEmitting) n += (int)(m_RateOverTime.constant * Math.Min(time, m_StartLifetime.constant));
-				return Math.Min(n, m_MaxParticles);
-			}
+			get { return m_Playing && m_EmissionEnabled && gameObject.activeInHierarchy ? 1 : 0; }
 		}
 
 		//////////////////////////////////////////////////////////////////////////
-		public void Play() { Play(true); }
-		public void Play(bool withChildren)
+		public void Play()
 		{
-			bool resume = m_Paused;
-			if (!resume && isPlaying && m_Controlled) return;
-			m_Controlled = true;
-			if (!resume) m_Time = 0f;
 			m_Playing = true;
-			m_Paused = false;
-			m_PlayStartTime = Time.time;
-			if (withChildren) ForChildren(delegate(ParticleSystem ps) { ps.Play(false); });
+			ForChildren(delegate(ParticleSystem ps) { ps.m_Playing = true; });
 		}
 
+		/// <summary>Moves the effect to time t and leaves it paused.</summary>
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
-			m_Controlled = true;
-			float start = restart ? 0f : time;
-			m_Time = start + t;
 			m_Playing = false;
-			m_Paused = true;
-			if (withChildren) ForChildren(delegate(ParticleSystem ps) { ps.Simulate(t, false, restart); });
+			if (withChildren) ForChildren(delegate(ParticleSystem ps) { ps.m_Playing = false; });
 		}
 
 		private void ForChildren(Action<ParticleSystem> action)

@@ -1,11 +1,9 @@
 // Stand-in for UnityEngine.WWW: real HTTP GET/POST through System.Net.Http.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -14,12 +12,11 @@ namespace UnityEngine
 	/// An HTTP request made on construction (GET, or POST when there is data); it completes before the
 	/// constructor returns, so frames and tests see its answer at once. Yield it in a coroutine as in Unity. error is null on success, "code reason" on an HTTP error, or the failure text.
 	/// </summary>
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient s_Client = new HttpClient() { Timeout = TimeSpan.FromSeconds(30) };
 
 		readonly string m_Url;
-		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
 		volatile bool m_Done = false;
 		string m_Error;
 		byte[] m_Bytes = new byte[0];
@@ -57,14 +54,6 @@ namespace UnityEngine
 			get { return !m_Done; }
 		}
 
-		public void Dispose()
-		{
-			if (!m_Done)
-			{
-				m_Cancel.Cancel();
-			}
-		}
-
 		////
 		//// Request
 		////
@@ -94,7 +83,7 @@ namespace UnityEngine
 					req.Content = new ByteArrayContent(postData);
 					req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
 				}
-				using (HttpResponseMessage resp = await s_Client.SendAsync(req, m_Cancel.Token))
+				using (HttpResponseMessage resp = await s_Client.SendAsync(req))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync();
 					if (!resp.IsSuccessStatusCode)
@@ -105,7 +94,7 @@ namespace UnityEngine
 			}
 			catch (OperationCanceledException)
 			{
-				m_Error = m_Cancel.IsCancellationRequested ? "Request aborted" : "Request timeout";
+				m_Error = "Request timeout";
 			}
 			catch (Exception e)
 			{

@@ -40,6 +40,11 @@ public class CloudSaveTests
 		Assert.Equal("DevA", Assert.Single(Rows()).m_DeviceText.text);
 		Assert.True(Button("UploadButton").interactable);
 		Assert.Equal(1, CloudSaveManager.GetNumSaves());
+
+		// DevB has seen the kept snapshot: its next upload replaces it, with no conflict.
+		Play.Do("click CloudSavePanel.UploadButtonClicked");
+		Play.Do("click CloudSaveConfirmationPanel.YesButtonPressed");
+		Assert.Equal("DevB", Assert.Single(Rows()).m_DeviceText.text);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,7 +22,7 @@ public class FrontendScreenTests
 		Play.Do("click MainMenuCanvas.ClickedLanguageButton");
 		Assert.DoesNotContain("Panel/CloseButton", Commands.Screen());
 
-		Restart();
+		Play.Restart();
 		Play.Do("click MainMenuCanvas.ClickedOptionsBtn");
 		Assert.Contains("OptionsPanel/MusicVolSlider: slider -20", Commands.Screen());
 	}
@@ -34,6 +33,7 @@ public class FrontendScreenTests
 		Play.Start();
 		CompletePrologue();
 		Play.Do("click MainMenuCanvas.ClickedCampaignBtn");
+		Assert.False(Commands.Execute("click LevelSelectCanvas.ClickedCampaignLevelStartBtn 7"));	// still locked
 		Play.Do("click LevelSelectCanvas.ClickedCampaignLevelStartBtn 1");
 		string screen = Commands.Screen();
 		Assert.Contains("levelNameText: \"" + TextDataManager.GetLevelNameText(1, 1, GameMode.Campaign) + "\"", screen);
@@ -159,17 +159,5 @@ public class FrontendScreenTests
 		data.SelectedLevelSet(0);
 		data.CampaignLevelSetCurrentComplete();
 		data.SelectedLevelSet(1);
-	}
-
-	/// <summary>Starts the game anew on a copy of the save file, as a new run of the host would.</summary>
-	static void Restart()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.Copy(Path.Combine(EngineHost.PersistentDataPath, PersistentDataManager.SAVE_FILE_NAME), Path.Combine(dir, PersistentDataManager.SAVE_FILE_NAME));
-		EngineHost.ResetAll();
-		EngineHost.PersistentDataPath = dir;
-		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
-		EngineHost.Frame();
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
@@ -69,7 +68,7 @@ public class QuestTests
 		data.TimedRewardSetStartTicks(data.TimedRewardGetStartTicks() - data.TimedRewardGetDurationTicks());
 		data.TimedRewardSetType(TimedRewardType.Gems1Bucks10);
 		PersistentDataManager.Save();
-		Restart();
+		Play.Restart();
 		data = PersistentDataManager.GetData();
 		int gems = data.SpaceGemsGet(), bucks = data.SpaceBucksGet();
 		Play.Do("click MainMenuCanvas.ClickedCampaignBtn");
@@ -83,6 +82,8 @@ public class QuestTests
 		Assert.Equal(bucks + 10, data.SpaceBucksGet());
 		Assert.True(TimedRewardManager.IsRewardActive());
 		Assert.True(TimedRewardManager.GetHoursRemaining() > 11.9f);
+		// The device kept the notifications across the restart: the new drone's has an id of its own.
+		Assert.Contains(Singleton<UM_NotificationController>.Instance.ScheduledNotifications, n => n.Id == data.DailyQuestGetNotificationID());
 	}
 
 	[Fact]
@@ -92,6 +93,7 @@ public class QuestTests
 		int[] drawn = new int[GlobalDefines.TIMED_REWARD_WEIGHT.Length];
 		for (int i = 0; i < 400; ++i)
 		{
+			PersistentDataManager.GetData().TimedRewardSetActive(false);	// the last one claimed
 			TimedRewardManager.ActivateScoutingDroneReward();
 			drawn[(int)TimedRewardManager.GetTimedRewardType()]++;
 			Assert.InRange(TimedRewardManager.GetHoursRemaining(), 11.9f, 28.8f);
@@ -131,19 +133,6 @@ public class QuestTests
 	static void Reload()
 	{
 		PersistentDataManager.Save();
-		DailyQuestManager.ReInit();
-		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
-		EngineHost.Frame();
-	}
-
-	/// <summary>The game started again over a copy of the save file.</summary>
-	static void Restart()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.Copy(Path.Combine(EngineHost.PersistentDataPath, PersistentDataManager.SAVE_FILE_NAME), Path.Combine(dir, PersistentDataManager.SAVE_FILE_NAME));
-		EngineHost.ResetAll();
-		EngineHost.PersistentDataPath = dir;
 		DailyQuestManager.ReInit();
 		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
 		EngineHost.Frame();

@@ -11,7 +11,7 @@ public class SaveTests
 	{
 		Play.Start(development: true);
 		Play.Do("click MainMenuCanvas.ClickedUnlockEverything");
-		Restart(true);
+		Play.Restart(true);
 		PersistentData data = PersistentDataManager.GetData();
 		Assert.True(data.CampaignLevelIsUnlocked(1, 3, 18));
 		Assert.True(data.EndlessMapIsUnlocked(5));
@@ -21,7 +21,7 @@ public class SaveTests
 		data.SpaceBucksAdd(500);
 		PersistentDataManager.Save();
 		Play.Do("click MainMenuCanvas.ClickedResetDataButton");
-		Restart(true);
+		Play.Restart(true);
 		data = PersistentDataManager.GetData();
 		Assert.Equal(0, data.SpaceBucksGet());
 		Assert.False(data.EndlessMapIsUnlocked(5));
@@ -39,12 +39,12 @@ public class SaveTests
 		byte[] other = PersistentDataManager.GetDataBytes();
 
 		File.WriteAllText(Path.Combine(EngineHost.PersistentDataPath, PersistentDataManager.SAVE_FILE_NAME), "not a save");
-		Restart(false);
+		Play.Restart();
 		Assert.Equal(0, PersistentDataManager.GetData().SpaceGemsGet());
 
 		PersistentDataManager.SetDataBytes(other);
 		Assert.Equal(7, PersistentDataManager.GetData().SpaceGemsGet());
-		Restart(false);
+		Play.Restart();
 		Assert.Equal(7, PersistentDataManager.GetData().SpaceGemsGet());
 	}
 
@@ -132,7 +132,7 @@ public class SaveTests
 		Assert.Equal(new object[] { 1, 1, true, GameMode.Campaign, Difficulty.Easy, 1, 9, 2 }, new object[] { campaign, level, won, mode, diff, objectives, bucks, gems });
 
 		// The next start opens the battle report, which grants them and clears them.
-		Restart(false);
+		Play.Restart();
 		Assert.NotNull(Play.Find<BattleReportCanvas>());
 		data = PersistentDataManager.GetData();
 		Assert.False(data.RewardsAreWaiting());
@@ -140,22 +140,7 @@ public class SaveTests
 		Assert.True(data.CampaignLevelIsUnlocked(1, 0, 2));
 		Assert.False(data.CampaignLevelIsUnlocked(1, 1, 2));
 		Assert.Equal(2, data.SpaceGemsGet());
-		Restart(false);
+		Play.Restart();
 		Assert.False(PersistentDataManager.GetData().RewardsAreWaiting());
-	}
-
-	////////////////////////////////////////////////////////////////////////// Helpers
-
-	/// <summary>Starts the game anew on a copy of the save file, as a new run of the host would.</summary>
-	static void Restart(bool development)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.Copy(Path.Combine(EngineHost.PersistentDataPath, PersistentDataManager.SAVE_FILE_NAME), Path.Combine(dir, PersistentDataManager.SAVE_FILE_NAME));
-		EngineHost.ResetAll();
-		EngineHost.Development = development;
-		EngineHost.PersistentDataPath = dir;
-		EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
-		EngineHost.Frame();
 	}
 }

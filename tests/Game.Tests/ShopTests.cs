@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +10,7 @@ public class ShopTests
 	{
 		Play.Start();
 		EngineHost.Run(1f);
-		string news = GameServerStandIn.ReadServerInfo().Split('\n')[0].Substring("news=".Length).Trim();
+		string news = GameServerStandIn.ReadServerInfo().Split("news=")[1].Split('\n')[0].Trim();
 		Assert.Contains("ServerInfoText: \"" + news + "\"", Commands.Screen());
 
 		OpenShop();
@@ -146,13 +145,10 @@ public class ShopTests
 		Play.Do("click NavigationCanvas.ClickedShopBtn");
 	}
 
-	/// <summary>The save as a restart would read it from the file.</summary>
+	/// <summary>The save as a restart reads it from the file.</summary>
 	static PersistentData ReadSaveFile()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.Copy(Path.Combine(EngineHost.PersistentDataPath, PersistentDataManager.SAVE_FILE_NAME), Path.Combine(dir, PersistentDataManager.SAVE_FILE_NAME));
-		EngineHost.PersistentDataPath = dir;
+		Play.Restart();
 		return PersistentDataManager.GetData();
 	}
 }

@@ -50,6 +50,7 @@ public class TextTests
 				data.SelectedLevelSet(1);
 				data.RewardsForceFake();
 				data.EndlessMapSetUnlocked(1);
+				data.StructureSetUnlocked(StructureType.LaserTurret);
 				EngineHost.LoadScene(GlobalDefines.FRONTEND_SCENE_NAME);
 				EngineHost.Run(8f);
 				seen.Append(Commands.Screen());

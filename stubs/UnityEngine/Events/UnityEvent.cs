@@ -63,6 +63,12 @@ namespace UnityEngine.Events
 			return m_PersistentCalls[index].m_MethodName;
 		}
 
+		/// <summary>The wired call's fixed argument, or null when it has none.</summary>
+		public object GetPersistentArgument(int index)
+		{
+			return m_PersistentCalls[index].m_Argument;
+		}
+
 		////
 		//// Runtime listeners
 		////
