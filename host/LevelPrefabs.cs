@@ -238,21 +238,12 @@ public static class LevelPrefabs
 	}
 
 	/// <summary>
-	/// The friendly outposts under an "Outposts" object: each can fire its EMP and be lost.
+	/// A friendly outpost: it can fire its EMP and be lost.
 	/// </summary>
-	public static GameObject BuildOutposts()
+	public static GameObject Outpost()
 	{
-		GameObject parent = SceneKit.Obj("Outposts");
-		Outpost("FriendlyOutpostObjective", parent.transform, new Vector3(-24f, -14f, 0f));
-		Outpost("FriendlyOutpost2", parent.transform, new Vector3(26f, 14f, 0f));
-		return parent;
-	}
-
-	static void Outpost(string name, Transform parent, Vector3 pos)
-	{
-		GameObject go = SceneKit.Obj(name, parent);
+		GameObject go = SceneKit.Obj("FriendlyOutpost");
 		go.layer = LAYER_FRIENDLY;
-		go.transform.position = pos;
 		Model(go.transform, "FriendlyOutpost");
 		go.AddComponent<FriendlyOutpostController>();
 		Health health = go.AddComponent<Health>();
@@ -261,6 +252,7 @@ public static class LevelPrefabs
 		col.radius = 2f;
 		UIOffscreenIndicator indicator = go.AddComponent<UIOffscreenIndicator>();
 		indicator.m_Color = Color.cyan;
+		return go;
 	}
 
 	/// <summary>

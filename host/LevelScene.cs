@@ -40,7 +40,7 @@ public static class LevelScene
 		levelManager.m_TestLevelName = testLevelName;
 
 		SceneKit.Obj("PlayerManager").AddComponent<PlayerManager>();
-		SceneKit.Obj("StructureManager").AddComponent<StructureManager>();
+		StructureManager structureManager = SceneKit.Obj("StructureManager").AddComponent<StructureManager>();
 		SceneKit.Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
 		SceneKit.Obj("ObjectCacheManager").AddComponent<ObjectCacheManager>();
 		SceneKit.Obj("ObjectiveManager").AddComponent<ObjectiveManager>();
@@ -70,11 +70,104 @@ public static class LevelScene
 
 		// World
 		LevelPrefabs.BuildStation(shots, carrier);
-		LevelPrefabs.BuildOutposts();
+		BuildLevelObjects(testLevelName, structures, structureManager.transform);
 
 		// HUD
 		BuildHUD(structures, environment);
 		SceneKit.EventSystem();
+	}
+
+	////////////////////////////////////////////////////////////////////////////
+	//// The level's own objects
+	////////////////////////////////////////////////////////////////////////////
+
+	/// <summary>
+	/// An object a campaign level's scene holds from its start, under the name CameraMoveData
+	/// looks up: a Level scene structure prefab's name (a finished structure of the player's),
+	/// FriendlyOutpost, or OpponentBase (the enemy station's model, a marker that takes no part in
+	/// the fight).
+	/// </summary>
+	class LevelObject
+	{
+		public int m_Level;
+		public string m_Name;
+		public string m_What;
+		public Vector3 m_Position;
+
+		public LevelObject(int level, string name, string what, float x, float y)
+		{
+			m_Level = level;
+			m_Name = name;
+			m_What = what;
+			m_Position = new Vector3(x, y, 0f);
+		}
+	}
+
+	/// <summary>
+	/// Campaign 1's objects by level: each level shows the structure that winning it unlocks,
+	/// within reach of the station's power node; the enemy station stands where the level's first
+	/// waves come in from; levels 5 and 8 have the outposts.
+	/// </summary>
+	static readonly LevelObject[] m_LevelObjects =
+	{
+		new LevelObject(0,  "RailgunTurretObjective", "RailgunTurret", -4f, 3f),
+		new LevelObject(1,  "MinerObjective", "Miner", -7f, 3f),
+		new LevelObject(2,  "LaserTurretObjective2", "LaserTurret", -4f, 6f),
+		new LevelObject(3,  "ShipyardObjective", "Shipyard", 6f, 6f),
+		new LevelObject(4,  "RepairStationObjective", "RepairStation", -6f, 5f),
+		new LevelObject(5,  "FriendlyOutpostObjective", "FriendlyOutpost", -24f, -14f),
+		new LevelObject(5,  "FriendlyOutpost2", "FriendlyOutpost", 26f, 14f),
+		new LevelObject(6,  "MissileTurretObjective", "MissileTurret", -5f, 6f),
+		new LevelObject(7,  "InterceptorTurretObjective1", "InterceptorTurret", 6f, 5f),
+		new LevelObject(7,  "InterceptorTurretObjective2", "InterceptorTurret", -6f, -5f),
+		new LevelObject(8,  "FriendlyOutpostObjective", "FriendlyOutpost", -24f, -14f),
+		new LevelObject(8,  "FriendlyOutpost2", "FriendlyOutpost", 26f, 14f),
+		new LevelObject(9,  "EnemyStationObjective", "OpponentBase", 59f, -10f),
+		new LevelObject(9,  "PowerGeneratorObjective1", "PowerGenerator", 5f, -6f),
+		new LevelObject(10, "RefineryObjective", "Refinery", -6f, -5f),
+		new LevelObject(11, "BeamTurretObjective", "BeamTurret", 5f, -5f),
+		new LevelObject(13, "EnemyStationObjective", "OpponentBase", -30f, 52f),
+		new LevelObject(14, "RailgunTurretObjective", "RailgunTurret", 5f, 6f),
+	};
+
+	/// <summary>
+	/// Places the objects of the level chosen (or of the scene's test level).
+	/// </summary>
+	static void BuildLevelObjects(string testLevelName, GameObject[] structures, Transform structureParent)
+	{
+		if (LevelDefinitionManager.GetCurrentLevelDefinition() == null)
+		{
+			LevelDefinitionManager.SetLevel(testLevelName);
+		}
+		LevelDefinition level = LevelDefinitionManager.GetCurrentLevelDefinition();
+		if (level == null || level.m_GameMode != GameMode.Campaign || level.m_CampaignIndex != 1)
+		{
+			return;
+		}
+		foreach (LevelObject obj in m_LevelObjects)
+		{
+			if (obj.m_Level != level.m_LevelIndex)
+			{
+				continue;
+			}
+			GameObject go;
+			if (obj.m_What == "FriendlyOutpost")
+			{
+				go = LevelPrefabs.Outpost();
+			}
+			else if (obj.m_What == "OpponentBase")
+			{
+				go = SceneKit.Obj(obj.m_What);
+				LevelPrefabs.Model(go.transform, obj.m_What);
+			}
+			else
+			{
+				go = (GameObject)Object.Instantiate(System.Array.Find(structures, s => s.name == obj.m_What));
+				go.transform.SetParent(structureParent);
+			}
+			go.name = obj.m_Name;
+			go.transform.position = obj.m_Position;
+		}
 	}
 
 	////////////////////////////////////////////////////////////////////////////

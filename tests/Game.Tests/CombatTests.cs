@@ -110,7 +110,7 @@ public class CombatTests
 
 	////
 
-	/// <summary>Prologue done; level select, campaign 1 level 1, Play; the level's first second, its outposts removed.</summary>
+	/// <summary>Prologue done; level select, campaign 1 level 1, Play; the level's first second.</summary>
 	static PersistentData StartCampaignLevel1()
 	{
 		Play.Start();
@@ -123,10 +123,6 @@ public class CombatTests
 		Play.Do("click LevelSelectCanvas.ClickedLevelStartBtn");
 		EngineHost.Run(1f);
 		Assert.Equal("Level", EngineHost.ActiveSceneName);
-		// The scene holds the outposts in every level; enemies would head for the nearer one first.
-		foreach (FriendlyOutpostController outpost in UnityEngine.Object.FindObjectsOfType<FriendlyOutpostController>())
-			UnityEngine.Object.Destroy(outpost.gameObject);
-		EngineHost.Frame();
 		return data;
 	}
 

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,7 @@ using Xunit;
 public class LevelTests
 {
 	[Fact]
-	public void NewPlayersCampaignPlaysTheIntroAndSkippingThePrologueWinsIt()
+	public void NewPlayersCampaignPlaysTheIntroAndThePrologueWonWithItsDialogsPagedLeadsToLevelSelect()
 	{
 		Play.Start();
 		Play.Do("click MainMenuCanvas.ClickedCampaignBtn");
@@ -14,13 +15,41 @@ public class LevelTests
 		EngineHost.Run(3f);
 		Assert.True(LevelManager.IsPrologue());
 
-		Play.Do("click GameUIManager.SkipPrologueButtonPressed");
-		EngineHost.Run(4f);
+		// The station and the prologue's railgun turret hold the waves off.
+		for (int t = 0; t < 180 && Play.Find<LevelSelectCanvas>() == null; t++)
+		{
+			DismissDialog();
+			EngineHost.Run(1f);
+		}
 		PersistentData data = PersistentDataManager.GetData();
 		Assert.NotNull(Play.Find<LevelSelectCanvas>());
 		Assert.False(data.RewardsAreWaiting());
 		Assert.True(data.CampaignLevelIsComplete(1, 0, 0));
 		Assert.True(data.CampaignLevelIsUnlocked(1, 0, 1));
+	}
+
+	[Fact]
+	public void EachCampaignLevelHoldsTheFinishedStructuresItsDialogsShowAndOnlyLevels5And8TheOutposts()
+	{
+		CameraMove[] moves = (CameraMove[])typeof(CameraMoveData).GetField("m_CampaignCameraMoves", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		for (int level = 0; level <= 18; level++)
+		{
+			StartLevel(level);
+			foreach (CameraMove move in moves)
+			{
+				if (move.m_Level != level || move.m_TargetObjectName == null)
+					continue;
+				GameObject target = GameObject.Find(move.m_TargetObjectName);
+				Assert.True(target != null, move.m_TargetObjectName + " in level " + level);
+				StructureController structure = target.GetComponent<StructureController>();
+				if (structure != null)
+				{
+					Assert.StartsWith(structure.GetStructureType().ToString(), target.name);
+					Assert.Equal(StructureState.Normal, structure.GetState());
+				}
+			}
+			Assert.Equal(level == 5 || level == 8, OutpostManager.GetNumOutposts() > 0);
+		}
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 public class StructureTests
 {
 	const int MINER = 1, LASER = 2, SHIPYARD = 7;
-	static readonly Vector3 BY_ROCK = new Vector3(9f, -7f, 0f);	// beside the asteroid at (11, -5)
+	static readonly Vector3 BY_ROCK = new Vector3(-10f, -5f, 0f);	// beside level 12's asteroid at (-12, -7)
 
 	[Fact]
 	public void DraggingABuildButtonOutBuildsTheStructure()
@@ -159,7 +159,7 @@ public class StructureTests
 
 	////////////////////////////////////////////////////////////////////////////
 
-	/// <summary>Level scene with every structure on the build bar, 30 gems and a BuildMiners quest.</summary>
+	/// <summary>Level 12 (no structures of its own) with every structure on the build bar, 30 gems and a BuildMiners quest.</summary>
 	static PersistentData StartLevel()
 	{
 		Play.Start("Level");
@@ -167,7 +167,8 @@ public class StructureTests
 		for (int i = (int)StructureType.PowerNode; i <= (int)StructureType.BeamTurret; i++)
 			data.StructureSetPurchased((StructureType)i);
 		data.StationAbilitySetPurchased(StationAbilityType.Nova);
-		data.SelectedLevelSet(6);	// past the tutorial levels that hide the power and boost buttons
+		data.SelectedLevelSet(12);	// past the tutorial levels that hide the power and boost buttons
+		LevelDefinitionManager.SetLevel(1, 12, GameMode.Campaign);
 		data.SpaceGemsAdd(30);
 		data.DailyQuestGetData()[0].m_Type = DailyQuestType.BuildMiners;
 		data.DailyQuestGetData()[0].m_Progress = 0;
