@@ -102,8 +102,8 @@ public static class Commands
 		for (int i = 0; i < argCount; ++i)
 			values[i] = Convert(words[i + 2], parameters[i].ParameterType);
 
-		// A control wired to this call (with no fixed argument, or this one) that the player can't
-		// press stops the click.
+		// Only an active, interactable button wired to this call (with no fixed argument, or this
+		// one) can be pressed.
 		bool wired = false, pressable = false;
 		foreach (GameObject go in EngineHost.SceneObjects())
 		{
@@ -121,8 +121,8 @@ public static class Commands
 				}
 			}
 		}
-		if (wired && !pressable)
-			return Fail("The control for " + typeName + "." + methodName + " is not pressable");
+		if (!pressable)
+			return Fail((wired ? "The control for " : "No control on the screen calls ") + typeName + "." + methodName + (wired ? " is not pressable" : ""));
 
 		method.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, values, null);
 		return true;

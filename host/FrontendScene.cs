@@ -124,7 +124,7 @@ public static partial class FrontendScene
 		SceneKit.KeyButton("OptionsButton", t, menu, "ClickedOptionsBtn", "Btn_Options");
 		SceneKit.KeyButton("CreditsButton", t, menu, "ClickedCreditsButton", "Btn_Credits");
 		menu.m_BackupButton = SceneKit.KeyButton("BackupButton", t, menu, "ClickedBackupBtn", "Btn_Backup");
-		menu.m_AchievementsButton = SceneKit.Button("AchievementsButton", t, menu, "ClickedSocialAchievementsBtn", null, "Achievements");
+		menu.m_AchievementsButton = SceneKit.KeyButton("AchievementsButton", t, menu, "ClickedSocialAchievementsBtn", "Btn_Achievements");
 		menu.m_QuitButton = SceneKit.KeyButton("QuitButton", t, menu, "ClickedQuitBtn", "Btn_Quit");
 
 		// News ticker.

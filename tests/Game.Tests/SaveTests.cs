@@ -32,6 +32,15 @@ public class SaveTests
 	}
 
 	[Fact]
+	public void AReleaseBuildsMainMenuHasNoResetToPressAndTheSaveIsKept()
+	{
+		Play.Start();
+		PersistentDataManager.GetData().SpaceBucksAdd(500);
+		Assert.False(Commands.Execute("click MainMenuCanvas.ClickedResetDataButton"));
+		Assert.Equal(500, PersistentDataManager.GetData().SpaceBucksGet());
+	}
+
+	[Fact]
 	public void AnUnreadableFileGivesANewSaveAndSetDataBytesReplacesTheSave()
 	{
 		Play.Start();

@@ -21,6 +21,7 @@ public class TextTests
 			Play.Do("set GermanToggle on");
 			string screen = Commands.Screen();
 			Assert.Contains("CampaignButton/Text: \"Kampagne\"", screen);
+			Assert.Contains("AchievementsButton/Text: \"Erfolge\"", screen);
 			Assert.Contains("LanguageButton/Icon: image Flag_German", screen);
 			Assert.Contains("GermanToggle: toggle on", screen);
 			Assert.Contains("EnglishToggle: toggle off", screen);
