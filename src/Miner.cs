@@ -68,11 +68,7 @@ public class Miner : MonoBehaviour
 		}
 		if (m_Load >= m_CarrierCallLoad && !m_bCarrierOnWay)
 		{
-			Refinery refinery = Refinery.FindRefineryWithFreeCarrier(transform.position);
-			if (refinery)
-			{
-				m_bCarrierOnWay = refinery.SendCarrier(this);
-			}
+			CallCarrier();
 		}
 	}
 
@@ -116,19 +112,32 @@ public class Miner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player's call: the whole load goes to the player's crystal at once.
+	/// The player's call, before the load reaches m_CarrierCallLoad: a carrier is sent as for the
+	/// miner's own call, and the crystal comes with it.
 	/// </summary>
 	public void ManualCallForCarrier()
 	{
 		if (CanManualCallForCarrier())
 		{
-			PlayerManager.AddCrystal(TakeLoad(m_Load));
+			CallCarrier();
 		}
 	}
 
 	////
 	//// Helper functions
 	////
+	/// <summary>
+	/// The nearest refinery (or station) with a free carrier sends one here.
+	/// </summary>
+	protected void CallCarrier()
+	{
+		Refinery refinery = Refinery.FindRefineryWithFreeCarrier(transform.position);
+		if (refinery)
+		{
+			m_bCarrierOnWay = refinery.SendCarrier(this);
+		}
+	}
+
 	protected CrystalStore FindAsteroid()
 	{
 		CrystalStore[] stores = FindObjectsOfType<CrystalStore>();

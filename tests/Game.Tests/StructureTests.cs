@@ -76,7 +76,12 @@ public class StructureTests
 		float crystal = PlayerManager.GetCrystal(), load = miner.GetLoad();
 		Assert.True(load > 1f);
 		Play.Do("click GameUIManager.SelectedObjectPanelCallCarrierClicked");
-		Assert.Equal(crystal + load, PlayerManager.GetCrystal(), 1);
+		CrystalCarrier carrier = Play.Find<CrystalCarrier>();	// from the station, 11 units away
+		Assert.NotNull(carrier);
+		Assert.Equal(crystal, PlayerManager.GetCrystal());
+		EngineHost.Run(4f);
+		Assert.True(carrier == null);
+		Assert.True(PlayerManager.GetCrystal() >= crystal + load);
 
 		EngineHost.Run(20f);	// carriers from the station bring the loads home
 		Assert.True(PlayerManager.GetCrystal() > crystal + load + 40f);
