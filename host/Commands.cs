@@ -122,7 +122,7 @@ public static class Commands
 			}
 		}
 		if (!pressable)
-			return Fail((wired ? "The control for " : "No control on the screen calls ") + typeName + "." + methodName + (wired ? " is not pressable" : ""));
+			return Fail(wired ? "The control for " + typeName + "." + methodName + " is not pressable" : "No control on the screen calls " + typeName + "." + methodName);
 
 		method.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, values, null);
 		return true;
