@@ -1,6 +1,6 @@
 // The Level scene (and Online1, the Level scene in Online mode), built the way the scene file holds it:
 // the global managers, the level's managers with their prefabs, the camera, the environment, the
-// space station and outposts, and the HUD canvas (GameUICanvas) with its panels and wiring.
+// space station and the level's own objects (outposts among them), and the HUD canvas (GameUICanvas) with its panels and wiring.
 using UnityEngine;
 using UnityEngine.UI;
 
