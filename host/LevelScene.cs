@@ -370,6 +370,12 @@ public static class LevelScene
 		ui.m_ErrorPanel = errorPanel;
 		Place(error, 0.5f, 0.5f, 0f, 150f, 500f, 50f);
 
+		// Tooltip (the build buttons' ToolTips go through the controller)
+		ToolTipPanel tooltip = SceneKit.Image("ToolTipPanel", root, "ui_tooltipPanel").gameObject.AddComponent<ToolTipPanel>();
+		tooltip.m_TooltipText = SceneKit.Text("TooltipText", tooltip.transform);
+		canvas.AddComponent<ToolTipController>().m_ToolTipPanel = tooltip;
+		Place(tooltip.gameObject, 0.5f, 0.5f, 0f, 0f, 300f, 40f);
+
 		// Debug panel (shown in development builds) and frame rate
 		ui.m_DebugPanel = BuildDebugPanel(root, buildPanel, environment);
 		Place(ui.m_DebugPanel, 0f, 0f, 10f, 80f, 150f, 150f);

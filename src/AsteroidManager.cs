@@ -63,7 +63,8 @@ public class AsteroidManager : MonoBehaviour {
         // 레벨 데이터 불러오기.
         InitLevelDefinitionData();
         // Must run after InitLevelDefinitionData. That call overwrites the spawn settings and
-        // creates m_AsteroidParent, which SpawnAsteroids reparents into.
+        // creates m_AsteroidParent, which SpawnAsteroids reparents into, with or without a level
+        // definition.
         SpawnAsteroids();
 
         // Get starting data
@@ -208,16 +209,16 @@ public class AsteroidManager : MonoBehaviour {
     {
         // Get level definition data.
         LevelDefinition levelDef = LevelDefinitionManager.GetCurrentLevelDefinition();
-        // Without a level definition, no parent object is created and the spawn settings keep
-        // their inspector values.
+
+        // Spawn asteroid.
+        m_AsteroidParent = new GameObject();
+        m_AsteroidParent.transform.name = "Asteroids";
+
+        // Without a level definition, the spawn settings keep their inspector values.
         if (levelDef == null)
         {
             return;
         }
-        
-        // Spawn asteroid.
-        m_AsteroidParent = new GameObject();
-        m_AsteroidParent.transform.name = "Asteroids";
 
         GameObject asteroidGo = null;
         // Placed asteroids take position and scale from the data. They keep

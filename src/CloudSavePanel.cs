@@ -86,6 +86,7 @@ public class CloudSavePanel : MonoBehaviour
 
 			// If files are in conflict, then the "download" button becomes "Resolve"
 			if (CloudSaveManager.IsCloudSaveConflicted ()) {
+				SetAllButtons (false);
 				CloudSaveManager.ResolveConflictedSave (m_SelectedSave, OnCloudResolveConflict);
 			} else {
 
@@ -243,7 +244,9 @@ public class CloudSavePanel : MonoBehaviour
 		} else {
 			SetStatusText (MultiLanguageManager.GetString ("Title_SaveListFailure"));
 			// Buttons stay disabled after a failure. Reopening the panel retries the list.
-			m_ConfirmationPanel.SetProperties (TextDataManager.GetText ("CloudSaveConnectionError"), true);
+			if (m_ConfirmationPanel) {
+				m_ConfirmationPanel.SetProperties (TextDataManager.GetText ("CloudSaveConnectionError"), true);
+			}
 		}
 	}
 

@@ -32,10 +32,9 @@ public class CreditsPanel : MonoBehaviour
         {
             messageTime += Time.deltaTime;
 
-			messagePos = RectTransformUtility.WorldToScreenPoint(null, messageRect.position);
-            // The offset added each frame grows with messageTime, so the scroll speeds up until
-            // the wrap resets it.
-            messageRect.anchoredPosition = new Vector2(0, messagePos.y + messageTime * scrollSpeed);
+			messagePos = messageRect.anchoredPosition;
+            // Each frame moves the text up by this frame's time multiplied by scrollSpeed.
+            messageRect.anchoredPosition = new Vector2(0, messagePos.y + Time.deltaTime * scrollSpeed);
         }
     }
 }

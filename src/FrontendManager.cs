@@ -111,10 +111,10 @@ public class FrontendManager : MonoBehaviour
 
 		//Give the frontend UI canvases the correct UI camera before activating them
 		if(m_FrontEndCam){
-			m_SpawnedNavCanvas.GetComponent<Canvas>().worldCamera = m_FrontEndCam;
-			m_Screens[(int)FEScreen.BattleReport].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
-			m_Screens[(int)FEScreen.LevelSelect].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
-			m_Screens[(int)FEScreen.EngineeringBay].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
+			if(m_SpawnedNavCanvas) m_SpawnedNavCanvas.GetComponent<Canvas>().worldCamera = m_FrontEndCam;
+			if(m_Screens[(int)FEScreen.BattleReport]) m_Screens[(int)FEScreen.BattleReport].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
+			if(m_Screens[(int)FEScreen.LevelSelect]) m_Screens[(int)FEScreen.LevelSelect].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
+			if(m_Screens[(int)FEScreen.EngineeringBay]) m_Screens[(int)FEScreen.EngineeringBay].GetComponent<Canvas>().worldCamera = m_FrontEndCam;
 
 
 			if(m_Screens[(int)FEScreen.EngineeringBay] && m_FrontEndWeaponCam){
@@ -122,7 +122,7 @@ public class FrontendManager : MonoBehaviour
 				m_FrontEndWeaponCam.GetComponent<Camera>().targetTexture = m_Screens[(int)FEScreen.EngineeringBay].GetComponent<EngineeringBayCanvas>().m_RenderTexture_mobile;
 			}
 			//Remove the bloom effect on the weapon camera
-			m_FrontEndWeaponCam.GetComponent<UnityStandardAssets.ImageEffects.BloomOptimized>().enabled = false;
+			if(m_FrontEndWeaponCam) m_FrontEndWeaponCam.GetComponent<UnityStandardAssets.ImageEffects.BloomOptimized>().enabled = false;
 		}
 		
 

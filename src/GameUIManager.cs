@@ -1257,7 +1257,7 @@ public class GameUIManager : MonoBehaviour
 				}
 
                 // UPGRADE INFO
-                if (m_StructureInfoPanel.activeSelf)
+                if (m_StructureInfoPanel.activeSelf && structControl)
                 {
                     // The upgrade list is indexed by structure type and may be null for types
                     // without persistent upgrades.
@@ -1720,7 +1720,7 @@ public class GameUIManager : MonoBehaviour
         if (m_GUI)
         {
             // m_StructureInfoPanel must be assigned. While it is open, UpdateSelectedObjectUI
-            // fills it every frame.
+            // fills it every frame for a selected structure.
             if ( m_GUI.m_StructureInfoPanel.activeSelf )
                 m_GUI.m_StructureInfoPanel.SetActive(false);
             else

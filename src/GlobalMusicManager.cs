@@ -47,8 +47,8 @@ public class GlobalMusicManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator MusicSwitch(AudioSource src)
 	{
-		// Switching to the source that is already current does nothing.
-		if (m_MusicSource == src)
+		// Switching to the source that is already current and at full volume does nothing.
+		if (m_MusicSource == src && (src == null || src.volume >= 1.0f))
 		{
 			m_MusicSwitchRoutine = null;
             yield break;

@@ -226,7 +226,7 @@ public class LevelSelectCanvas : MonoBehaviour
 			else
 			{
 				// open UI popup that shows what you need
-				LevelRequirementsPanelOpen(requiredStructures);
+				LevelRequirementsPanelOpen(System.Array.FindAll(requiredStructures, s => !data.StructureIsPurchased(s)));
 			}
 		}
 	}

@@ -45,15 +45,15 @@ public class NewsFeedTicker : MonoBehaviour {
             }
             else
             {
-                // messageTime is reset to 0 on each wrap and grows between wraps. The offset below
-                // is that time multiplied by scrollSpeed.
+                // messageTime is reset to 0 on each wrap and grows between wraps. Each frame
+                // moves the text by this frame's time multiplied by scrollSpeed.
                 messageTime += Time.deltaTime;
 
-                // 화면 상에 나타낸 위치와 Rect Transform 상의 위치와는 다르므로 우선 화면상 위치를 얻어온다
-                messagePos = RectTransformUtility.WorldToScreenPoint(null, messageRect.position);
+                // Start from the current anchored position.
+                messagePos = messageRect.anchoredPosition;
 
                 // x 를 계산한 다음 설정해준다.
-                messageRect.anchoredPosition = new Vector2(messagePos.x - (messageTime * scrollSpeed), 0);
+                messageRect.anchoredPosition = new Vector2(messagePos.x - (Time.deltaTime * scrollSpeed), 0);
             }
         }
     }

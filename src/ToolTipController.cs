@@ -13,7 +13,7 @@ public class ToolTipController : MonoBehaviour
 	
 	private void Awake()
 	{
-		m_Instance = null;
+		m_Instance = this;
 		enabled = false;
 	}
 
@@ -43,12 +43,13 @@ public class ToolTipController : MonoBehaviour
 	
 	private void Enter(string TooltipKey)
 	{
-		// Re-entering the same key keeps the running timer. A new key restarts it and hides the
-		// panel.
+		// Re-entering the same key keeps the running timer. A new key restarts it, hides the
+		// panel and lets Update run the timer.
 		if(m_Key.Equals(TooltipKey) == false)
 		{
 			m_DelayTimer = 0;
 			m_Key = TooltipKey;
+			enabled = true;
 
 			if(m_ToolTipPanel)
 			{

@@ -119,6 +119,8 @@ public class UIBar : MonoBehaviour
 				UpdateObjects(true);
 				
 				m_BarUIObject.SetActive(false);
+				// The next Update places and shows the new bar even if the anchor has not moved.
+				m_OldScreenPos = Vector2.zero;
 			}
 		}
 	}

@@ -38,7 +38,8 @@ public class UIDialogDisplay : MonoBehaviour {
 		if(m_PageWipeAnim)
 		{
 			// The wipe runs on real time, so it plays even when Time.timeScale is zero.
-			StartCoroutine(PlayRealTimeAnim(m_PageWipeAnim));
+			m_Coroutine = PlayRealTimeAnim(m_PageWipeAnim);
+			StartCoroutine(m_Coroutine);
 		}
 	}
 	

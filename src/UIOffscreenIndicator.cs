@@ -56,10 +56,10 @@ public class UIOffscreenIndicator : MonoBehaviour
 				// If the position is behind the camera, invert it
 				if (screenPos.z < 0.0f)
 				{
-					// Without this flip a point behind the camera projects mirrored and the arrow
-					// would point the opposite way.
-					screenPos.x *= -1.0f;
-					screenPos.y *= -1.0f;
+					// Without this flip about the screen centre a point behind the camera projects
+					// mirrored and the arrow would point the opposite way.
+					screenPos.x = Screen.width - screenPos.x;
+					screenPos.y = Screen.height - screenPos.y;
 				}
 				locOnScreen = new Vector2(screenPos.x, screenPos.y);
 				if (locOnScreen.x < 0.0f || locOnScreen.x > Screen.width || locOnScreen.y < 0.0f || locOnScreen.y > Screen.height)

@@ -59,6 +59,15 @@ public class WeaponEMPController : MonoBehaviour
 		Utils.ApplyEMPToTargetsInArea(base.transform.position, num, 3f, this.m_LayerMask);
 	}
 
+	private void OnDestroy()
+	{
+		// The renderer's own material copy, made by the first Update.
+		if (this.m_MeshRenderer)
+		{
+			UnityEngine.Object.Destroy(this.m_MeshRenderer.material);
+		}
+	}
+
 	private void FixedUpdate()
 	{
 		if (this.m_LifeTime < 3f)

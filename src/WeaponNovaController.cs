@@ -19,8 +19,8 @@ public class WeaponNovaController : MonoBehaviour
 	private void Update()
 	{
 		float lifeTime = this.m_LifeTime;
-		this.m_LifeTime += Time.deltaTime;
-		if (this.m_LifeTime > 4f)
+		this.m_LifeTime = Mathf.Min(this.m_LifeTime + Time.deltaTime, 4f);
+		if (lifeTime >= 4f)
 		{
 			this.m_LifeTime = 4f;
 			foreach (MeshRenderer meshRenderer in this.m_MeshRenderers)

@@ -12,6 +12,11 @@ public class ShopTests
 		EngineHost.Run(1f);
 		string news = GameServerStandIn.ReadServerInfo().Split("news=")[1].Split('\n')[0].Trim();
 		Assert.Contains("ServerInfoText: \"" + news + "\"", Commands.Screen());
+		// The news scrolls left at its steady speed, 60 a second.
+		RectTransform ticker = Play.Find<NewsFeedTicker>().GetComponent<RectTransform>();
+		float x = ticker.anchoredPosition.x;
+		EngineHost.Run(1f);
+		Assert.Equal(x - 60f, ticker.anchoredPosition.x, 1);
 
 		OpenShop();
 		// Pack 2 is 550 gems; the stand-in server's data gives it a 10% sale bonus.

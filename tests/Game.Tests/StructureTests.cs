@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,9 @@ public class StructureTests
 	public void DraggingABuildButtonOutBuildsTheStructure()
 	{
 		PersistentData data = StartLevel();
+		Play.Do("trigger BuildButton" + MINER + " PointerEnter");
+		EngineHost.Run(1f);
+		Assert.Contains("ToolTipPanel/TooltipText: \"" + MultiLanguageManager.GetString("TT_MinerShortDesc") + "\"", Commands.Screen());
 		Drag(MINER, BY_ROCK);
 		Assert.Equal(400f, PlayerManager.GetCrystal());
 		StructureController miner = Play.Find<Miner>().GetComponent<StructureController>();
@@ -160,6 +164,23 @@ public class StructureTests
 		FXManager.SpawnSpaceGemPickup(new Vector3(-5f, 5f, 0f));	// an enemy's drop
 		Tap(new Vector3(-5f, 5f, 0f));
 		Assert.Equal(1, PlayerManager.GetSpaceGemsCollected());
+
+		// A fighter, no structure, on the plain panel: its stats button opens the info panel without a fault.
+		EngineHost.Run(3f);
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Tap(Play.Find<FighterController>().transform.position);
+			Play.Do("click GameUIManager.StructureInfoPanel");
+			EngineHost.Run(0.5f);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	////////////////////////////////////////////////////////////////////////////
