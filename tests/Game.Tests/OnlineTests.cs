@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using SA.Common.Pattern;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +17,7 @@ public class OnlineTests
 		string screen = Commands.Screen();
 		Assert.Contains("SocialText: \"" + (Environment.GetEnvironmentVariable("GAME_PLAYER_NAME") ?? "Player") + "\"", screen);
 		Assert.Contains("AchievementsButton: button\n", screen.Replace("\r", ""));
-		Assert.Contains("Campaign1Level3", Logged("click MainMenuCanvas.ClickedSocialAchievementsBtn"));
+		Assert.Contains("Campaign1Level3", Play.Logged(() => Play.Do("click MainMenuCanvas.ClickedSocialAchievementsBtn")));
 		Play.Do("click MainMenuCanvas.ClickedSocialResetAchievementsBtn");
 		Assert.Empty(Singleton<UM_GameServiceManager>.Instance.UnlockedAchievements);
 	}
@@ -47,7 +46,7 @@ public class OnlineTests
 		EngineHost.Run(1f);
 		Play.Do("click NavigationCanvas.ClickedBackBtn");
 		EngineHost.Run(1f);
-		Assert.Contains("Achievements (1): Campaign1Level1", Logged("click MainMenuCanvas.ClickedSocialAchievementsBtn"));
+		Assert.Contains("Achievements (1): Campaign1Level1", Play.Logged(() => Play.Do("click MainMenuCanvas.ClickedSocialAchievementsBtn")));
 	}
 
 	[Fact]
@@ -117,22 +116,5 @@ public class OnlineTests
 	{
 		StartLevelSelect();
 		Play.Do("click LevelSelectCanvas.ClickedOnlineGameBtn");
-	}
-
-	/// <summary>What a command writes to the log (the achievement dashboard lists there).</summary>
-	static string Logged(string command)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Play.Do(command);
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
-		return log.ToString();
 	}
 }

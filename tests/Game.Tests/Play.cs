@@ -68,6 +68,23 @@ public static class Play
 		Assert.True(Commands.Execute(command), command);
 	}
 
+	/// <summary>What the play writes to the log (the achievement dashboard lists there, faults too).</summary>
+	public static string Logged(Action play)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			play();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return log.ToString();
+	}
+
 	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

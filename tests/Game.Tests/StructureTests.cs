@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -167,20 +166,12 @@ public class StructureTests
 
 		// A fighter, no structure, on the plain panel: its stats button opens the info panel without a fault.
 		EngineHost.Run(3f);
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try
+		Assert.DoesNotContain("Exception", Play.Logged(() =>
 		{
 			Tap(Play.Find<FighterController>().transform.position);
 			Play.Do("click GameUIManager.StructureInfoPanel");
 			EngineHost.Run(0.5f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.DoesNotContain("Exception", log.ToString());
+		}));
 	}
 
 	////////////////////////////////////////////////////////////////////////////
