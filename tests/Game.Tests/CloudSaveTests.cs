@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 8: the main menu's cloud backup panel through CloudSaveManager and the cloud stand-in.</summary>
+/// <summary>The main menu's cloud backup panel through CloudSaveManager and the cloud stand-in.</summary>
 public class CloudSaveTests
 {
 	[Fact]

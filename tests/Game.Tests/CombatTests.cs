@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 12: enemies, waves and weapons, played in campaign level 1 and an endless level.</summary>
+/// <summary>Enemies, waves and weapons, played in campaign level 1 and an endless level.</summary>
 public class CombatTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 5: the frontend screens, used through the Frontend scene as a player would.</summary>
+/// <summary>The frontend screens, used through the Frontend scene as a player would.</summary>
 public class FrontendScreenTests
 {
 	[Fact]

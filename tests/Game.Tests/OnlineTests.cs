@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9: the game services behind SocialManager, GameSparksManager's online panel and the Online1 level.</summary>
+/// <summary>The game services behind SocialManager, GameSparksManager's online panel and the Online1 level.</summary>
 public class OnlineTests
 {
 	[Fact]

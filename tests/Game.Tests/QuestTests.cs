@@ -3,7 +3,7 @@ using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the scout drone and the daily quests.</summary>
+/// <summary>The scout drone and the daily quests.</summary>
 public class QuestTests
 {
 	[Fact]

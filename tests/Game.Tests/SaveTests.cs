@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the save game, its file and the rules the screens rest on.</summary>
+/// <summary>The save game, its file and the rules the screens rest on.</summary>
 public class SaveTests
 {
 	[Fact]

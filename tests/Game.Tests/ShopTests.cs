@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the shop, in-app purchases, ads and the server info.</summary>
+/// <summary>The shop, in-app purchases, ads and the server info.</summary>
 public class ShopTests
 {
 	[Fact]

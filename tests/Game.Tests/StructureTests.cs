@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: structures and the crystal economy.</summary>
+/// <summary>Structures and the crystal economy.</summary>
 public class StructureTests
 {
 	const int MINER = 1, LASER = 2, SHIPYARD = 7;

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the game's texts in two languages.</summary>
+/// <summary>The game's texts in two languages.</summary>
 public class TextTests
 {
 	/// <summary>A key shown as it is: the prefixes the code builds its keys from.</summary>
