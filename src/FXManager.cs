@@ -86,7 +86,7 @@ public class FXManager : MonoBehaviour
 		{
 			// parent must be non-null because its position is read before spawning. The result is
 			// null if the prefab has no FlareFX.
-			var obj = GameObject.Instantiate(m_Instance.m_FlarePrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_FlarePrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				// SetParent keeps the world position, so the flare starts at the parent's origin,
@@ -102,7 +102,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_EMPStunPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_EMPStunPrefab, pos, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_EMPStunPrefab, pos, Quaternion.identity);
 			if (obj)
 			{
 				// This overwrites the prefab's own scale: size 2 gives (2,2,2) whatever the prefab
@@ -129,7 +129,7 @@ public class FXManager : MonoBehaviour
 		{
 			// No position or rotation is given, so the plume keeps the prefab's transform and the
 			// caller must place it.
-			return GameObject.Instantiate(m_Instance.m_SmokePlumePrefab) as GameObject;
+			return GameObject.Instantiate(m_Instance.m_SmokePlumePrefab);
 		}
 		return null;
 	}
@@ -138,7 +138,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_PowerBoostPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_PowerBoostPrefab, pos, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_PowerBoostPrefab, pos, Quaternion.identity);
 			if (obj)
 			{
 				// Special handling as main transform parenting not quite lined up
@@ -153,7 +153,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_CloakPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_CloakPrefab, pos, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_CloakPrefab, pos, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.localScale = new Vector3(size,size,size);
@@ -167,8 +167,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_WarpPrefab != null)
         {
-            var spawnedObject = ObjectPoolManager.SpawnObject(m_Instance.m_WarpPrefab, pos, Quaternion.identity);
-            return spawnedObject;
+            return ObjectPoolManager.SpawnObject(m_Instance.m_WarpPrefab, pos, Quaternion.identity);
 		}
 		return null;
 	}
@@ -177,7 +176,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_WarpStationPrefab != null)
 		{
-			return GameObject.Instantiate(m_Instance.m_WarpStationPrefab, pos, Quaternion.identity) as GameObject;
+			return GameObject.Instantiate(m_Instance.m_WarpStationPrefab, pos, Quaternion.identity);
 		}
 		return null;
 	}
@@ -186,8 +185,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_SpaceGemPickupPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_SpaceGemPickupPrefab, pos, Quaternion.identity) as GameObject;
-			return obj;
+			return GameObject.Instantiate(m_Instance.m_SpaceGemPickupPrefab, pos, Quaternion.identity);
 		}
 		return null;
 	}
@@ -196,8 +194,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_CantPlacePrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_CantPlacePrefab, pos, Quaternion.identity) as GameObject;
-			return obj;
+			return GameObject.Instantiate(m_Instance.m_CantPlacePrefab, pos, Quaternion.identity);
 		}
 		return null;
 	}
@@ -208,7 +205,7 @@ public class FXManager : MonoBehaviour
 		{
 			// Positioned after instantiation, so the rotation comes from the prefab rather than
 			// the identity used by the other position-taking spawns.
-			var obj = GameObject.Instantiate(m_Instance.m_HealPrefab) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_HealPrefab);
 			if (obj)
 			{
 				obj.transform.position = pos;
@@ -222,7 +219,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_StructureStatusPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_StructureStatusPrefab) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_StructureStatusPrefab);
 			if (obj)
 			{
 				obj.transform.position = pos;
@@ -236,7 +233,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_BuildPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_BuildPrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_BuildPrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.SetParent(parent);
@@ -250,14 +247,14 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_EMPPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_EMPPrefab) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_EMPPrefab);
 			if (obj)
 			{
 				obj.transform.position = pos;
 			}
 			// The shake runs whenever the prefab is assigned, even if instantiation returned
 			// nothing.
-			GameCameraController.StartCameraShake(1f,0.7f);
+			GameCameraController.StartCameraShake(GlobalDefines.CAMERA_SHAKE_EMP_DURATION,GlobalDefines.CAMERA_SHAKE_EMP_MAGNITUDE);
 			return obj;
 		}
 		return null;
@@ -267,13 +264,13 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_NovaPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_NovaPrefab) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_NovaPrefab);
 			if (obj)
 			{
 				obj.transform.position = pos;
 			}
 			// Uses larger shake arguments than the EMP.
-			GameCameraController.StartCameraShake(1.2f,1f);
+			GameCameraController.StartCameraShake(GlobalDefines.CAMERA_SHAKE_NOVA_DURATION,GlobalDefines.CAMERA_SHAKE_NOVA_MAGNITUDE);
 			return obj;
 		}
 		return null;
@@ -283,8 +280,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_MuzzleFlashFXPrefab != null)
 		{
-            var spawnedObject = ObjectPoolManager.SpawnObject(m_Instance.m_MuzzleFlashFXPrefab, pos, Quaternion.identity);
-            return spawnedObject;
+            return ObjectPoolManager.SpawnObject(m_Instance.m_MuzzleFlashFXPrefab, pos, Quaternion.identity);
 		}
 		return null;
 	}
@@ -293,7 +289,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_StructureInvincibilityFXPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_StructureInvincibilityFXPrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_StructureInvincibilityFXPrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.SetParent(parent);
@@ -307,7 +303,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_RadarPingPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_RadarPingPrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_RadarPingPrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.SetParent(parent);
@@ -325,7 +321,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_StructureBuildAudioFXPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_StructureBuildAudioFXPrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_StructureBuildAudioFXPrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.SetParent(parent);
@@ -339,7 +335,7 @@ public class FXManager : MonoBehaviour
 	{
 		if (m_Instance && m_Instance.m_StructureActiveAudioFXPrefab != null)
 		{
-			var obj = GameObject.Instantiate(m_Instance.m_StructureActiveAudioFXPrefab, parent.position, Quaternion.identity) as GameObject;
+			var obj = GameObject.Instantiate(m_Instance.m_StructureActiveAudioFXPrefab, parent.position, Quaternion.identity);
 			if (obj)
 			{
 				obj.transform.SetParent(parent);

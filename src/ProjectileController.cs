@@ -18,10 +18,10 @@ public class ProjectileController : WeaponController
 	{
 		base.Start();
 		AudioManager.PlayManagedSFX(this.m_SFXType);
-		AudioSource component = base.GetComponent<AudioSource>();
-		if (component)
+		AudioSource audioSource = base.GetComponent<AudioSource>();
+		if (audioSource)
 		{
-			component.Play();
+			audioSource.Play();
 		}
 		if (this.m_Acceleration > 0f)
 		{
@@ -33,8 +33,7 @@ public class ProjectileController : WeaponController
 		{
 			this.m_CurrentSpeed = this.m_Speed;
 		}
-		GameObject gameObject = FXManager.SpawnMuzzleFlashFX(base.transform.position);
-		gameObject.GetComponent<MuzzleFlashFX>().SetManualParent(this.m_Parent, this.m_ParentLocalOffset);
+		FXManager.SpawnMuzzleFlashFX(base.transform.position).GetComponent<MuzzleFlashFX>().SetManualParent(this.m_Parent, this.m_ParentLocalOffset);
 		this.ShowAllDespawnDelayObjects(true);
 		if (this.m_TrailRenderers != null)
 		{
@@ -74,23 +73,23 @@ public class ProjectileController : WeaponController
 			}
 		}
 		Vector3 position = base.transform.position;
-		Vector3 position2 = position;
+		Vector3 startPosition = position;
 		if (this.m_AddVelDampTimer > 0f)
 		{
 			// The added velocity fades linearly over 0.6 s. With 0.3 s left, it is applied at half
 			// strength.
-			Vector3 a = this.m_AddVel * (this.m_AddVelDampTimer / 0.6f);
-			position += a * Time.deltaTime;
+			Vector3 addVel = this.m_AddVel * (this.m_AddVelDampTimer / ADDVEL_DAMP_TIME);
+			position += addVel * Time.deltaTime;
 			this.m_AddVelDampTimer -= Time.deltaTime;
 		}
 		// MoveTowards lands exactly on m_TargetPos, and the equality check below depends on that.
 		position = Vector3.MoveTowards(position, this.m_TargetPos, this.m_CurrentSpeed * Time.deltaTime);
 		base.transform.position = position;
-		Vector3 a2 = position - position2;
+		Vector3 movement = position - startPosition;
 		// Rotation is skipped when nothing moved, because LookRotation needs a non-zero direction.
-		if (a2.sqrMagnitude > 0f)
+		if (movement.sqrMagnitude > 0f)
 		{
-			base.transform.rotation = Quaternion.LookRotation(a2, Vector3.right);
+			base.transform.rotation = Quaternion.LookRotation(movement, Vector3.right);
 		}
 		if (position == this.m_TargetPos)
 		{
@@ -101,15 +100,15 @@ public class ProjectileController : WeaponController
 			}
 			else
 			{
-				Vector3 normalized = a2.normalized;
+				Vector3 moveDir = movement.normalized;
 				if (this.m_Target)
 				{
-					Rigidbody component = this.m_Target.GetComponent<Rigidbody>();
-					if (component)
+					Rigidbody targetBody = this.m_Target.GetComponent<Rigidbody>();
+					if (targetBody)
 					{
 						// The impulse is 20 for Rail impacts and 0.3 for all other impact types.
-						float d = (this.m_ImpactType == ProjectileController.ImpactType.Rail) ? 20f : 0.3f;
-						component.AddForceAtPosition(normalized * d, position, ForceMode.Impulse);
+						float impulse = (this.m_ImpactType == ProjectileController.ImpactType.Rail) ? GlobalDefines.PHYSICS_PROJECTILE_RAIL_FORCE : GlobalDefines.PHYSICS_PROJECTILE_FORCE;
+						targetBody.AddForceAtPosition(moveDir * impulse, position, ForceMode.Impulse);
 					}
 				}
 				if (this.m_Target != null)
@@ -120,7 +119,7 @@ public class ProjectileController : WeaponController
 					}
 					else if (this.m_ImpactType == ProjectileController.ImpactType.Rail)
 					{
-						FXManager.SpawnRailImpactFX(position, normalized);
+						FXManager.SpawnRailImpactFX(position, moveDir);
 					}
 				}
 				Utils.ApplyDamageToTarget(this.m_Target, this.m_Damage);
@@ -151,18 +150,18 @@ public class ProjectileController : WeaponController
 	public void SetVelocity(Vector3 vel)
 	{
 		this.m_AddVel = vel;
-		this.m_AddVelDampTimer = 0.6f;
+		this.m_AddVelDampTimer = ADDVEL_DAMP_TIME;
 	}
 
 	private void ShowAllDespawnDelayObjects(bool bShow)
 	{
 		if (this.m_DespawnDelayHideObjects != null)
 		{
-			foreach (GameObject gameObject in this.m_DespawnDelayHideObjects)
+			foreach (GameObject hideObject in this.m_DespawnDelayHideObjects)
 			{
-				if (gameObject != null)
+				if (hideObject != null)
 				{
-					gameObject.SetActive(bShow);
+					hideObject.SetActive(bShow);
 				}
 			}
 		}

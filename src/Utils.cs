@@ -163,7 +163,7 @@ public static class Utils
 	public static void ApplyDamageToTargetsInArea( Vector3 pos, float range, float damage, int layerMask, bool applyForce = true )
 	{
 		// A bit more for the rigidbody
-		float forceRange = range * 2.0f;
+		float forceRange = range * GlobalDefines.PHYSICS_EXPLOSION_RANGE_MULTI;
 
 		Collider[] results;
 
@@ -194,7 +194,7 @@ public static class Utils
 				if( rb )
 				{
 					// Make it fly (force is magic number for now...)
-					rb.AddExplosionForce( 14.0f, pos, forceRange, 0f, ForceMode.Impulse );
+					rb.AddExplosionForce( GlobalDefines.PHYSICS_EXPLOSION_FORCE, pos, forceRange, 0f, ForceMode.Impulse );
 				}
 			}
 		}

@@ -94,7 +94,7 @@ public class Weapon : MonoBehaviour
 		GameObject shot = ObjectPoolManager.SpawnObject(m_ShotPrefab, pos, Quaternion.identity);
 		if (shot == null)
 		{
-			shot = Instantiate(m_ShotPrefab, pos, Quaternion.identity) as GameObject;
+			shot = Instantiate(m_ShotPrefab, pos, Quaternion.identity);
 		}
 		WeaponController controller = shot.GetComponent<WeaponController>();
 		if (controller == null)

@@ -39,22 +39,22 @@ public class WeaponBeamController : WeaponController
 		}
 		// The damage step is computed before base.Update, because base.Update shrinks the lifetime
 		// and sets it to -1 when it runs out.
-		float num = 0f;
+		float damageTime = 0f;
 		if (this.m_LifeTime > 0f)
 		{
-			num = Time.deltaTime;
+			damageTime = Time.deltaTime;
 			// The last tick is clamped to the remaining lifetime so that the total damage equals
 			// m_Damage. For example, 0.3 s left with a 0.5 s frame deals 0.3 * DPS.
 			if (this.m_LifeTime < Time.deltaTime)
 			{
-				num = this.m_LifeTime;
+				damageTime = this.m_LifeTime;
 			}
 		}
 		base.Update();
 		this.UpdateBeamPositions();
-		if (num > 0f && this.m_DPS > 0f)
+		if (damageTime > 0f && this.m_DPS > 0f)
 		{
-			this.ApplyDamage(num * this.m_DPS);
+			this.ApplyDamage(damageTime * this.m_DPS);
 		}
 		// Fades out over 0.5 s after the beam ends, then destroys itself. With 0.25 s left, alpha
 		// is 0.5.
@@ -64,16 +64,14 @@ public class WeaponBeamController : WeaponController
 			if (this.m_FadeTimer > 0f)
 			{
 				Color color = Color.white;
-				color.a = this.m_FadeTimer / 0.5f;
-				Color startColor;
-				Color endColor = startColor = color;
-				this.m_LineRenderer.endColor = startColor;
-				this.m_LineRenderer.startColor = startColor;
+				color.a = this.m_FadeTimer / FADE_TIME;
+				this.m_LineRenderer.endColor = color;
+				this.m_LineRenderer.startColor = color;
 				if (this.m_FlareParent && this.m_FlareTarget)
 				{
-					Color color2 = new Color(this.m_FlareColor.r, this.m_FlareColor.g, this.m_FlareColor.b, this.m_FlareColor.a * color.a);
-					this.m_FlareParent.SetColor(color2);
-					this.m_FlareTarget.SetColor(color2);
+					Color flareColor = new Color(this.m_FlareColor.r, this.m_FlareColor.g, this.m_FlareColor.b, this.m_FlareColor.a * color.a);
+					this.m_FlareParent.SetColor(flareColor);
+					this.m_FlareTarget.SetColor(flareColor);
 					return;
 				}
 			}
@@ -89,11 +87,11 @@ public class WeaponBeamController : WeaponController
 		// Push force applies only while the beam is still live.
 		if (this.m_PhysicsForce > 0f && this.m_LifeTime > 0f && this.m_Target)
 		{
-			Rigidbody component = this.m_Target.GetComponent<Rigidbody>();
-			if (component)
+			Rigidbody targetBody = this.m_Target.GetComponent<Rigidbody>();
+			if (targetBody)
 			{
-				Vector3 vector = this.m_TargetPos - this.m_ParentPos;
-				component.AddForceAtPosition(vector.normalized * this.m_PhysicsForce, this.m_TargetPos, ForceMode.Force);
+				Vector3 beamDir = this.m_TargetPos - this.m_ParentPos;
+				targetBody.AddForceAtPosition(beamDir.normalized * this.m_PhysicsForce, this.m_TargetPos, ForceMode.Force);
 			}
 		}
 	}
@@ -132,7 +130,7 @@ public class WeaponBeamController : WeaponController
 
 	protected LineRenderer m_LineRenderer;
 
-	protected float m_FadeTimer = 0.5f;
+	protected float m_FadeTimer = FADE_TIME;
 
 	protected const float FADE_TIME = 0.5f;
 

@@ -76,15 +76,15 @@ public class WeaponController : ObjectController
 			this.m_Target = target;
 			if (this.m_Target)
 			{
-				float num = 1f;
-				Collider component = this.m_Target.GetComponent<Collider>();
-				if (component)
+				float offsetRange = 1f;
+				Collider targetCollider = this.m_Target.GetComponent<Collider>();
+				if (targetCollider)
 				{
 					// The offset on each axis is up to 30% of the collider width. A width of 4
 					// gives ±1.2; with no collider the range is ±1.
-					num = component.bounds.size.x / 2f * 0.6f;
+					offsetRange = targetCollider.bounds.size.x / 2f * GlobalDefines.WEAPON_TARGET_VISUAL_OFFSET_BOUNDS_MULTI;
 				}
-				this.m_TargetPosOffset.Set(UnityEngine.Random.Range(-num, num), UnityEngine.Random.Range(-num, num), UnityEngine.Random.Range(-num, num));
+				this.m_TargetPosOffset.Set(UnityEngine.Random.Range(-offsetRange, offsetRange), UnityEngine.Random.Range(-offsetRange, offsetRange), UnityEngine.Random.Range(-offsetRange, offsetRange));
 			}
 		}
 		this.UpdateTargetPos();
@@ -129,8 +129,8 @@ public class WeaponController : ObjectController
 				obj = null;
 				return;
 			}
-			DeathSequence component = obj.GetComponent<DeathSequence>();
-			if (component && component.IsDeathSequenceActive())
+			DeathSequence deathSequence = obj.GetComponent<DeathSequence>();
+			if (deathSequence && deathSequence.IsDeathSequenceActive())
 			{
 				obj = null;
 			}

@@ -27,7 +27,7 @@ public class WeaponEMPController : MonoBehaviour
 	private void Update()
 	{
 		this.m_LifeTime += Time.deltaTime;
-		if (this.m_LifeTime >= 3f)
+		if (this.m_LifeTime >= GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME)
 		{
 			this.m_MeshRenderer.enabled = false;
 			if (this.m_ParticleSystem)
@@ -48,15 +48,15 @@ public class WeaponEMPController : MonoBehaviour
 		}
 		// The radius grows linearly, giving 12.5 at 1.5 s. The scale is doubled because the mesh
 		// scale is a diameter.
-		float num = 25f * (this.m_LifeTime / 3f);
-		float num2 = num * 2f;
+		float radius = GlobalDefines.STRUCTURE_SPACE_STATION_EMP_RANGE * (this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME);
+		float diameter = radius * 2f;
 		// A ±2.5% wobble that squashes x against y.
-		float num3 = Mathf.Sin(this.m_LifeTime * 6f) * 0.025f;
-		base.transform.localScale = new Vector3(num2 * (1f + num3), num2 * (1f - num3), num2);
-		base.transform.Rotate(0f, 0f, Time.deltaTime * 12f);
-		this.m_MeshRenderer.material.SetFloat(this.distortionID, (1f - this.m_LifeTime / 3f) * 100f);
-		this.m_MeshRenderer.material.SetColor(this.colourID, new Color(1f, 1f, 1f, 1f - this.m_LifeTime / 3f));
-		Utils.ApplyEMPToTargetsInArea(base.transform.position, num, 3f, this.m_LayerMask);
+		float wobble = Mathf.Sin(this.m_LifeTime * SCALE_MOD_SPEED) * SCALE_MOD_MAGNITUDE;
+		base.transform.localScale = new Vector3(diameter * (1f + wobble), diameter * (1f - wobble), diameter);
+		base.transform.Rotate(0f, 0f, Time.deltaTime * ROTATE_SPEED);
+		this.m_MeshRenderer.material.SetFloat(this.distortionID, (1f - this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME) * 100f);
+		this.m_MeshRenderer.material.SetColor(this.colourID, new Color(1f, 1f, 1f, 1f - this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME));
+		Utils.ApplyEMPToTargetsInArea(base.transform.position, radius, GlobalDefines.STRUCTURE_SPACE_STATION_EMP_STUN_TIME, this.m_LayerMask);
 	}
 
 	private void OnDestroy()
@@ -70,10 +70,10 @@ public class WeaponEMPController : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (this.m_LifeTime < 3f)
+		if (this.m_LifeTime < GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME)
 		{
 			// Uses the same radius as Update, so the push stays matched to the visible ring.
-			Utils.ApplyEMPPhysicsForceToTargetsInArea(base.transform.position, 25f * (this.m_LifeTime / 3f), 6f, this.m_LayerMask);
+			Utils.ApplyEMPPhysicsForceToTargetsInArea(base.transform.position, GlobalDefines.STRUCTURE_SPACE_STATION_EMP_RANGE * (this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_EMP_LIFETIME), GlobalDefines.PHYSICS_EMP_FORCE, this.m_LayerMask);
 		}
 	}
 

@@ -18,11 +18,11 @@ public class WeaponNovaController : MonoBehaviour
 
 	private void Update()
 	{
-		float lifeTime = this.m_LifeTime;
-		this.m_LifeTime = Mathf.Min(this.m_LifeTime + Time.deltaTime, 4f);
-		if (lifeTime >= 4f)
+		float prevLifeTime = this.m_LifeTime;
+		this.m_LifeTime = Mathf.Min(this.m_LifeTime + Time.deltaTime, GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME);
+		if (prevLifeTime >= GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME)
 		{
-			this.m_LifeTime = 4f;
+			this.m_LifeTime = GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME;
 			foreach (MeshRenderer meshRenderer in this.m_MeshRenderers)
 			{
 				if (meshRenderer)
@@ -44,18 +44,18 @@ public class WeaponNovaController : MonoBehaviour
 			}
 			return;
 		}
-		float num = 40f * (this.m_LifeTime / 4f);
-		float num2 = num * 2f;
-		base.transform.localScale = new Vector3(num2, num2, num2);
-		float num3 = 2f;
-		if (this.m_LifeTime > num3)
+		float radius = GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_RANGE * (this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME);
+		float diameter = radius * 2f;
+		base.transform.localScale = new Vector3(diameter, diameter, diameter);
+		float fadeStartTime = 2f;
+		if (this.m_LifeTime > fadeStartTime)
 		{
 			// Fades out over the last 2 s. At 3 s, alpha is 0.5.
-			this.SetMeshAlpha(1f - (this.m_LifeTime - num3) / 2f);
+			this.SetMeshAlpha(1f - (this.m_LifeTime - fadeStartTime) / FADE_TIME);
 		}
-		lifeTime = this.m_LifeTime - lifeTime;
+		float elapsed = this.m_LifeTime - prevLifeTime;
 		// Frames where no time passes deal no damage.
-		if (lifeTime > 0f)
+		if (elapsed > 0f)
 		{
 			int layerMask = LayerMask.GetMask(new string[]
 			{
@@ -65,13 +65,13 @@ public class WeaponNovaController : MonoBehaviour
 			});
 			// The rate is 10 per second plus 10 times the upgrade effect. An effect of 0.5 gives
 			// 15 per second, so 60 over 4 s to a target that stays in range.
-			Utils.ApplyDamageToTargetsInArea(base.transform.position, num, lifeTime * (10f + 10f * PersistentDataManager.GetData().PersistentUpgradeGetEffect((int)PersistentUpgradeType.Nova_Damage)), layerMask, false);
+			Utils.ApplyDamageToTargetsInArea(base.transform.position, radius, elapsed * (GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_BASE_DAMAGE + GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_BASE_DAMAGE * PersistentDataManager.GetData().PersistentUpgradeGetEffect((int)PersistentUpgradeType.Nova_Damage)), layerMask, false);
 		}
 	}
 
 	private void FixedUpdate()
 	{
-		if (this.m_LifeTime < 4f)
+		if (this.m_LifeTime < GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME)
 		{
 			// The push force leaves out EnemyStructure, even though the damage includes it.
 			int layerMask = LayerMask.GetMask(new string[]
@@ -79,7 +79,7 @@ public class WeaponNovaController : MonoBehaviour
 				"Enemy",
 				"SmallEnemy"
 			});
-			Utils.ApplyEMPPhysicsForceToTargetsInArea(base.transform.position, 40f * (this.m_LifeTime / 4f), 8f, layerMask);
+			Utils.ApplyEMPPhysicsForceToTargetsInArea(base.transform.position, GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_RANGE * (this.m_LifeTime / GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_LIFETIME), GlobalDefines.PHYSICS_NOVA_FORCE, layerMask);
 		}
 	}
 
