@@ -14,7 +14,7 @@ public class AudioManager : MonoBehaviour
         /// <summary>
         /// None is -1, so the first entry is 0 and Max equals the count, 47. The entries index
         /// NUM_SOURCES, MIXER_GROUP, PITCH_RANGE, MIN_INTERVAL and m_ManagedSFXClips, which must
-        /// all follow this order. The sizes hard-coded as 47 must also match Max.
+        /// all follow this order.
         /// </summary>
         None = -1,
         SpeechSSAttack,
@@ -290,7 +290,7 @@ public class AudioManager : MonoBehaviour
 
     // Audio.
     [Tooltip("Must be in same order as ManagedSFX enum!")]
-    public AudioClip[] m_ManagedSFXClips = new AudioClip[47];
+    public AudioClip[] m_ManagedSFXClips = new AudioClip[(int)ManagedSFX.Max];
     /// <summary>
     /// Both music clips play once, without looping, on the same music source.
     /// </summary>
@@ -311,11 +311,11 @@ public class AudioManager : MonoBehaviour
     /// Dimension 47 is one row per effect, and 8 is the most sources an effect can have. A
     /// NUM_SOURCES entry above 8 would index past the array.
     /// </summary>
-    protected AudioSource[,] m_ManagedSFXSources = new AudioSource[47, 8];
+    protected AudioSource[,] m_ManagedSFXSources = new AudioSource[(int)ManagedSFX.Max, GlobalDefines.AUDIO_MANAGED_SFX_NUM_SOURCES_MAX];
     /// <summary>
     /// Seconds left before this exact index may play again. 0 means it can play now.
     /// </summary>
-    protected float[] m_ManagedSFXIntervalTimer = new float[47];
+    protected float[] m_ManagedSFXIntervalTimer = new float[(int)ManagedSFX.Max];
     protected AudioSource m_MusicAudioSource;
 
     //-------------------------------------------
@@ -452,7 +452,7 @@ public class AudioManager : MonoBehaviour
             // The cooldown is checked for the chosen variant, so Laser1 cooling down does not
             // block Laser2. If every source is busy, the request is dropped and no cooldown
             // starts.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < GlobalDefines.AUDIO_MANAGED_SFX_NUM_SOURCES_MAX; i++)
             {
                 // Only idle sources are used, so a playing sound is never cut off. Float
                 // Random.Range includes both ends: a PITCH_RANGE of 0.4 gives pitch 0.6 to 1.4,

@@ -120,16 +120,16 @@ public class FighterController : ObjectController
 		float bestDist = float.MaxValue;
 		foreach (Collider col in hits)
 		{
-			GameObject obj = col.gameObject;
-			ObjectController controller = obj.GetComponent<ObjectController>();
-			if (!obj.activeInHierarchy || (controller && controller.IsKilled()))
+			GameObject enemy = col.gameObject;
+			ObjectController controller = enemy.GetComponent<ObjectController>();
+			if (!enemy.activeInHierarchy || (controller && controller.IsKilled()))
 			{
 				continue;
 			}
-			float dist = (obj.transform.position - transform.position).sqrMagnitude;
+			float dist = (enemy.transform.position - transform.position).sqrMagnitude;
 			if (dist < bestDist)
 			{
-				best = obj;
+				best = enemy;
 				bestDist = dist;
 			}
 		}

@@ -53,20 +53,20 @@ public class Refinery : MonoBehaviour
 		{
 			return false;
 		}
-		GameObject obj;
+		GameObject carrierObject;
 		if (m_CarrierPrefab)
 		{
-			obj = Instantiate(m_CarrierPrefab, transform.position, Quaternion.identity) as GameObject;
+			carrierObject = Instantiate(m_CarrierPrefab, transform.position, Quaternion.identity);
 		}
 		else
 		{
-			obj = new GameObject("CrystalCarrier");
-			obj.transform.position = transform.position;
+			carrierObject = new GameObject("CrystalCarrier");
+			carrierObject.transform.position = transform.position;
 		}
-		CrystalCarrier carrier = obj.GetComponent<CrystalCarrier>();
+		CrystalCarrier carrier = carrierObject.GetComponent<CrystalCarrier>();
 		if (carrier == null)
 		{
-			carrier = obj.AddComponent<CrystalCarrier>();
+			carrier = carrierObject.AddComponent<CrystalCarrier>();
 		}
 		carrier.Init(this, miner, m_CarrierSpeed, m_CarrierCapacity);
 		m_CarriersOut++;

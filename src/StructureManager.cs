@@ -134,8 +134,8 @@ public class StructureManager : MonoBehaviour
 		// Looked up again after a scene change or the station's destruction.
 		if (m_SpaceStation == null)
 		{
-			GameObject obj = GameObject.Find("SpaceStation");
-			m_SpaceStation = (obj != null) ? obj.GetComponent<StructureSpaceStationController>() : null;
+			GameObject stationObject = GameObject.Find("SpaceStation");
+			m_SpaceStation = (stationObject != null) ? stationObject.GetComponent<StructureSpaceStationController>() : null;
 		}
 		return m_SpaceStation;
 	}

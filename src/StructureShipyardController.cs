@@ -54,20 +54,20 @@ public class StructureShipyardController : StructureController
 		{
 			return;
 		}
-		GameObject obj = Instantiate(m_FighterPrefab, transform.position, Quaternion.identity) as GameObject;
-		FighterController fighter = obj.GetComponent<FighterController>();
+		GameObject fighterObject = Instantiate(m_FighterPrefab, transform.position, Quaternion.identity);
+		FighterController fighter = fighterObject.GetComponent<FighterController>();
 		if (fighter)
 		{
 			fighter.SetHome(this);
 			m_Fighters.Add(fighter);
 		}
-		Health health = obj.GetComponent<Health>();
+		Health health = fighterObject.GetComponent<Health>();
 		if (health)
 		{
 			health.SetHealthMax(health.GetHealthMax() * (1f + GetPersistentUpgradeEffect("_Fighter_Health")));
 		}
 		float damageCoef = 1f + GetPersistentUpgradeEffect("_Fighter_Damage");
-		foreach (Weapon weapon in obj.GetComponentsInChildren<Weapon>())
+		foreach (Weapon weapon in fighterObject.GetComponentsInChildren<Weapon>())
 		{
 			weapon.SetShotDamage(weapon.GetShotDamage() * damageCoef);
 		}

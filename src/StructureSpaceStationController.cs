@@ -20,30 +20,30 @@ public class StructureSpaceStationController : StructureController
 		{
 			// An upgrade effect is a fraction added on top of the base value. For example, max
 			// health 100 with effect 0.5 becomes 150.
-			this.m_Health.SetHealthMax(this.m_Health.GetHealthMax() + this.m_Health.GetHealthMax() * data.PersistentUpgradeGetEffect(0));
+			this.m_Health.SetHealthMax(this.m_Health.GetHealthMax() + this.m_Health.GetHealthMax() * data.PersistentUpgradeGetEffect((int)PersistentUpgradeType.Station_Health));
 		}
 		if (this.m_PowerGenerator)
 		{
-			this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() + this.m_PowerGenerator.GetPowerGenSpeed() * data.PersistentUpgradeGetEffect(1));
-			this.m_PowerGenerator.SetPowerMax(this.m_PowerGenerator.GetPowerMax() + this.m_PowerGenerator.GetPowerMax() * data.PersistentUpgradeGetEffect(2));
+			this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() + this.m_PowerGenerator.GetPowerGenSpeed() * data.PersistentUpgradeGetEffect((int)PersistentUpgradeType.Station_PowerGen_Speed));
+			this.m_PowerGenerator.SetPowerMax(this.m_PowerGenerator.GetPowerMax() + this.m_PowerGenerator.GetPowerMax() * data.PersistentUpgradeGetEffect((int)PersistentUpgradeType.Station_Power_Capacity));
 		}
 		if (this.m_Refinery)
 		{
 			// The effect is truncated to an int, so an effect of 2.9 adds 2 carriers.
-			this.m_Refinery.AddMaxCarriers((int)data.PersistentUpgradeGetEffect(5));
+			this.m_Refinery.AddMaxCarriers((int)data.PersistentUpgradeGetEffect((int)PersistentUpgradeType.Station_Crystal_Carriers));
 		}
 		// Only direct children are searched for a Weapon. Deeper descendants get no damage bonus.
-		foreach (object obj in base.transform)
+		foreach (Transform child in base.transform)
 		{
-			Weapon component = ((Transform)obj).GetComponent<Weapon>();
-			if (component)
+			Weapon weapon = child.GetComponent<Weapon>();
+			if (weapon)
 			{
-				component.SetShotDamage(component.GetShotDamage() + component.GetShotDamage() * data.PersistentUpgradeGetEffect(4));
+				weapon.SetShotDamage(weapon.GetShotDamage() + weapon.GetShotDamage() * data.PersistentUpgradeGetEffect((int)PersistentUpgradeType.Station_Defense_Damage));
 			}
 		}
-		UIBar[] components = base.GetComponents<UIBar>();
+		UIBar[] bars = base.GetComponents<UIBar>();
 		Vector2 uiBarSizeModifier = new Vector2(2f, 1f);
-		foreach (UIBar uibar in components)
+		foreach (UIBar uibar in bars)
 		{
 			uibar.SetNormalBarScale(uiBarSizeModifier);
 		}
@@ -66,7 +66,7 @@ public class StructureSpaceStationController : StructureController
 				{
 					// Undoes the single x3 applied by ActivateBoostEnergyCharge. Repeat
 					// activations only extend the timer, so one divide restores the rate.
-					this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() / 3f);
+					this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() / GlobalDefines.GEM_BOOST_STATION_ENERGY_CHARGE_MULTI);
 				}
 				if (this.m_BoostEnergyChargeFX)
 				{
@@ -83,7 +83,7 @@ public class StructureSpaceStationController : StructureController
 		this.m_LastHealth = this.m_Health.GetCurrentHealth();
 		// This is requested every frame while power is under a quarter of max, for example 20 of
 		// 100.
-		if (this.m_PowerGenerator && this.m_PowerGenerator.GetPower() / this.m_PowerGenerator.GetPowerMax() < 0.25f)
+		if (this.m_PowerGenerator && this.m_PowerGenerator.GetPower() / this.m_PowerGenerator.GetPowerMax() < GlobalDefines.STRUCTURE_SPACE_STATION_LOW_POWER_WARNING)
 		{
 			AudioManager.PlayManagedSFX(AudioManager.ManagedSFX.SpeechPowerLow);
 		}
@@ -96,7 +96,7 @@ public class StructureSpaceStationController : StructureController
 
 	public override void Kill()
 	{
-		GameCameraController.StartCameraShake(1f, 1.2f);
+		GameCameraController.StartCameraShake(GlobalDefines.CAMERA_SHAKE_SS_DESTROY_DURATION, GlobalDefines.CAMERA_SHAKE_SS_DESTROY_MAGNITUDE);
 		base.Kill();
 	}
 
@@ -105,14 +105,14 @@ public class StructureSpaceStationController : StructureController
 		if (this.HasEnoughPowerForEMP())
 		{
 			// The cost must match the 70 checked in HasEnoughPowerForEMP.
-			this.m_PowerGenerator.RemovePower(70f);
+			this.m_PowerGenerator.RemovePower(GlobalDefines.STRUCTURE_SPACE_STATION_EMP_POWER_COST);
 			FXManager.SpawnEMP(base.transform.position);
 		}
 	}
 
 	public bool HasEnoughPowerForEMP()
 	{
-		return this.m_PowerGenerator.GetPower() >= 70f;
+		return this.m_PowerGenerator.GetPower() >= GlobalDefines.STRUCTURE_SPACE_STATION_EMP_POWER_COST;
 	}
 
 	public void ActivateNova()
@@ -120,14 +120,14 @@ public class StructureSpaceStationController : StructureController
 		if (this.HasEnoughPowerForNova())
 		{
 			// The cost must match the 80 checked in HasEnoughPowerForNova.
-			this.m_PowerGenerator.RemovePower(80f);
+			this.m_PowerGenerator.RemovePower(GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_POWER_COST);
 			FXManager.SpawnNova(base.transform.position);
 		}
 	}
 
 	public bool HasEnoughPowerForNova()
 	{
-		return this.m_PowerGenerator.GetPower() >= 80f;
+		return this.m_PowerGenerator.GetPower() >= GlobalDefines.STRUCTURE_SPACE_STATION_NOVA_POWER_COST;
 	}
 
 	public void ActivateBoostEnergyCharge()
@@ -138,7 +138,7 @@ public class StructureSpaceStationController : StructureController
 		{
 			if (this.m_PowerGenerator)
 			{
-				this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() * 3f);
+				this.m_PowerGenerator.SetPowerGenSpeed(this.m_PowerGenerator.GetPowerGenSpeed() * GlobalDefines.GEM_BOOST_STATION_ENERGY_CHARGE_MULTI);
 			}
 			if (this.m_BoostEnergyChargeFX == null)
 			{
@@ -149,7 +149,7 @@ public class StructureSpaceStationController : StructureController
 				}
 			}
 		}
-		this.m_BoostEnergyChargeTimer += 30f;
+		this.m_BoostEnergyChargeTimer += GlobalDefines.GEM_BOOST_STATION_ENERGY_CHARGE_DURATION;
 	}
 
 	public override bool ActivateEndOfLevelWarp(bool spawnDefaultWarp = false)

@@ -88,18 +88,18 @@ public class Targeting : MonoBehaviour
 		bool bestDoomed = true;
 		foreach (Collider col in hits)
 		{
-			GameObject obj = col.gameObject;
-			if (obj == gameObject || !IsValidTarget(obj))
+			GameObject candidate = col.gameObject;
+			if (candidate == gameObject || !IsValidTarget(candidate))
 			{
 				continue;
 			}
 			// Targets that shots already on their way will finish come last.
-			Health health = obj.GetComponent<Health>();
+			Health health = candidate.GetComponent<Health>();
 			bool doomed = health && health.IsGuaranteedToDie();
-			float dist = Utils.GetXYDistSquared(obj.transform.position, transform.position);
+			float dist = Utils.GetXYDistSquared(candidate.transform.position, transform.position);
 			if ((bestDoomed && !doomed) || (doomed == bestDoomed && dist < bestDist))
 			{
-				best = obj;
+				best = candidate;
 				bestDist = dist;
 				bestDoomed = doomed;
 			}
