@@ -179,13 +179,13 @@ public class AsteroidManager : MonoBehaviour {
                     if (hits.Length == 0)
                     {
                         // Found a free space, so use it.
-                        overallSize += size * size * size * 100f;
+                        overallSize += size * size * size * GlobalDefines.CMP_CRYSTAL_STORE_SCALE_MULTI;
                         foundNewSpawnLocation = true;
                     }
                 }
 
                 // Instantiate.
-                GameObject asteroidGo = (GameObject)Instantiate(m_AsteroidPrefab, position, Quaternion.identity);
+                GameObject asteroidGo = Instantiate(m_AsteroidPrefab, position, Quaternion.identity);
 
                 if (asteroidGo != null)
                 {
@@ -226,7 +226,7 @@ public class AsteroidManager : MonoBehaviour {
         foreach (AsteroidData astData in levelDef.m_AsteroidManagerData.m_Asteroids)
         {
             // Instantiate and reparent.
-            asteroidGo = (GameObject) Instantiate(m_AsteroidPrefab, astData.m_Position, Quaternion.identity);
+            asteroidGo = Instantiate(m_AsteroidPrefab, astData.m_Position, Quaternion.identity);
 
             if (asteroidGo != null)
             {

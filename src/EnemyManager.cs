@@ -230,7 +230,7 @@ public class EnemyManager : MonoBehaviour
 			{
 				Vector3 pos = point + new Vector3(UnityEngine.Random.Range(-m_SpawnSpread, m_SpawnSpread), UnityEngine.Random.Range(-m_SpawnSpread, m_SpawnSpread), 0f);
 				pos.z = GlobalDefines.ENEMY_FLY_HEIGHT;
-				GameObject enemy = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+				GameObject enemy = Instantiate(prefab, pos, Quaternion.identity);
 				if (enemy == null)
 				{
 					continue;

@@ -39,8 +39,7 @@ public class FPSText : MonoBehaviour
 		if( timeleft <= 0.0 )
 		{
 			float fps = accum/frames;
-			string format = string.Format("{0:F2} FPS",fps);
-			txt.text = format;
+			txt.text = string.Format("{0:F2} FPS",fps);
 			timeleft = updateInterval;
 			accum = 0.0f;
 			frames = 0;

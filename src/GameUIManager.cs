@@ -225,7 +225,7 @@ public class GameUIManager : MonoBehaviour
 		{
 			// Parenting with worldPositionStays false keeps the prefab's local layout inside the
 			// build panel. InitBuildButtons repositions the button afterwards.
-			GameObject btn = Instantiate( m_BuildBarButtonPrefab, m_BuildBarButtonPrefab.transform.position, m_BuildBarButtonPrefab.transform.rotation ) as GameObject;
+			GameObject btn = Instantiate( m_BuildBarButtonPrefab, m_BuildBarButtonPrefab.transform.position, m_BuildBarButtonPrefab.transform.rotation );
 			btn.transform.SetParent( m_BuildPanel.transform, false );
 			btn.name = m_BuildBarButtonPrefab.name + i;
 
@@ -235,17 +235,17 @@ public class GameUIManager : MonoBehaviour
 			{
 				EventTrigger.Entry entry = new EventTrigger.Entry();
 				entry.eventID = EventTriggerType.PointerDown;
-				entry.callback.AddListener( ( data ) => {BuildButtonPointerDown((BaseEventData)data);} );
+				entry.callback.AddListener( ( data ) => {BuildButtonPointerDown(data);} );
 				trigger.triggers.Add( entry );
 
 				entry = new EventTrigger.Entry();
 				entry.eventID = EventTriggerType.PointerClick;
-				entry.callback.AddListener( ( data ) => {BuildButtonPointerClick((BaseEventData)data);} );
+				entry.callback.AddListener( ( data ) => {BuildButtonPointerClick(data);} );
 				trigger.triggers.Add( entry );
 
 				entry = new EventTrigger.Entry();
 				entry.eventID = EventTriggerType.PointerExit;
-				entry.callback.AddListener( ( data ) => {BuildButtonPointerExit((BaseEventData)data);} );
+				entry.callback.AddListener( ( data ) => {BuildButtonPointerExit(data);} );
 				trigger.triggers.Add( entry );
 			}
 
@@ -338,8 +338,7 @@ public class GameUIManager : MonoBehaviour
 
                 if ( m_BuildingUIButton != null )
                 {
-                    UIBuildButton _buildButton = m_BuildingUIButton.GetComponent<UIBuildButton>();
-                    _buildButton.SetHightlight(false);
+                    m_BuildingUIButton.GetComponent<UIBuildButton>().SetHightlight(false);
                 }
 
                 m_BuildingObject = null;
@@ -537,7 +536,7 @@ public class GameUIManager : MonoBehaviour
 					if( m_BuildBarButtons[i] == m_BuildingUIButton )
 					{
 						Vector3 pos = Utils.ScreenPosToWorldPos( InputManager.GetPrimaryPointerPosition() );
-						m_BuildingObject = Instantiate( m_BuildBarObjects[i], pos, Quaternion.identity ) as GameObject;
+						m_BuildingObject = Instantiate( m_BuildBarObjects[i], pos, Quaternion.identity );
 						if( m_BuildingObject )
 						{
 							m_BuildingObject.transform.SetParent( StructureManager.GetStructureParentTransform() );
@@ -940,7 +939,7 @@ public class GameUIManager : MonoBehaviour
             Vector2 pointerPos = InputManager.GetPrimaryPointerPosition();
 
             if (Application.isMobilePlatform)
-                pointerPos.y += 96;
+                pointerPos.y += GlobalDefines.CONTROLS_MOBILE_BUILDING_Y_OFFSET;
 
             m_BuildingObject.transform.position = Utils.ScreenPosToWorldPos( pointerPos );
 		}
@@ -1080,7 +1079,7 @@ public class GameUIManager : MonoBehaviour
 							int upgradePrice = structControl.GetUpgradePrice();
 							// The next level, not the current one. The bonus shown is what the
 							// upgrade would add.
-							int currentUpgradeLevel = structControl.GetCurrentUpgradeLevel() + 1;
+							int nextUpgradeLevel = structControl.GetCurrentUpgradeLevel() + 1;
 
 							if( _UISelectedObjectPanel.m_UpgradePrice )
                                 _UISelectedObjectPanel.m_UpgradePrice.text = upgradePrice.ToString();
@@ -1089,7 +1088,7 @@ public class GameUIManager : MonoBehaviour
                                 _UISelectedObjectPanel.m_UpgradeButton.interactable = (crystal >= upgradePrice);
 
 							float rangeOverlay = structControl.GetRangeOverlayRange();
-							float rangeUpgrade = structControl.GetRangeIncreaseForLevel( currentUpgradeLevel );
+							float rangeUpgrade = structControl.GetRangeIncreaseForLevel( nextUpgradeLevel );
 							int percentRange = 0;
 							// Worked example: a range increase of 10 over a current range of 50
 							// gives 20, shown as "+20%". If either value is 0 or below, the
@@ -1098,7 +1097,7 @@ public class GameUIManager : MonoBehaviour
 								percentRange = Mathf.RoundToInt( (rangeUpgrade/rangeOverlay*100) );
 
 							float effOverlay = structControl.GetCurrentEffectiveness();
-							float effUpgrade = structControl.GetEffectivenessIncreaseForLevel( currentUpgradeLevel );
+							float effUpgrade = structControl.GetEffectivenessIncreaseForLevel( nextUpgradeLevel );
 							int percentEff = 0;
 							if( effOverlay > 0 && effUpgrade > 0 )
 								percentEff = Mathf.RoundToInt( (effUpgrade/effOverlay*100) );
@@ -1248,12 +1247,12 @@ public class GameUIManager : MonoBehaviour
 				FriendlyOutpostController controller = m_SelectedObject.GetComponent<FriendlyOutpostController>();
 				if( controller )
 				{
-					float value = controller.GetEMPCooldownCoef();
+					float cooldownCoef = controller.GetEMPCooldownCoef();
 					if( _UISelectedObjectPanel.m_EMPButton )
-						_UISelectedObjectPanel.m_EMPButton.interactable = value >= 1.0f;
+						_UISelectedObjectPanel.m_EMPButton.interactable = cooldownCoef >= 1.0f;
 
 					if( _UISelectedObjectPanel.m_EMPTimer )
-						_UISelectedObjectPanel.m_EMPTimer.fillAmount = value;
+						_UISelectedObjectPanel.m_EMPTimer.fillAmount = cooldownCoef;
 				}
 
                 // UPGRADE INFO
@@ -1460,19 +1459,19 @@ public class GameUIManager : MonoBehaviour
 		if( m_GUI && m_GUI.m_UIArrowPrefab )
 		{
 			// Returned inactive; the caller activates it.
-			GameObject obj = Instantiate( m_GUI.m_UIArrowPrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
-			if( obj )
+			GameObject arrow = Instantiate( m_GUI.m_UIArrowPrefab, new Vector3(0,0,0), Quaternion.identity );
+			if( arrow )
 			{
-				obj.transform.SetParent( m_GUI.m_SpawnedWorldUIParent );
+				arrow.transform.SetParent( m_GUI.m_SpawnedWorldUIParent );
 
-				RectTransform rect = obj.GetComponent<RectTransform>();
+				RectTransform rect = arrow.GetComponent<RectTransform>();
 				// Local position and scale are reset after parenting, because SetParent keeps the
 				// world transform by default.
 				rect.localPosition = new Vector3(0,0,0);
 				rect.localScale = new Vector3(1,1,1);
 
-				obj.SetActive( false );
-				return obj;
+				arrow.SetActive( false );
+				return arrow;
 			}
 		}
 		return null;
@@ -1484,29 +1483,29 @@ public class GameUIManager : MonoBehaviour
 		// unhandled type logs an error and returns null.
 		if( m_GUI && m_GUI.m_UIBarPrefab && m_GUI.m_UIBarTimerPrefab && m_GUI.m_UIBarResourcePrefab )
 		{
-			GameObject obj = null;
+			GameObject bar = null;
 
 			// select different objects here
 			if( barType == UIBar.Type.Timer )
-				obj = Instantiate( m_GUI.m_UIBarTimerPrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
+				bar = Instantiate( m_GUI.m_UIBarTimerPrefab, new Vector3(0,0,0), Quaternion.identity );
 			else if( barType == UIBar.Type.Resource )
-				obj = Instantiate( m_GUI.m_UIBarResourcePrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
+				bar = Instantiate( m_GUI.m_UIBarResourcePrefab, new Vector3(0,0,0), Quaternion.identity );
 			else if( barType == UIBar.Type.Normal )
-				obj = Instantiate( m_GUI.m_UIBarPrefab, new Vector3(0,0,0), Quaternion.identity ) as GameObject;
+				bar = Instantiate( m_GUI.m_UIBarPrefab, new Vector3(0,0,0), Quaternion.identity );
 			else
 				Debug.LogError( "Unhandled UIBar type: " + barType );
 
 			// common operations
-			if( obj )
+			if( bar )
 			{
-				obj.transform.SetParent( m_GUI.m_SpawnedWorldUIParent );
+				bar.transform.SetParent( m_GUI.m_SpawnedWorldUIParent );
 
-				RectTransform rect = obj.GetComponent<RectTransform>();
+				RectTransform rect = bar.GetComponent<RectTransform>();
 				rect.localPosition = new Vector3(0,0,0);
 				rect.localScale = new Vector3(1,1,1);
 				rect.localRotation = Quaternion.identity;
 
-				return obj;
+				return bar;
 			}
 		}
 		return null;

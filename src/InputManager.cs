@@ -32,7 +32,7 @@ public static class InputManager
 				}
 				
 				// Scales the filtered change in finger spacing, so a 25-pixel change gives 1.0.
-				return m_FilteredZoomDelta * 0.04f;
+				return m_FilteredZoomDelta * GlobalDefines.CONTROLS_MOBILE_TOUCH_ZOOM_SENSITIVITY;
 			}
 		}
 		else

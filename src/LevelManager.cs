@@ -86,11 +86,11 @@ public class LevelManager : MonoBehaviour
 			// SFX pitch
             if (newMulti < 1.0f)
             {
-                GlobalAudioMixerManager.SetGlobalSFXPitch(0.6f);
+                GlobalAudioMixerManager.SetGlobalSFXPitch(GlobalDefines.AUDIO_SFX_PITCH_SLOW);
             }
             else if (newMulti > 1.0f)
             {
-                GlobalAudioMixerManager.SetGlobalSFXPitch(1.2f);
+                GlobalAudioMixerManager.SetGlobalSFXPitch(GlobalDefines.AUDIO_SFX_PITCH_FAST);
             }
             else
             {
@@ -262,7 +262,7 @@ public class LevelManager : MonoBehaviour
 	public static void SwitchToFrontend()
 	{
 		// Fades to black over 0.5 s, then LevelSwitchFadeFinished loads the frontend.
-		GlobalFullscreenFader.StartFade(Color.black, 0.5f, m_Instance.LevelSwitchFadeFinished);
+		GlobalFullscreenFader.StartFade(Color.black, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME, m_Instance.LevelSwitchFadeFinished);
 	}
 
     public static bool IsPrologue()
@@ -323,7 +323,7 @@ public class LevelManager : MonoBehaviour
 		GlobalFullscreenFader.SetScreenColor(Color.black);
 		// Snaps to black first so the level always appears from black, even if the previous scene
 		// left the screen clear.
-		GlobalFullscreenFader.StartFade(Color.clear, 0.5f);
+		GlobalFullscreenFader.StartFade(Color.clear, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME);
 		
 		// Get base player for defeat condition
 		m_SpaceStation = GameObject.Find("SpaceStation");
@@ -386,7 +386,7 @@ public class LevelManager : MonoBehaviour
 
     protected void StartPrologueVictory()
     {
-        GlobalFullscreenFader.StartFade(Color.black, 2.0f, m_Instance.LevelSwitchFadeFinished);
+        GlobalFullscreenFader.StartFade(Color.black, GlobalDefines.DISPLAY_PROLOGUE_FADE_TIME, m_Instance.LevelSwitchFadeFinished);
     }
 	
 	/// <summary>

@@ -39,27 +39,27 @@ public class ObjectCacheManager : MonoBehaviour
     {
         // Tag cache
         m_TagListResetTimer += Time.deltaTime;
-        if (m_TagListResetTimer >= 0.5f)
+        if (m_TagListResetTimer >= GlobalDefines.OBJECT_CACHE_MANAGER_TAG_LIST_RESET_TIME)
         {
             // Subtracting instead of zeroing keeps the interval steady; a long frame still clears
             // only once.
-            m_TagListResetTimer -= 0.5f;
+            m_TagListResetTimer -= GlobalDefines.OBJECT_CACHE_MANAGER_TAG_LIST_RESET_TIME;
             m_GameObjectTagDictionary.Clear();
         }
 
         // Power gen
         m_PowerGenResetTimer += Time.deltaTime;
-        if (m_PowerGenResetTimer >= 1.0f)
+        if (m_PowerGenResetTimer >= GlobalDefines.OBJECT_CACHE_MANAGER_POWER_GEN_LIST_RESET_TIME)
         {
-            m_PowerGenResetTimer -= 1.0f;
+            m_PowerGenResetTimer -= GlobalDefines.OBJECT_CACHE_MANAGER_POWER_GEN_LIST_RESET_TIME;
             m_PowerGenArray = null;
         }
 
         // Miners
         m_MinerResetTimer += Time.deltaTime;
-        if (m_MinerResetTimer >= 1.0f)
+        if (m_MinerResetTimer >= GlobalDefines.OBJECT_CACHE_MANAGER_MINER_LIST_RESET_TIME)
         {
-            m_MinerResetTimer -= 1.0f;
+            m_MinerResetTimer -= GlobalDefines.OBJECT_CACHE_MANAGER_MINER_LIST_RESET_TIME;
             m_MinerArray = null;
         }
     }

@@ -22,7 +22,7 @@ public class ToolTipController : MonoBehaviour
 		float delay = PersistentDataManager.GetData().TooltipDelayGet();
 		
 		// A delay of 3 or more turns tooltips off.
-		if(delay < 3f)
+		if(delay < GlobalDefines.DISPLAY_TOOLTIP_DELAY_MAX)
 		{
 			if(!string.IsNullOrEmpty(m_Key))
 			{
