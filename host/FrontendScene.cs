@@ -190,7 +190,7 @@ public static partial class FrontendScene
 		options.m_GFXSlider = RangeSlider("GFXSlider", t, options, "GFXQualityChanged", 0f, 5f, true);
 		SceneKit.Label("BatterySaverLabel", t, "Title_BatterySaver");
 		options.m_BatterySaverToggle = SceneKit.Toggle("BatterySaverToggle", t, options, "BatterySaverToggleChanged");
-		options.m_TooltipsSlider = RangeSlider("TooltipsSlider", t, options, "TooltipsSliderChanged", 0f, 3f, false);
+		options.m_TooltipsSlider = RangeSlider("TooltipsSlider", t, options, "TooltipsSliderChanged", 0f, GlobalDefines.DISPLAY_TOOLTIP_DELAY_MAX, false);
 
 		SceneKit.KeyButton("CloseButton", t, options, "CloseButtonPressed", "Btn_Close");
 		return panel;

@@ -26,13 +26,13 @@ public static partial class FrontendScene
 		GameObject content = SceneKit.UI("LevelSelectContentView", t);
 		Transform c = content.transform;
 		ls.m_LevelSelectContentView = content;
-		for (int level = 1; level <= 18; ++level)
+		for (int level = 1; level <= GlobalDefines.CAMPAIGN_NUM_LEVELS; ++level)
 		{
 			Button b = SceneKit.Button("Level" + level + "Button", c, ls, "ClickedCampaignLevelStartBtn", level, level.ToString());
 			b.GetComponent<RectTransform>().anchoredPosition = new Vector2(-540f + level * 56f, (level % 3) * 80f - 80f);
 			SceneKit.Image("Level" + level + "_unlocked", c, "LevelUnlocked");
 		}
-		for (int map = 1; map <= 5; ++map)
+		for (int map = 1; map <= GlobalDefines.ENDLESS_NUM_LEVELS; ++map)
 		{
 			Button b = SceneKit.Button("Endless" + map + "Button", c, ls, "ClickedEndlessLevelStartBtn", map, "E" + map);
 			b.GetComponent<RectTransform>().anchoredPosition = new Vector2(-300f + map * 100f, -220f);

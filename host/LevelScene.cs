@@ -162,7 +162,7 @@ public static class LevelScene
 			}
 			else
 			{
-				go = (GameObject)Object.Instantiate(System.Array.Find(structures, s => s.name == obj.m_What));
+				go = Object.Instantiate(System.Array.Find(structures, s => s.name == obj.m_What));
 				go.transform.SetParent(structureParent);
 			}
 			go.name = obj.m_Name;

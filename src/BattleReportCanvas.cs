@@ -58,7 +58,7 @@ public class BattleReportCanvas : MonoBehaviour
 		int levelIndex = data.SelectedLevelGet();
 		GameMode gameMode = data.SelectedGameModeGet();
 		// Don't show ads for the Tutorial
-		if (gameMode != GameMode.Campaign || (gameMode == GameMode.Campaign && levelIndex >= 3))
+		if (gameMode != GameMode.Campaign || (gameMode == GameMode.Campaign && levelIndex >= GlobalDefines.ADS_START_CAMPAIGN_LEVEL))
 		{
 			AdManager.ShowAd(OnAdManagerAdShown);
 		}
@@ -138,7 +138,7 @@ public class BattleReportCanvas : MonoBehaviour
 				{
 					// Unlock the next map.
 					// Don't go past the last level
-					if (levelIndex < 18)
+					if (levelIndex < GlobalDefines.CAMPAIGN_NUM_LEVELS)
 					{
 						data.SelectedLevelSet(levelIndex + 1);
 					}
@@ -151,7 +151,7 @@ public class BattleReportCanvas : MonoBehaviour
 					}
 
 					// If this was the last level.  Game complete!
-					if (levelIndex == 18)
+					if (levelIndex == GlobalDefines.CAMPAIGN_NUM_LEVELS)
 					{
 						Debug.Log("Campaign complete!");
 						campaignComplete = true;
@@ -243,7 +243,7 @@ public class BattleReportCanvas : MonoBehaviour
 			}
 
 			// Calculate rewards.
-			int crystalBucks = (int)(crystalMined * 0.04f);	// REWARD HOOK
+			int crystalBucks = (int)(crystalMined * GlobalDefines.ENDLESS_REWARDS_BUCKS_CRYSTAL_MULTI);	// REWARD HOOK
 			calculatedBucks += crystalBucks;
 			calculatedBucks += objectivesMet;
 			calculatedBucks += spaceBucksCollected;
@@ -252,7 +252,7 @@ public class BattleReportCanvas : MonoBehaviour
 			if (mode == GameMode.Protect)
 			{
 				// Bonus 30% for playing protection mode.
-				bonusRewardBucksValue += (int)(calculatedBucks * 0.3f);
+				bonusRewardBucksValue += (int)(calculatedBucks * GlobalDefines.ENDLESS_REWARDS_BUCKS_PROTECT_BONUS);
 			}
 
 			// Difficulty Bonuses
@@ -262,7 +262,7 @@ public class BattleReportCanvas : MonoBehaviour
 			// Endless mode bonus:
 			if ((mode == GameMode.Endless || mode == GameMode.Protect) && wasComplete == true) {
 				// Bonus DOUBLE for endless modes win!  REWARD HOOK
-				calculatedBucks += (int)(calculatedBucks * 1.0f);
+				calculatedBucks += (int)(calculatedBucks * GlobalDefines.ENDLESS_REWARDS_BUCKS_VICTORY_BONUS);
 				StartCoroutine(TriggerDelayedEndlessLevelAchievement(levelIndex));
 			}
 
@@ -270,7 +270,7 @@ public class BattleReportCanvas : MonoBehaviour
 			float campaignBonus = 0.0f;
 			// Each completed difficulty (0 to 3) of this campaign adds its factor to the bonus.
 			// For example, 0.1 + 0.2 gives +30%.
-			for (int i = 0; i < 4; ++i) {
+			for (int i = 0; i < PersistentData.NUM_DIFFICULTIES; ++i) {
 				if (data.CampaignDifficultyIsComplete(campaignIndex, i)) {
 					campaignBonus += GlobalDefines.CAMPAIGN_COMPLETION_BUCKS_BONUS[i];
 				}

@@ -460,14 +460,14 @@ public class EngineeringBayCanvas : MonoBehaviour
                 // Prefab names follow the button index, so selecting index 10 loads
                 // "FEWeapons/weapon10". The "as" cast yields null when the loaded asset is not a
                 // GameObject.
-                GameObject obj = Instantiate(Resources.Load("FEWeapons/weapon" + m_SelectedWeaponIndex), m_PurchaseWeapon.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
-                if ( obj != null )
+                GameObject weaponInstance = Instantiate(Resources.Load("FEWeapons/weapon" + m_SelectedWeaponIndex), m_PurchaseWeapon.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+                if ( weaponInstance != null )
                 {
                     // Setting the parent keeps the world transform and adjusts local scale.
                     // Resetting localScale to 1 afterwards makes the preview take on the parent's
                     // scale.
-                    obj.transform.parent = m_PurchaseWeapon.transform;
-                    obj.transform.localScale = new Vector3(1, 1, 1);
+                    weaponInstance.transform.parent = m_PurchaseWeapon.transform;
+                    weaponInstance.transform.localScale = new Vector3(1, 1, 1);
                 }
             }
         }
@@ -506,15 +506,15 @@ public class EngineeringBayCanvas : MonoBehaviour
                     GameObject.Destroy(child.gameObject);
                 }
 
-                GameObject obj = Instantiate(Resources.Load("FEWeapons/weapon" + m_SelectedWeaponIndex), m_UpgradeWeapon.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
-                if ( obj != null )
+                GameObject weaponInstance = Instantiate(Resources.Load("FEWeapons/weapon" + m_SelectedWeaponIndex), m_UpgradeWeapon.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+                if ( weaponInstance != null )
                 {
-                    obj.transform.parent = m_UpgradeWeapon.transform;
-                    obj.transform.localScale = new Vector3(1, 1, 1);
+                    weaponInstance.transform.parent = m_UpgradeWeapon.transform;
+                    weaponInstance.transform.localScale = new Vector3(1, 1, 1);
                 }
             }
 
-            bool bCanAddLevel;
+            bool bCannotAddLevel;
             Transform panel;
             PersistentUpgradeType upgradeType;
             PersistentUpgradeType[] eUpgradeTypes = GetPersistentUpgradesFromWeaponIndex();
@@ -528,13 +528,13 @@ public class EngineeringBayCanvas : MonoBehaviour
                     panel.gameObject.SetActive(true);
 
                     // Gather up values for shizzle.
-                    bCanAddLevel = fData.PersistentUpgradeCanAddLevel((int)upgradeType) == false;
+                    bCannotAddLevel = fData.PersistentUpgradeCanAddLevel((int)upgradeType) == false;
 
                     Utils.UISetTextControl(panel, "Name", TextDataManager.GetPersistentUpgradeNameText(upgradeType));
                     // The effect is a fraction shown as a rounded percent. For example, 0.15 shows
                     // "15%". Mathf.Round sends halves to the even integer, so 0.125 shows "12%".
                     Utils.UISetTextControl(panel, "CurrentLevel", Mathf.Round(fData.PersistentUpgradeGetEffect((int)upgradeType) * 100).ToString() + "%");
-                    if ( bCanAddLevel == true )
+                    if ( bCannotAddLevel == true )
                     {
                         Utils.UISetTextControl(panel, "NextLevel", string.Empty);
                     }
@@ -550,7 +550,7 @@ public class EngineeringBayCanvas : MonoBehaviour
                     if ( m_UpgradeButtons[i] && m_UpgradeDummyButtons[i] )
                     {
                         // Can't upgrade, so enable the torpid button.
-                        if ( bCanAddLevel == true )
+                        if ( bCannotAddLevel == true )
                         {
                             m_UpgradeDummyButtons[i].SetActive(true);
                             m_UpgradeButtons[i].SetActive(false);

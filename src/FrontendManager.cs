@@ -90,23 +90,23 @@ public class FrontendManager : MonoBehaviour
 
         if (m_NavCanvas)
         {
-            m_SpawnedNavCanvas = Instantiate(m_NavCanvas) as GameObject;
+            m_SpawnedNavCanvas = Instantiate(m_NavCanvas);
         }
 
         if (m_BattleReport)
         {
 			// Replaces the slot set above with a spawned copy, so later calls act on the copy and
 			// not on the prefab.
-			m_Screens[(int)FEScreen.BattleReport] = Instantiate(m_BattleReport) as GameObject;
+			m_Screens[(int)FEScreen.BattleReport] = Instantiate(m_BattleReport);
 			
         }
 		if (m_LevelSelect)
 		{
-			m_Screens[(int)FEScreen.LevelSelect] = Instantiate(m_LevelSelect) as GameObject;
+			m_Screens[(int)FEScreen.LevelSelect] = Instantiate(m_LevelSelect);
 		}
         if (m_EngineeringBayCanvas)
         {
-            m_Screens[(int)FEScreen.EngineeringBay] = Instantiate(m_EngineeringBayCanvas) as GameObject;
+            m_Screens[(int)FEScreen.EngineeringBay] = Instantiate(m_EngineeringBayCanvas);
         }
 
 		//Give the frontend UI canvases the correct UI camera before activating them
@@ -157,7 +157,7 @@ public class FrontendManager : MonoBehaviour
         }
         // Starts fully black and fades to clear over 0.5 seconds, so the frontend fades in.
         GlobalFullscreenFader.SetScreenColor(Color.black);
-        GlobalFullscreenFader.StartFade(Color.clear, 0.5f, null);
+        GlobalFullscreenFader.StartFade(Color.clear, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME, null);
 
         //Debugging fake mission rewards
         if (GlobalDefines.DEBUG_FORCE_BATTLE_REPORT)
@@ -280,7 +280,7 @@ public class FrontendManager : MonoBehaviour
             m_Instance.m_LevelSwitchName = levelName;
             m_Instance.m_bLevelSwitchUseLoadScreen = useLoadingScreen;
 			// Loading starts from the callback once the 0.5 second fade to black finishes.
-			GlobalFullscreenFader.StartFade(Color.black, 0.5f, m_Instance.LevelSwitchFadeFinished);
+			GlobalFullscreenFader.StartFade(Color.black, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME, m_Instance.LevelSwitchFadeFinished);
         }
     }
 

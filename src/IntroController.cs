@@ -19,7 +19,7 @@ public class IntroController : MonoBehaviour
 		MetricsManager.IntroStarted();
 
 		GlobalFullscreenFader.SetScreenColor(Color.black);
-		GlobalFullscreenFader.StartFade(Color.clear, 0.5f);
+		GlobalFullscreenFader.StartFade(Color.clear, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME);
 	}
 
 	void Update()
@@ -64,7 +64,7 @@ public class IntroController : MonoBehaviour
 		MetricsManager.LevelStartEvent(data.SelectedCampaignGet(), data.SelectedLevelGet(), data.SelectedDifficultyGet(), data.SelectedGameModeGet());
 		DailyQuestManager.ResetQuestProgressMonitor();
 
-		GlobalFullscreenFader.StartFade(Color.black, 0.5f, IntroFadeFinished);
+		GlobalFullscreenFader.StartFade(Color.black, GlobalDefines.DISPLAY_FULLSCREEN_FADE_TIME, IntroFadeFinished);
 	}
 
 	protected void IntroFadeFinished()

@@ -13,7 +13,7 @@ public class LevelSelectCanvas : MonoBehaviour
 	/// least four entries.
 	/// </summary>
 	public Image[] m_DifficultyProgressImage;		// reference to the difficulty progress image (for each status)
-	public Button[] m_DifficultyButton = new Button[4];
+	public Button[] m_DifficultyButton = new Button[PersistentData.NUM_DIFFICULTIES];
 
 	public GameObject m_RewardPanel;
 	public GameObject m_PlayButton;
@@ -303,11 +303,11 @@ public class LevelSelectCanvas : MonoBehaviour
 				// skipped. With 0 to 7 unlocked and 8 locked, level 7 is picked. If level 0 is
 				// locked, 0 is kept.
 				int highestAvailable = 0;
-				for (int count = 0; count <= 18; ++count)
+				for (int level = 0; level <= GlobalDefines.CAMPAIGN_NUM_LEVELS; ++level)
 				{
-					if (data.CampaignLevelIsUnlocked(campaign, difficulty, count))
+					if (data.CampaignLevelIsUnlocked(campaign, difficulty, level))
 					{
-						highestAvailable = count;
+						highestAvailable = level;
 					}
 					else
 					{
@@ -461,7 +461,7 @@ public class LevelSelectCanvas : MonoBehaviour
 		int difficulty = (int)data.SelectedDifficultyGet();
 
 		// set all the button statuses
-		for (int level = 1; level <= 18; ++level)
+		for (int level = 1; level <= GlobalDefines.CAMPAIGN_NUM_LEVELS; ++level)
 		{
 			{
 				// Campaign buttons are found by the name "Level{n}Button" for n from 1 to 18, and
@@ -485,7 +485,7 @@ public class LevelSelectCanvas : MonoBehaviour
 		}
 
 		// set all the button statuses
-		for (int level = 1; level <= 5; ++level)
+		for (int level = 1; level <= GlobalDefines.ENDLESS_NUM_LEVELS; ++level)
 		{
 			{
 				// Endless maps 1 to 5 follow the same naming pattern, "Endless{n}Button".
@@ -516,7 +516,7 @@ public class LevelSelectCanvas : MonoBehaviour
 		}
 
 		// difficulty buttons
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < PersistentData.NUM_DIFFICULTIES; ++i)
 		{
 			// lock/unlock
 			bool bIsUnlocked = (i <= 1) || data.CampaignDifficultyIsComplete(campaignNumber, (i - 1));

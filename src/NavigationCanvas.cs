@@ -244,18 +244,18 @@ public class NavigationCanvas : MonoBehaviour {
             if (badgeText != null)
             {
                 // Structures and Station Abilities
-                int num = data.StructureGetNumPurchasable() +
+                int numPurchasable = data.StructureGetNumPurchasable() +
                     data.StationAbilityGetNumPurchasable();
 
                 // A count of zero or less hides the badge instead of showing "0".
-                if (num <= 0)
+                if (numPurchasable <= 0)
                 {
                     engBayTransform.gameObject.SetActive(false);
                 }
                 else
                 {
                     engBayTransform.gameObject.SetActive(true);
-                    badgeText.text = num.ToString();
+                    badgeText.text = numPurchasable.ToString();
                 }
             }
         }

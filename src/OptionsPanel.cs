@@ -77,7 +77,7 @@ public class OptionsPanel : MonoBehaviour
 		{
 			// 3 is the top of the range. ToolTipController shows no tooltips at a delay of 3 or
 			// more.
-			m_TooltipsSlider.maxValue = 3f;
+			m_TooltipsSlider.maxValue = GlobalDefines.DISPLAY_TOOLTIP_DELAY_MAX;
 			m_TooltipsSlider.value = data.TooltipDelayGet();
 		}
 		

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: the level and intro scenes, their flow, objectives and dialogs.</summary>
+/// <summary>The level and intro scenes, their flow, objectives and dialogs.</summary>
 public class LevelTests
 {
 	[Fact]
@@ -32,7 +32,7 @@ public class LevelTests
 	public void EachCampaignLevelHoldsTheFinishedStructuresItsDialogsShowAndOnlyLevels5And8TheOutposts()
 	{
 		CameraMove[] moves = (CameraMove[])typeof(CameraMoveData).GetField("m_CampaignCameraMoves", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		for (int level = 0; level <= 18; level++)
+		for (int level = 0; level <= GlobalDefines.CAMPAIGN_NUM_LEVELS; level++)
 		{
 			StartLevel(level);
 			foreach (CameraMove move in moves)
