@@ -202,7 +202,7 @@ public class CloudSavePanel : MonoBehaviour
 			for (int i = 0; i < numSaves; ++i) {
 
 				// Instantiate
-				m_SavedGameListObjects [i] = Instantiate (m_SaveGameInfoPrefab, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+				m_SavedGameListObjects [i] = Instantiate (m_SaveGameInfoPrefab, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity);
 				if (m_SavedGameListObjects[i]) {
 					m_SavedGameListObjects[i].name = m_SavedGameListObjects[i].name + i;
 					// worldPositionStays false keeps the prefab's layout values under the list.

@@ -167,18 +167,18 @@ public static class DailyQuestManager {
 	{
 		// The index counts only occupied slots (active or complete), not slot positions. Example:
 		// slots [blank, A, B] give GetQuest(0) = A and GetQuest(2) = null.
-		int quest = 0;
-		foreach(DailyQuest _quest in m_Quests)
+		int occupiedIndex = 0;
+		foreach(DailyQuest quest in m_Quests)
 		{
-			if(_quest.IsActive() || _quest.IsComplete())
+			if(quest.IsActive() || quest.IsComplete())
 			{
-				if(index == quest)
+				if(index == occupiedIndex)
 				{
-					return _quest;
+					return quest;
 				}
 				else
 				{
-					quest++;
+					occupiedIndex++;
 				}
 			}
 		}
@@ -405,9 +405,9 @@ public static class DailyQuestManager {
 		DailyQuestSaveData[] questData = data.DailyQuestGetData();
 		
 		//load quests into the manager
-		m_Quests = new DailyQuest[3];
+		m_Quests = new DailyQuest[GlobalDefines.DAILY_QUEST_ACTIVE_NUM_MAX];
 		// Exactly three slots, so DailyQuestGetData must return at least three records.
-		for(int i=0; i < 3; i++)
+		for(int i=0; i < GlobalDefines.DAILY_QUEST_ACTIVE_NUM_MAX; i++)
 		{
 			m_Quests[i] = new DailyQuest(questData[i]);
 		}

@@ -110,13 +110,13 @@ public static class MetricsManager
 		else if ((finishState == LevelManager.LevelState.Failure) || 
 				(finishState == LevelManager.LevelState.Abandoned))
 		{
-			string							victoryEventName = "LevelFailed";
+			string							failedEventName = "LevelFailed";
 			dict = new Dictionary<string, object>();
 			dict.Add("campaign", "campaign" + campaign.ToString());
 			dict.Add("level", "level" + level.ToString());
 			dict.Add("difficulty", difficulty.ToString());
 			dict.Add("gameMode", gameMode.ToString());
-			Analytics.CustomEvent(victoryEventName, dict);
+			Analytics.CustomEvent(failedEventName, dict);
 		}
 	}
 

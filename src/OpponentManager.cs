@@ -89,7 +89,7 @@ public class OpponentManager : MonoBehaviour
             }
 
             // Instantiate
-            opponentBase = GameObject.Instantiate(m_OpponentBasePrefab, opponentTargetPos, Quaternion.identity) as GameObject;
+            opponentBase = GameObject.Instantiate(m_OpponentBasePrefab, opponentTargetPos, Quaternion.identity);
 
             // Set parent object
             if (opponentBase != null && m_OpponentParentObject != null)
@@ -103,7 +103,7 @@ public class OpponentManager : MonoBehaviour
 	{
 		if (m_OpponentLaserDefensePrefab != null)
 		{
-			GameObject laserDefense = GameObject.Instantiate(m_OpponentLaserDefensePrefab, new Vector3(pos.x, pos.y, 0.0f), Quaternion.identity) as GameObject;
+			GameObject laserDefense = GameObject.Instantiate(m_OpponentLaserDefensePrefab, new Vector3(pos.x, pos.y, 0.0f), Quaternion.identity);
 
 			// Set parent object
 			if (laserDefense != null && m_OpponentParentObject != null)

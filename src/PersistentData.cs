@@ -501,13 +501,13 @@ public class PersistentData
 		m_RewardsWasComplete = victory;
 		m_RewardsGameMode = m_SelectedGameMode;
 		m_RewardsDifficulty = m_SelectedDifficulty;
-		m_RewardsCrystalMined = (int)PlayerManager.GetCrystalMined();
-		m_RewardsMinedPercent = (int)PlayerManager.GetMinedPercent();
-		m_RewardsEnemiesKilled = (int)PlayerManager.GetEnemiesKilled();
-		m_RewardsTimeSurvived = (int)PlayerManager.GetTimeSurvived();
-		m_RewardsObjectivesMet = (int)PlayerManager.GetObjectivesMet();
-		m_RewardsSpaceBucksCollected = (int)PlayerManager.GetSpaceBucksCollected();
-		m_RewardsGemsCollected = (int)PlayerManager.GetSpaceGemsCollected();
+		m_RewardsCrystalMined = PlayerManager.GetCrystalMined();
+		m_RewardsMinedPercent = PlayerManager.GetMinedPercent();
+		m_RewardsEnemiesKilled = PlayerManager.GetEnemiesKilled();
+		m_RewardsTimeSurvived = PlayerManager.GetTimeSurvived();
+		m_RewardsObjectivesMet = PlayerManager.GetObjectivesMet();
+		m_RewardsSpaceBucksCollected = PlayerManager.GetSpaceBucksCollected();
+		m_RewardsGemsCollected = PlayerManager.GetSpaceGemsCollected();
 	}
 
 	/// <summary>

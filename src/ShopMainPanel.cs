@@ -99,7 +99,7 @@ public class ShopMainPanel : MonoBehaviour
 				FrontendManager.PlaySound( FrontendManager.UISound.ItemPurchased );
 
 				// Pack size 1 gets a multiplier of 10 because we want to discourage selling bucks range gems directly
-				pd.SpaceBucksAdd( GEM_SELL_PACK_SIZE[packIndex] * 10 );
+				pd.SpaceBucksAdd( GEM_SELL_PACK_SIZE[packIndex] * GlobalDefines.IAP_GEM_BUCKS_VALUE );
 				// Saved at once so the exchange persists even if the shop is never closed.
 				PersistentDataManager.Save();
 				UpdateControlsToData();
