@@ -49,10 +49,10 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform))
 				{
 					CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
-					Behaviour sb = pair.Key as Behaviour;
-					if (!ReferenceEquals(sb, null))
+					Behaviour srcBehaviour = pair.Key as Behaviour;
+					if (!ReferenceEquals(srcBehaviour, null))
 					{
-						((Behaviour)pair.Value).m_Enabled = sb.m_Enabled;
+						((Behaviour)pair.Value).m_Enabled = srcBehaviour.m_Enabled;
 					}
 				}
 			}

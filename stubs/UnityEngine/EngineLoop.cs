@@ -23,7 +23,7 @@ namespace UnityEngine
 			public MonoBehaviour m_Owner;
 			public string m_Method;
 			public double m_Time;
-			public bool m_Cancelled;
+			public bool m_Done;
 		}
 
 		internal static Dictionary<string, Action> s_SceneBuilders = new Dictionary<string, Action>();
@@ -398,7 +398,7 @@ namespace UnityEngine
 			s_Objects.RemoveAll(go => go.m_Destroyed || go.m_IsPrefab);
 			s_Behaviours.RemoveAll(mb => mb.m_Destroyed || mb.m_GameObject.m_IsPrefab);
 			s_Coroutines.RemoveAll(c => c.m_Done);
-			s_Invokes.RemoveAll(e => e.m_Cancelled);
+			s_Invokes.RemoveAll(e => e.m_Done);
 		}
 
 		////
@@ -547,13 +547,13 @@ namespace UnityEngine
 		{
 			foreach (InvokeEntry e in s_Invokes.ToArray())
 			{
-				if (e.m_Cancelled)
+				if (e.m_Done)
 				{
 					continue;
 				}
 				if (e.m_Owner.m_Destroyed)
 				{
-					e.m_Cancelled = true;
+					e.m_Done = true;
 					continue;
 				}
 				if (Time.s_Time < e.m_Time)
@@ -564,10 +564,10 @@ namespace UnityEngine
 				if (mi == null)
 				{
 					Debug.LogError("Trying to Invoke method: " + e.m_Owner.GetType().Name + "." + e.m_Method + " couldn't be called.");
-					e.m_Cancelled = true;
+					e.m_Done = true;
 					continue;
 				}
-				e.m_Cancelled = true;
+				e.m_Done = true;
 				Call(e.m_Owner, e.m_Method);
 			}
 		}
