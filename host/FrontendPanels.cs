@@ -85,7 +85,7 @@ public static class FrontendPanels
 		{
 			Button b = SceneKit.KeyButton("SellButton" + sellSizes[i], sell.transform, panel, "ClickedSellGems", "Btn_Sell", i);
 			SceneKit.Text("GemsText", b.transform, sellSizes[i].ToString());
-			SceneKit.Text("BucksText", b.transform, (sellSizes[i] * 10).ToString());
+			SceneKit.Text("BucksText", b.transform, (sellSizes[i] * GlobalDefines.IAP_GEM_BUCKS_VALUE).ToString());
 		}
 
 		GameObject offer = SceneKit.UI("CampaignOffer", main.transform);
